@@ -1,0 +1,9 @@
+namespace ZalneLix.CB.ComponentArt.Web.UI
+{
+	/// <summary>
+	/// Only two directions are offered, Up and Left.
+	/// </summary>
+	public enum ScrollDirection {
+		Up, Left
+	}
+}
