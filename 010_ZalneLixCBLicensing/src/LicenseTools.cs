@@ -8,14 +8,8 @@ using System.Reflection;
 using DotNetNuke.Entities.Host;
 using System.Web.Caching;
 using DotNetNuke.Entities.Portals;
-using DotNetNuke.Entities.Modules;
-using DotNetNuke.Security.Roles;
 using DotNetNuke.Framework.Providers;
-using DotNetNuke.Entities.Tabs;
 using DotNetNuke.Common;
-using DotNetNuke.Entities.Users;
-using DotNetNuke.UI.Skins.Controls;
-using DotNetNuke.UI.Modules;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Web;
-using ZalneLix.CB.Common;
 using ZalneLix.Fusion.LS.Client;
 using ZalneLix.Fusion.LS.Client.LicService;
 using DotNetNuke.Common;

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Xml.Serialization;
-using ZalneLix.CB.Common;
 using ZalneLix.Fusion.LS.Client;
 using ZalneLix.Fusion.LS.Client.LicService;
 using DotNetNuke.Services.Exceptions;

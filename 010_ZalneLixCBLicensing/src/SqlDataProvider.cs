@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;
 using DotNetNuke.Framework.Providers;
-using DotNetNuke.Entities.Modules;
 using DotNetNuke.Common.Utilities;
 
 namespace ZalneLix.CB.Licensing

@@ -1,0 +1,16 @@
+// Stand-in for DotNetNuke.Entities.Host.Host (the DNN host): host settings from web.config's
+// appSettings.
+using System;
+using System.Configuration;
+
+namespace DotNetNuke.Entities.Host
+{
+    public class Host
+    {
+        /// <summary>The installation's identity, set once per host ("GUID" in appSettings).</summary>
+        public static string GUID
+        {
+            get { return ConfigurationManager.AppSettings["GUID"] ?? Guid.Empty.ToString(); }
+        }
+    }
+}
