@@ -8,7 +8,6 @@ namespace ZalneLix.ContentBuilder.BAL
 	using DotNetNuke.Entities.Modules;
 	using DotNetNuke.Services.Exceptions;
   using DotNetNuke.Services.Search;
-  using DotNetNuke.Entities.Content;
 	#endregion
 	/// <summary>
 	/// ZalneLix_CB_Articles controller

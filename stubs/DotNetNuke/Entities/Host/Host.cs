@@ -12,5 +12,11 @@ namespace DotNetNuke.Entities.Host
         {
             get { return ConfigurationManager.AppSettings["GUID"] ?? Guid.Empty.ToString(); }
         }
+
+        /// <summary>Whether links are written as paths (tabid/1/...) rather than queries.</summary>
+        public static bool UseFriendlyUrls
+        {
+            get { return ConfigurationManager.AppSettings["UseFriendlyUrls"] == "true"; }
+        }
     }
 }
