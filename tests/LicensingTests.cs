@@ -9,11 +9,14 @@ namespace ZalneLix.Tests
         [Fact]
         public void TrialIsReportedExpiredThroughTheLicenceClient()
         {
-            var context = TestHttpContext.Start();
-            context.Cache.Remove(LicenseConsts._c_ZalneLix_CB_License_IsExpired_Cache);
+            TestHttpContext.Run(() =>
+            {
+                var context = TestHttpContext.Start();
+                context.Cache.Remove(LicenseConsts._c_ZalneLix_CB_License_IsExpired_Cache);
 
-            Assert.True(LicenseTools.IsEvaluationExpired("localhost"));
-            Assert.Equal(true, context.Cache[LicenseConsts._c_ZalneLix_CB_License_IsExpired_Cache]);
+                Assert.True(LicenseTools.IsEvaluationExpired("localhost"));
+                Assert.Equal(true, context.Cache[LicenseConsts._c_ZalneLix_CB_License_IsExpired_Cache]);
+            });
         }
 
         [Fact]

@@ -28,4 +28,9 @@ namespace ZalneLix.ContentBuilder.LINQ
         }
         #endregion
     }
+
+    /// <summary>The name the module's other controls use for the same connection helper.</summary>
+    public class CBLINQUtils : CBLINQUtilsAdmin
+    {
+    }
 }
