@@ -78,6 +78,20 @@ namespace ZalneLix.Tests
         }
 
         [Fact]
+        public void RolePermissionsMatchAnyOfTheUsersRolesAndAnonymousMatchesAll()
+        {
+            TestHttpContext.Run(() =>
+            {
+                Assert.Equal("5;6;", Utils.ReturnUserRoleIds(0, 2));
+                Assert.True(Utils.IsUserInRoles("7;6;", 0, 2));
+                Assert.False(Utils.IsUserInRoles("7;0;", 0, 2));
+                Assert.True(Utils.IsUserInRoles("-1;", 0, 2));
+                Assert.True(Utils.UserIsSuperUser(0, "host"));
+                Assert.False(Utils.UserIsSuperUser(0, 2));
+            });
+        }
+
+        [Fact]
         public void DataProviderIsTheConfiguredSqlProviderWithQualifierAndOwner()
         {
             TestHttpContext.Run(() =>

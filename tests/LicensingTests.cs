@@ -39,15 +39,18 @@ namespace ZalneLix.Tests
         [Fact]
         public void DomainRecordValuesAreStoredEncryptedAndReadBackDecrypted()
         {
-            var info = new ZalneLix_CB_LicenseDomainsInfo { EncryptInput = true };
-            info.Domain = "shop.example";
-            info.LastCheck = "1/2/2026 10:00:00 AM";
-            info.DomainStatus = "Licensed";
+            TestHttpContext.Run(() =>
+            {
+                var info = new ZalneLix_CB_LicenseDomainsInfo { EncryptInput = true };
+                info.Domain = "shop.example";
+                info.LastCheck = "1/2/2026 10:00:00 AM";
+                info.DomainStatus = "Licensed";
 
-            Assert.NotEqual("shop.example", info.Domain);
-            Assert.Equal("shop.example", info.DecryptedDomain);
-            Assert.Equal("1/2/2026 10:00:00 AM", info.DecryptedDomainLastCheck);
-            Assert.Equal("Licensed", info.DecryptedDomainDomainStatus);
+                Assert.NotEqual("shop.example", info.Domain);
+                Assert.Equal("shop.example", info.DecryptedDomain);
+                Assert.Equal("1/2/2026 10:00:00 AM", info.DecryptedDomainLastCheck);
+                Assert.Equal("Licensed", info.DecryptedDomainDomainStatus);
+            });
         }
     }
 }
