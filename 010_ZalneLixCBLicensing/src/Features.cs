@@ -7,5 +7,8 @@ namespace ZalneLix.CB.Licensing
     {
         PerDomain = 1,
         PerHost = 2,
+        // The names the License control uses for its two licence kinds.
+        Base = 3,
+        Ultimate = 4,
     }
 }

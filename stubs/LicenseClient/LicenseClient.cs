@@ -40,5 +40,11 @@ namespace ZalneLix.Fusion.LS.Client
 
         /// <summary>No registration server is reached: there is no address to register at.</summary>
         public string GetApplicationRegistrationUrl() { return string.Empty; }
+
+        /// <summary>Whether the installation is valid: it never is.</summary>
+        public bool InstallationIsValid() { return false; }
+
+        /// <summary>No download server is reached: there is no address to download from.</summary>
+        public string GetApplicationDownloadUrl() { return string.Empty; }
     }
 }

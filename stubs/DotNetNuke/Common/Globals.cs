@@ -9,7 +9,7 @@ using DotNetNuke.Entities.Portals;
 
 namespace DotNetNuke.Common
 {
-    public sealed class Globals
+    public sealed partial class Globals
     {
         private Globals() { }
 

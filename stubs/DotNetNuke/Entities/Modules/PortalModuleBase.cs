@@ -10,7 +10,7 @@ using DotNetNuke.Entities.Users;
 
 namespace DotNetNuke.Entities.Modules
 {
-    public class PortalModuleBase : UserControl
+    public partial class PortalModuleBase : UserControl
     {
         private ModuleInfo _configuration;
         private Hashtable _settings;

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+using ZalneLix.Host;
+
+namespace ZalneLix.Tests
+{
+    public class HostTests
+    {
+        /// <summary>
+        /// The start serves the built site: its page loads the License control of the admin module
+        /// (mid 1 in the manifest) and renders its form; posting it with no key gives the control's
+        /// own prompt. No tabid: with one, the control looks up the tab's alias in the database.
+        /// </summary>
+        [Fact]
+        public void DefaultPageRendersAndPostsTheLicenseForm()
+        {
+            string site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+
+            using (SiteHost host = SiteHost.Start(site, port))
+            using (var client = new WebClient())
+            {
+                string url = host.Url + "Default.aspx?mid=1&ctl=License";
+                string page = client.DownloadString(url);
+
+                Assert.Contains("<form method=\"post\" action=\"Default.aspx?mid=1&amp;ctl=License\"", page);
+                Assert.Contains("name=\"License$_txtLicenseKey\"", page);
+                Assert.Contains("name=\"License$_btnCheck\"", page);
+                Assert.Contains("Evaluation has expired for domain: 127.0.0.1:" + port, page);
+
+                var form = new NameValueCollection
+                {
+                    { "__VIEWSTATE", Regex.Match(page, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value },
+                    { "License$_txtLicenseKey", "" },
+                    { "License$_btnCheck", "Check" },
+                };
+                string posted = Encoding.UTF8.GetString(client.UploadValues(url, form));
+
+                Assert.Contains("<td>Please Enter License Key</td>", posted);
+            }
+        }
+    }
+}
