@@ -35,8 +35,9 @@ namespace ZalneLix.ContentBuilder
         #region PAGE_LOAD
         private void Page_Load(object sender, EventArgs e)
         {
-            // Template data is reloaded from the file on every request, postbacks included.
-            if (Request["CB_TEMPLATE_ID"] != null)
+            // Loaded only on the first request so edits in the editors are not overwritten on
+            // postback.
+            if (!IsPostBack && Request["CB_TEMPLATE_ID"] != null)
             {
                 this.setTemplateData(Request["CB_TEMPLATE_ID"].ToString());
             }

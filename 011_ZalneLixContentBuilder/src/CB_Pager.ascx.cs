@@ -12,14 +12,9 @@ using DotNetNuke.Security;
 using System.IO;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Security.Permissions;
 using DotNetNuke.Common;
-using ComponentArt.Web.UI;
 using DotNetNuke.Services.Exceptions;
-using DotNetNuke.Security.Membership;
 using DotNetNuke.UI.UserControls;
-using DotNetNuke.Services.FileSystem;
-using DotNetNuke.Entities.Urls;
 using DotNetNuke.UI.Skins.Controls;
 using ZalneLix.CB.Licensing;
 

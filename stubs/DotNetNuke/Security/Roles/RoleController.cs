@@ -64,6 +64,13 @@ namespace DotNetNuke.Security.Roles
             return new UserRoleInfo { RoleID = role.RoleID, RoleName = role.RoleName, PortalID = portalId, UserID = userId };
         }
 
+        /// <summary>The names of the user's roles.</summary>
+        public string[] GetRolesByUser(int UserId, int PortalId)
+        {
+            UserInfo user = UserController.GetUserById(PortalId, UserId);
+            return user == null ? new string[0] : user.Roles;
+        }
+
         /// <summary>The user's memberships, as UserRoleInfo items.</summary>
         public ArrayList GetUserRoles(int portalId, int userId)
         {

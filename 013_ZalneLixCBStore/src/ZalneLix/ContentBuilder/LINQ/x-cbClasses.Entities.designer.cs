@@ -952,7 +952,7 @@ namespace ZalneLix.ContentBuilder.LINQ
 		}
 	}
 
-	/// <summary>A line of an order's shopping cart; callers only look for lines of a product (PostId).</summary>
+	/// <summary>A line of an order's shopping cart: a product (PostId), with its option, quantity and price.</summary>
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.ZalneLix_CB_ShoppingCart")]
 	public partial class ZalneLix_CB_ShoppingCart : INotifyPropertyChanging, INotifyPropertyChanged
 	{
@@ -1015,6 +1015,18 @@ namespace ZalneLix.ContentBuilder.LINQ
 				}
 			}
 		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(DbType="Int NOT NULL")]
+		public int OrderId { get; set; }
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(DbType="Int")]
+		public System.Nullable<int> OptionId { get; set; }
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(DbType="Int NOT NULL")]
+		public int Quantity { get; set; }
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(DbType="Money NOT NULL")]
+		public decimal Price { get; set; }
 		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
