@@ -15,6 +15,7 @@ namespace ZalneLix.ContentBuilder
     using DotNetNuke.UI.UserControls;
     using DotNetNuke.Services.Mail;
     using DotNetNuke.Services.Log.EventLog;
+    using DotNetNuke.Services.FileSystem;
     using DotNetNuke.Common.Utilities;
 
     using ZalneLix.CB.ComponentArt.Web.UI;

@@ -15,6 +15,7 @@ using DotNetNuke.Services.Localization;
 using DotNetNuke.Common;
 using DotNetNuke.Services.Exceptions;
 using DotNetNuke.UI.UserControls;
+using DotNetNuke.Services.FileSystem;
 using DotNetNuke.UI.Skins.Controls;
 using ZalneLix.CB.Licensing;
 
