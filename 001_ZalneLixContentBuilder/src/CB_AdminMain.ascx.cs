@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using DotNetNuke;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Services.FileSystem;
 using System.Web.UI;
 using ZalneLix.CB.ComponentArt.Web.UI;
 

@@ -7,7 +7,6 @@ using DotNetNuke;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Entities.Modules;
-using DotNetNuke.Services.FileSystem;
 using System.Data.SqlClient;
 using ZalneLix.CB.ComponentArt.Web.UI;
 

@@ -9,7 +9,6 @@ namespace ZalneLix.ContentBuilder {
     using DotNetNuke.Security.Roles;
     using DotNetNuke.Services.Mail;
     using DotNetNuke.Services.Localization;
-    using DotNetNuke.Services.Journal;
     using DotNetNuke.UI.Skins.Controls;
     using DotNetNuke.UI.Skins;
     using DotNetNuke.Services.Exceptions;

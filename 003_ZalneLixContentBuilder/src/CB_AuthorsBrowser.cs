@@ -20,7 +20,7 @@ namespace ZalneLix.ContentBuilder
         #region Members
         private const string CB_SESSION_FILTERS = "ZalneLix_CB_AB_Filter";
         string _oper = "AND";
-        private const string CB_SETTINGS_MAIN_OPERATOR = "mainoperator";
+        private const string CB_SETTINGS_MAIN_OPERATOR = "searchoperator";
         #endregion
         #region IActionable Members
 

@@ -8,12 +8,9 @@ using System.Web.UI.WebControls.WebParts;
 
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Entities.Modules;
-using DotNetNuke.Security.Permissions;
 using DotNetNuke.Services.Exceptions;
-using DotNetNuke.Entities.Tabs;
 using DotNetNuke.Entities.Portals;
 
-using DotNetNuke.UI.WebControls;
 using ZalneLix.CB.ComponentArt.Web.UI;
 
 

@@ -103,7 +103,7 @@ namespace ZalneLix.ContentBuilder.UserControls
                 return;
             BAL.ZalneLix_CB_TemplatesController cBFVCssController = new BAL.ZalneLix_CB_TemplatesController();
             //Check Is Template is used in some content
-            int intTotalArticlesWithTheTemplate = DAL.DataProvider.Instance().ZalneLix_CB_TemplatesGet_ByPosts(Convert.ToInt32(lbxTemplates.SelectedValue));
+            int intTotalArticlesWithTheTemplate = DataProvider.Instance().ZalneLix_CB_TemplatesGet_ByPosts(Convert.ToInt32(lbxTemplates.SelectedValue));
             // Any article still pointing at the template blocks the delete; the list is left
             // unchanged and a localized warning shows.
             if (intTotalArticlesWithTheTemplate > 0)

@@ -13,13 +13,11 @@ using DotNetNuke.Common.Utilities;
 using DotNetNuke.Security;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Entities.Modules;
-using DotNetNuke.Entities.Tabs;
 
 
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Framework;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.UI.Modules;
 using DotNetNuke.Services.Search ;
 using DotNetNuke.UI.Skins ;
 using DotNetNuke.UI.Skins.Controls ;
@@ -27,7 +25,6 @@ using DotNetNuke.UI.Skins.Controls ;
 using System.IO;
 using System.Xml;
 using System.Text;
-using DotNetNuke.UI.WebControls;
 using DotNetNuke.UI.UserControls;
 
 
@@ -37,9 +34,6 @@ using Microsoft.ApplicationBlocks.Data;
 
 using ZalneLix.ContentBuilder ;
 using ZalneLix.ContentBuilder.Utilities ;
-using ZalneLix.ContentBuilder.Providers;
-using ZalneLix.ContentBuilder.Providers.Privacy;
-using ZalneLix.ContentBuilder.Providers.RolesProvider;
 
 using Brandon = BrandonHaynes.ModelAdapter; 
 

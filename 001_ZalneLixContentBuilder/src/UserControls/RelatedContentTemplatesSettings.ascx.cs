@@ -13,23 +13,18 @@ using DotNetNuke.Common.Utilities;
 using DotNetNuke.Security;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Entities.Modules;
-using DotNetNuke.Entities.Tabs;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Framework;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.UI.Modules;
 using DotNetNuke.Services.Search ;
 using DotNetNuke.UI.Skins ;
 using DotNetNuke.UI.Skins.Controls ;
-using DotNetNuke.UI.WebControls;
 using DotNetNuke.UI.UserControls;
 
 using Microsoft.ApplicationBlocks.Data;
 
 using ZalneLix.ContentBuilder;
 using ZalneLix.ContentBuilder.Utilities ;
-using ZalneLix.ContentBuilder.Providers;
-using ZalneLix.ContentBuilder.Providers.Privacy;
 
 using Brandon = BrandonHaynes.ModelAdapter; 
 

@@ -1,7 +1,8 @@
 // Stands in for DNN's page (Default.aspx): Default.aspx?tabid=T&mid=M&ctl=KEY finds module M
 // and its control KEY (none: the module's view) in the module manifest, loads that control's
 // view, hands it its module configuration, shows its module actions and renders it inside the
-// page's server form. Without mid the page lists every module and control as links.
+// page's server form. Without mid the module of tabid shows; with neither, the page lists every
+// module and control as links.
 using System;
 using System.IO;
 using System.Text;
@@ -34,7 +35,8 @@ namespace ZalneLix.Host
             settings.ActiveTabId = tabId;
             Title = settings.PortalName;
 
-            if (!int.TryParse(Request.QueryString["mid"], out moduleId))
+            // Each module is alone on its own page (tabid = mid): a page without mid shows its module.
+            if (!int.TryParse(Request.QueryString["mid"], out moduleId) && SiteModules.Find(moduleId = tabId) == null)
             {
                 ShowModuleList();
                 return;

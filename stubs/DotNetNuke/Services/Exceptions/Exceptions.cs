@@ -12,5 +12,12 @@ namespace DotNetNuke.Services.Exceptions
         {
             Trace.TraceError(exc.ToString());
         }
+
+        /// <summary>Logs the error and shows it at the top of the module.</summary>
+        public static void ProcessModuleLoadException(System.Web.UI.Control ctrl, Exception exc)
+        {
+            LogException(exc);
+            UI.Skins.Skin.AddModuleMessage(ctrl, "Error: " + exc.Message, UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
+        }
     }
 }

@@ -12,6 +12,9 @@ namespace DotNetNuke.Services.Localization
 {
     public class Localization
     {
+        /// <summary>Whether missing resource keys are marked; they are not.</summary>
+        public static bool ShowMissingKeys { get { return false; } }
+
         public static string GetString(string name, string ResourceFileRoot)
         {
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(ResourceFileRoot))

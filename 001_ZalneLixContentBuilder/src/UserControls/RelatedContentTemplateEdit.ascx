@@ -1,0 +1,23 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.ContentBuilder.UserControls.RelatedContentTemplateEdit" %>
+<%@ Register TagPrefix="dnn" TagName="Label" Src="~/controls/LabelControl.ascx" %>
+<%@ Register TagPrefix="dnn" TagName="TextEditor" Src="~/controls/TextEditor.ascx" %>
+<table>
+    <tr>
+        <td><dnn:Label ID="lblTemplateName" runat="server" Text="Template Name" /></td>
+        <td><asp:TextBox ID="txtTemplateName" runat="server" /> <asp:LinkButton ID="lnkSaveTemplate" runat="server" Visible="false" /></td>
+    </tr>
+    <tr>
+        <td>Main Template</td>
+        <td><dnn:TextEditor ID="txtMainTemplate" runat="server" /></td>
+        <td valign="top"><asp:Panel ID="pnlDataFields" runat="server" /></td>
+    </tr>
+    <tr>
+        <td><dnn:Label ID="lblcommentTemplate" runat="server" Text="Item Template" /></td>
+        <td><dnn:TextEditor ID="txtTemplate" runat="server" /></td>
+        <td valign="top"><asp:Panel ID="pnlFields" runat="server" /></td>
+    </tr>
+</table>
+<p>
+    <asp:LinkButton ID="lnkUpdate" runat="server" Text="Update" />
+    <asp:LinkButton ID="lnkCancel" runat="server" Text="Cancel" />
+</p>

@@ -1,0 +1,16 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.ContentBuilder.UserControls.CommentsTemplatesSettings" %>
+<asp:Panel ID="pnlAdmin" runat="server">
+    Comments Templates<br />
+    <asp:ListBox ID="lbxTemplates" runat="server" Rows="8" Width="300" />
+    <p>
+        <asp:LinkButton ID="btnAddTemplate" runat="server" Text="Add" OnClick="btnAddTemplate_Click" />
+        <asp:LinkButton ID="btnEditTemplate" runat="server" Text="Edit" OnClick="btnEditTemplate_Click" />
+        <asp:LinkButton ID="btnDeleteTemplate" runat="server" Text="Delete" OnClick="btnDeleteTemplate_Click" />
+        <asp:LinkButton ID="cmdCancel" runat="server" Text="Cancel" OnClick="cmdCancel_Click" />
+    </p>
+    <table>
+        <tr><td>Portal</td><td><asp:DropDownList ID="_ddlPortals" runat="server" AutoPostBack="true" /></td></tr>
+        <tr><td>Member photo property</td><td><asp:DropDownList ID="_ddlPhotoProperty" runat="server" /></td></tr>
+    </table>
+    <asp:LinkButton ID="_lnkSave" runat="server" Text="Save" />
+</asp:Panel>
