@@ -42,13 +42,24 @@ namespace ZalneLix.Tests
                 return client.DownloadString(Host.Url + url);
         }
 
-        /// <summary>Posts the form of the page at url back to it, as a browser does.</summary>
-        public string Post(string url, string page, string eventTarget, NameValueCollection fields)
+        /// <summary>Posts the form of the page at url back to it, as a browser does; a settings page
+        /// leaves for the module's own page, which needs SQL Server here, so that redirect is not followed.</summary>
+        public string Post(string url, string page, string eventTarget, NameValueCollection fields, bool followRedirect = true)
         {
             fields.Add("__VIEWSTATE", Regex.Match(page, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value);
             fields.Add("__EVENTTARGET", eventTarget);
-            using (var client = new WebClient())
+            using (var client = followRedirect ? new WebClient() : new StayingWebClient())
                 return Encoding.UTF8.GetString(client.UploadValues(Host.Url + url, fields));
+        }
+
+        private class StayingWebClient : WebClient
+        {
+            protected override WebRequest GetWebRequest(Uri address)
+            {
+                var request = (HttpWebRequest)base.GetWebRequest(address);
+                request.AllowAutoRedirect = false;
+                return request;
+            }
         }
 
         public void Dispose()
@@ -90,7 +101,7 @@ namespace ZalneLix.Tests
                 Assert.Equal("<ol>[DATA]</ol>", saved.Element("maintemplate").Value);
                 Assert.Equal("<li>[Title]</li>", saved.Element("articleTemplate").Value);
 
-                _site.Post(Control("ManageTemplates"), templates, "CB_TemplatesSettings$lnkUpdate", new NameValueCollection { { "CB_TemplatesSettings$lbxTemplates", name + ".tpl" } });
+                _site.Post(Control("ManageTemplates"), templates, "CB_TemplatesSettings$lnkUpdate", new NameValueCollection { { "CB_TemplatesSettings$lbxTemplates", name + ".tpl" } }, false);
                 Assert.Contains("<option selected=\"selected\" value=\"" + name + ".tpl\">", _site.Get(Control("ManageTemplates")));
                 Assert.DoesNotContain("could not be loaded", _site.Get("Default.aspx?mid=" + _site.Mid));
             }
@@ -128,7 +139,7 @@ namespace ZalneLix.Tests
                     { "CB_LVCssEdit$txtTemplateName", name },
                     { "CB_LVCssEdit$txtCss", ".CBLVTitle__MODULE_ID { color: red; }" },
                 });
-                _site.Post(Control("ManageCss"), sheets, "CB_LVCssSettings$lnkUpdate", new NameValueCollection { { "CB_LVCssSettings$lbxTemplates", name + ".css" } });
+                _site.Post(Control("ManageCss"), sheets, "CB_LVCssSettings$lnkUpdate", new NameValueCollection { { "CB_LVCssSettings$lbxTemplates", name + ".css" } }, false);
 
                 Assert.Contains("templates/temp/" + name + "/" + _site.Mid + ".css\" rel=\"stylesheet\"", _site.Get("Default.aspx?mid=" + _site.Mid));
                 Assert.Equal(".CBLVTitle_" + _site.Mid + " { color: red; }", File.ReadAllText(css).Trim());
