@@ -120,7 +120,7 @@ namespace ZalneLix.ContentBuilder
             {
                 // An invalid license hides the whole module and shows only the license message;
                 // none of the data below is read.
-                if (!LicenseUtilsConfig.FilterCheckLicenseIsValid(Request, ref strMessage))
+                if (!LicenseUtilsConfig.FilterCheckLicenseIsValid(Request, out strMessage))
                 {
                     pnlAll.Visible = false;
                     litLicInfo.Text = strMessage ;

@@ -9,6 +9,7 @@ namespace ZalneLix.ContentBuilder
     using System.Web.UI.WebControls;
 
     using ZalneLix.CB.ComponentArt.Web.UI;
+    using ZalneLix.CB.Store.UI.UserControls;
 
     using DotNetNuke;
     using DotNetNuke.Common;

@@ -9,8 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 #endregion
 #region Component Using Statement
-using ZalneLix.CB.Admin;
-using ZalneLix.CB.Licensing.Library;
 using ZalneLix.ContentBuilder.LINQ;
 using ZalneLix.CB.Store.Utilities;
 using System.Linq;

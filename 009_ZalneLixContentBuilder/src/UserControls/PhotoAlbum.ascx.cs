@@ -12,15 +12,12 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 #endregion
 #region Component Using Statement
-using ZalneLix.CB.Admin;
-using ZalneLix.CB.Licensing.Library;
 using ZalneLix.ContentBuilder.LINQ;
 using ZalneLix.ContentBuilder.BAL;
 using ZalneLix.ContentBuilder.Utilities;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Services.Exceptions;
 using System.IO;
-using ZalneLix.ContentBuilder.Entities;
 #endregion
 
 namespace ZalneLix.ContentBuilder.UserControls
