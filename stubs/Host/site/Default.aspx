@@ -6,6 +6,7 @@
 </head>
 <body>
     <form id="Form" runat="server">
+        <asp:ScriptManager ID="ScriptManager" runat="server" />
         <asp:PlaceHolder ID="ContentPane" runat="server" />
     </form>
 </body>

@@ -17,11 +17,11 @@ namespace DotNetNuke.Services.Exceptions
             Trace.TraceError(exc.ToString());
         }
 
-        /// <summary>A module that failed to load shows the error in place of its content.</summary>
+        /// <summary>A module that failed to load shows the error after its content.</summary>
         public static void ProcessModuleLoadException(Control ctrl, Exception exc)
         {
             LogException(exc);
-            Skin.AddModuleMessage(ctrl, "Error: " + ctrl.ID + " is currently unavailable. " + exc.Message, ModuleMessage.ModuleMessageType.RedError);
+            ctrl.Controls.Add(Skin.GetModuleMessageControl("", "Error: " + ctrl.ID + " is currently unavailable. " + exc.Message, ModuleMessage.ModuleMessageType.RedError));
         }
     }
 }
