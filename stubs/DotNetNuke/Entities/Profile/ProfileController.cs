@@ -30,5 +30,14 @@ namespace DotNetNuke.Entities.Profile
                 definitions.Add(new ProfilePropertyDefinition { PropertyDefinitionID = i + 1, PortalId = portalId, PropertyName = Standard[i] });
             return definitions;
         }
+
+        /// <summary>The portal's property of that id, or null.</summary>
+        public static ProfilePropertyDefinition GetPropertyDefinition(int definitionId, int portalId)
+        {
+            foreach (ProfilePropertyDefinition definition in GetPropertyDefinitionsByPortal(portalId))
+                if (definition.PropertyDefinitionID == definitionId)
+                    return definition;
+            return null;
+        }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for DotNetNuke.Services.Exceptions (the DNN host): errors go to the trace log.
+// Stand-in for DotNetNuke.Services.Exceptions (the DNN host): errors go to the trace log; a
+// module that fails to load shows the error.
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -12,19 +13,20 @@ namespace DotNetNuke.Services.Exceptions
     {
         private Exceptions() { }
 
-        /// <summary>Logs the error and shows it above the module's content; the end of a
+        public static void LogException(Exception exc)
+        {
+            Trace.TraceError(exc.ToString());
+        }
+
+        /// <summary>A module that failed to load shows the error after its content (added at the
+        /// end, so the view state of its own controls still lines up on postback); the end of a
         /// redirected response (ThreadAbortException) is no error.</summary>
         public static void ProcessModuleLoadException(Control ctrl, Exception exc)
         {
             if (exc is ThreadAbortException)
                 return;
             LogException(exc);
-            Skin.AddModuleMessage(ctrl, "Error: " + exc.Message, ModuleMessage.ModuleMessageType.RedError);
-        }
-
-        public static void LogException(Exception exc)
-        {
-            Trace.TraceError(exc.ToString());
+            ctrl.Controls.Add(Skin.GetModuleMessageControl("", "Error: " + ctrl.ID + " is currently unavailable. " + exc.Message, ModuleMessage.ModuleMessageType.RedError));
         }
     }
 }
