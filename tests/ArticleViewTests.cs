@@ -64,8 +64,12 @@ namespace ZalneLix.Tests
             {
                 var request = (HttpWebRequest)base.GetWebRequest(address);
                 request.CookieContainer = _cookies;
+                request.AllowAutoRedirect = FollowRedirects;
                 return request;
             }
+
+            /// <summary>Off where a settings page leaves for the module's own page, which needs SQL Server here.</summary>
+            public bool FollowRedirects = true;
 
             public string Open(string query)
             {
@@ -93,6 +97,7 @@ namespace ZalneLix.Tests
             using (var browser = new Browser(_site.Host.Url))
             {
                 string page = browser.Open("mid=3&ctl=CB_FVSettings");
+                browser.FollowRedirects = false;
                 browser.Post(page, new NameValueCollection
                 {
                     { "CB_FVSettings$lbxTemplates", "default.tpl" },
@@ -101,6 +106,7 @@ namespace ZalneLix.Tests
                     { "__EVENTTARGET", "CB_FVSettings$lnkUpdate" },
                 });
 
+                browser.FollowRedirects = true;
                 string reopened = browser.Open("mid=3&ctl=CB_FVSettings");
                 Assert.Equal(2, Regex.Matches(reopened, "<option selected=\"selected\" value=\"default.tpl\">").Count);
                 Assert.Contains("value=\"Template\" checked=\"checked\"", reopened);
