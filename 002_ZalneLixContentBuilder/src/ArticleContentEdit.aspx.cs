@@ -9,9 +9,7 @@ namespace ZalneLix.ContentBuilder
     using System.Web.UI;
     using System.Web.UI.WebControls;
 
-    using ZalneLix.CB.Admin;
     using ZalneLix.CB.ComponentArt.Web.UI;
-    using ZalneLix.CB.Version;
 
     using DotNetNuke.Common;
     using DotNetNuke.Common.Utilities;
@@ -54,7 +52,7 @@ namespace ZalneLix.ContentBuilder
             tbstr.TopGroupCssClass = "TopGroup";
             tbstr.TopGroupTabSpacing = new Unit("0px");
             tbstr.ScrollDownLookId = "TopLevelTabLook";
-            tbstr.TabOrientation = TabOrientation.Top;
+            tbstr.TabOrientation = TabOrientation.Horizontal;
             tbstr.Orientation = TabStripOrientation.VerticalLeftToRight;
 
             ItemLook itmTabStripItemLook = new ItemLook();
@@ -360,7 +358,7 @@ namespace ZalneLix.ContentBuilder
                         {
                             // The photo editor is added under the content-type list only for an
                             // existing item whose stored type is the Gallery name.
-                            if (pItemID != Null.NullInteger && pDR[dbname].ToString() == ContentType.Gallery.ToString())
+                            if (pItemID != Null.NullInteger && pDR[dbname].ToString() == ContentType.ImageGallery.ToString())
                             {
                                 if (pItemID != Null.NullInteger)
                                 {

@@ -16,7 +16,6 @@ using DotNetNuke.Common.Utilities;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Services.Mail;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.UI.WebControls;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Entities.Portals;
 using DotNetNuke.Services.Exceptions;
@@ -492,7 +491,7 @@ namespace ZalneLix.ContentBuilder
 
             byte status = (byte)0;
 
-            string UrlContentType = ContentType.Post.ToString();
+            string UrlContentType = ContentType.Article.ToString();
             string externalurl = string.Empty,
                 externalurlText = string.Empty,
                 imageFileNameRelativeToDisplay = string.Empty,
@@ -1022,14 +1021,14 @@ namespace ZalneLix.ContentBuilder
                     bool is_multilanguage_enabled = CBSettings.GetSettingValueBool("MultilanguageEnabled");
                     // A new version row is added on each save only for Post content, and only when
                     // both the article's VersionsEnabled flag and the site setting are true.
-                    if (UrlContentType == ((ContentType)ContentType.Post).ToString() && versionsEnabled == true && is_versions_enabled == true)
+                    if (UrlContentType == ((ContentType)ContentType.Article).ToString() && versionsEnabled == true && is_versions_enabled == true)
                     {
                         DataProvider.Instance().ZalneLix_CB_ArticlesVersionsAdd(_itemID, -1, title, description, body, bodyAuth, UserId, DateTime.Now, UserId,_ddlArticleLanguage.SelectedValue);
                     }
                     // When multilanguage is on but versioning is off (either the article flag or
                     // the site setting), only one version row is kept for each language. It is
                     // created on first save and updated on every save after that.
-                    if (UrlContentType == ((ContentType)ContentType.Post).ToString() && is_multilanguage_enabled == true && (versionsEnabled == false || is_versions_enabled == false))
+                    if (UrlContentType == ((ContentType)ContentType.Article).ToString() && is_multilanguage_enabled == true && (versionsEnabled == false || is_versions_enabled == false))
                     {
                         //ADD REF: CHECK FOR EXISTING VERSIONS
                         IDataReader ir1 = DataProvider.Instance().ZalneLix_CB_ArticlesVersionsGetAll_ByArticleID(_itemID, _ddlArticleLanguage.SelectedValue);

@@ -5,7 +5,6 @@ using DotNetNuke;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Common;
-using DotNetNuke.Services.FileSystem;
 using ZalneLix.ContentBuilder.BAL; 
 
 namespace ZalneLix.ContentBuilder

@@ -15,13 +15,9 @@ namespace ZalneLix.ContentBuilder
     using DotNetNuke.UI.UserControls;
     using DotNetNuke.Services.Mail;
     using DotNetNuke.Services.Log.EventLog;
-    using DotNetNuke.Services.FileSystem;
     using DotNetNuke.Common.Utilities;
 
-    using ZalneLix.ContentBuilder.Entities;
-    using ZalneLix.ContentBuilder.Admin;
     using ZalneLix.CB.ComponentArt.Web.UI;
-    using ZalneLix.ContentBuilder.BusinessProcessLayer;
 
 
     /// <summary>

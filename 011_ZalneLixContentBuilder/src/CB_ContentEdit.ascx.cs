@@ -15,9 +15,7 @@ using DotNetNuke.Security.Roles;
 using ZalneLix.ContentBuilder.BAL;
 using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Services.Mail;
-using DotNetNuke.Entities.Tabs;
 using DotNetNuke.Entities.Modules;
-using DotNetNuke.UI.Utilities;
 using DotNetNuke.UI.UserControls;
 using ZalneLix.CB.ComponentArt.Web.UI;
 using DotNetNuke.Entities.Portals;
@@ -446,7 +444,7 @@ namespace ZalneLix.ContentBuilder
                             RequiredAuth, UserCreator.UserID, chbApproved.Checked, Convert.ToDateTime(txtCreatedDate.Text), textEditorNote.Text,
                             chbIsFeatured.Checked, IsFeaturedExpiryDate, chbIsNew.Checked, IsNewExpiryDate, chbPublished.Checked, StartPublishing, ArchiveOnDate,
                             string.Empty, string.Empty, string.Empty, chbIsVideo.Checked, urlExternal.Url, txtExternalLink.Text, urlExternal.NewWindow,
-                            -1, false, ContentType.html.ToString(),true,true,true,false,"");
+                            -1, false, ContentType.Article.ToString(),true,true,true,false,"");
                     }
                 }
                 else
@@ -461,7 +459,7 @@ namespace ZalneLix.ContentBuilder
                             Convert.ToDateTime(txtCreatedDate.Text), textEditorNote.Text, 
                             chbIsFeatured.Checked, IsFeaturedExpiryDate, chbIsNew.Checked, IsNewExpiryDate, chbPublished.Checked, StartPublishing, ArchiveOnDate,
                             string.Empty, string.Empty, string.Empty, chbIsVideo.Checked, urlExternal.Url, txtExternalLink.Text, urlExternal.NewWindow,
-                            -1, false, ContentType.html.ToString(),true,true,true,false,"");
+                            -1, false, ContentType.Article.ToString(),true,true,true,false,"");
                     }
                 }
 

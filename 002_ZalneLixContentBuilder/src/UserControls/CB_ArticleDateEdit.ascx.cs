@@ -59,7 +59,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             }
             // The popup link is set on every request, postbacks included, because the link URL is
             // not kept across requests.
-            cmd_Date.NavigateUrl = Calendar.InvokePopupCal(txt_Date);
+            cmd_Date.NavigateUrl = DotNetNuke.Common.Utilities.Calendar.InvokePopupCal(txt_Date);
         }
 
         #endregion Event Handlers

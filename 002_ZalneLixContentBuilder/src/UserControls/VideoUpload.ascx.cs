@@ -17,7 +17,6 @@ using DotNetNuke.Services.Localization;
 using DotNetNuke.UI.Skins;
 using ZalneLix.ContentBuilder.Tools;
 using ZalneLix.ContentBuilder.BAL;
-using ComponentArt.Web.UI;
 using ZalneLix.CB.Video.Media;
 using DotNetNuke.Framework;
 using System.Threading;
@@ -207,8 +206,8 @@ namespace ZalneLix.ContentBuilder.UserControls
             Session["temp"] = "hi";
 
             flashUpload.QueryParameters = string.Format("userid={0}&portalid={1}&ArticleID={2}", UserInfo.UserID, PortalId, _ArticleID);
-            flashUpload.UploadFileSizeLimit = Convert.ToDecimal(Config.GetMaxUploadSize());
-            flashUpload.TotalUploadSizeLimit = Convert.ToDecimal(Config.GetMaxUploadSize());
+            flashUpload.UploadFileSizeLimit = Convert.ToDecimal(DotNetNuke.Common.Utilities.Config.GetMaxUploadSize());
+            flashUpload.TotalUploadSizeLimit = Convert.ToDecimal(DotNetNuke.Common.Utilities.Config.GetMaxUploadSize());
             flashUpload.FileTypeDescription = "Videos";
             _pnlUploadFile.Visible = !Request.Browser.IsMobileDevice;
             _pnlUploadFileStandard.Visible = Request.Browser.IsMobileDevice;

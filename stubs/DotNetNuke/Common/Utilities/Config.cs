@@ -4,7 +4,7 @@ using DotNetNuke.Framework.Providers;
 
 namespace DotNetNuke.Common.Utilities
 {
-    public class Config
+    public partial class Config
     {
         /// <summary>The data provider's connection string (its connectionStringName, else its connectionString).</summary>
         public static string GetConnectionString()

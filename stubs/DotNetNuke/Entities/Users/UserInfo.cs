@@ -58,7 +58,7 @@ namespace DotNetNuke.Entities.Users
         }
     }
 
-    public class UserController
+    public partial class UserController
     {
         private static List<UserInfo> _users;
 

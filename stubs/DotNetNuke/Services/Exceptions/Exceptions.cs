@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace DotNetNuke.Services.Exceptions
 {
-    public sealed class Exceptions
+    public sealed partial class Exceptions
     {
         private Exceptions() { }
 

@@ -10,7 +10,7 @@ using DotNetNuke.Common.Utilities;
 
 namespace DotNetNuke.Services.Localization
 {
-    public class Localization
+    public partial class Localization
     {
         public static string GetString(string name, string ResourceFileRoot)
         {

@@ -20,5 +20,11 @@ namespace DotNetNuke.UI.UserControls
             get { return txtDesktopHTML.Width; }
             set { txtDesktopHTML.Width = value; }
         }
+
+        public Unit Height
+        {
+            get { return txtDesktopHTML.Height; }
+            set { txtDesktopHTML.Height = value; }
+        }
     }
 }
