@@ -42,6 +42,7 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 
 		/// <summary>The node this one is in, or null for a root node.</summary>
 		[XmlIgnore]
+		[System.Web.Script.Serialization.ScriptIgnore]
 		public TreeViewNode ParentNode { get; internal set; }
 
 		/// <summary>The tree this node is in (through its root), or null.</summary>

@@ -10,10 +10,12 @@ namespace Telerik.Web.UI
 {
     public enum GridItemType { Item, AlternatingItem, EditItem }
 
-    public class GridItem : TableRow, INamingContainer
+    public class GridItem : TableRow, IDataItemContainer
     {
         public GridItemType ItemType { get; set; }
         public object DataItem { get; set; }
+        public int DataItemIndex { get; set; }
+        public int DisplayIndex { get { return DataItemIndex; } }
     }
 
     public class GridDataItem : GridItem
@@ -50,7 +52,7 @@ namespace Telerik.Web.UI
             int count = 0;
             foreach (object dataItem in dataSource)
             {
-                var item = new GridDataItem { ItemType = count % 2 == 0 ? GridItemType.Item : GridItemType.AlternatingItem };
+                var item = new GridDataItem { DataItemIndex = count, ItemType = count % 2 == 0 ? GridItemType.Item : GridItemType.AlternatingItem };
                 var cell = new TableCell();
                 item.Cells.Add(cell);
                 if (ItemTemplate != null)

@@ -29,6 +29,9 @@ namespace ZalneLix.Host
         {
             base.OnInit(e);
             PortalSettings settings = Globals.GetPortalSettings();
+            UserInfo user = UserController.GetCurrentUserInfo();
+            if (user.UserID != -1)
+                Context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(user.Username), user.Roles);
             int tabId, moduleId;
             int.TryParse(Request.QueryString["tabid"], out tabId);
             settings.ActiveTabId = tabId;

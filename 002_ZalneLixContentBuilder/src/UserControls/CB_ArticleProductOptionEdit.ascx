@@ -1,0 +1,11 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.ContentBuilder.UserControls.CB_ArticleProductOptionEdit" %>
+<table>
+    <tr><td>Name</td><td><asp:TextBox ID="_txtOptionName" runat="server" /> <asp:Label ID="_lblInvalidOption" runat="server" CssClass="NormalRed" /></td></tr>
+    <tr><td>Display</td><td><asp:TextBox ID="_txtDisplay" runat="server" /></td></tr>
+    <tr><td>Additional price</td><td><asp:TextBox ID="_txbPrice" runat="server" /></td></tr>
+    <tr><td>View order</td><td><asp:TextBox ID="_txtViewOrder" runat="server" /></td></tr>
+    <tr><td>Text box message</td><td><asp:TextBox ID="_txtTextBoxMessage" runat="server" /></td></tr>
+    <tr><td></td><td><asp:CheckBox ID="_chkActive" runat="server" Text="Active" /> <asp:CheckBox ID="_chkIsDefault" runat="server" Text="Default" /> <asp:CheckBox ID="_chkAddTextBox" runat="server" Text="Add text box" /></td></tr>
+    <tr><td>Domains</td><td><asp:TextBox ID="_txtDomainsNo" runat="server" /></td></tr>
+</table>
+<asp:LinkButton ID="_btnSave" runat="server" /> <asp:LinkButton ID="_btnCancel" runat="server" CausesValidation="false" />

@@ -1,0 +1,6 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.ContentBuilder.UserControls.CB_ArticleTreeViewEdit" %>
+<%@ Register TagPrefix="dnn" TagName="Label" Src="~/controls/LabelControl.ascx" %>
+<%@ Register TagPrefix="cart" Namespace="ZalneLix.CB.ComponentArt.Web.UI" Assembly="ZalneLix.CB.ComponentArt.Web.UI" %>
+<dnn:Label ID="pl_Tv" runat="server" />
+<cart:TreeView ID="_tvNew" runat="server" />
+<cart:TreeView ID="_tvAuth" runat="server" />
