@@ -1,6 +1,9 @@
-// Stand-in for DotNetNuke.Entities.Portals.PortalController (the DNN host): the one portal of
-// this host, as PortalSettings reads it from web.config.
+// Stand-in for DotNetNuke.Entities.Portals.PortalController and PortalInfo (the DNN host): the
+// one portal of this host, as PortalSettings reads it from web.config; its administrator is
+// the first user in its administrators' role.
 using System.Collections;
+using System.Linq;
+using DotNetNuke.Entities.Users;
 using DotNetNuke.Security.Roles;
 
 namespace DotNetNuke.Entities.Portals
@@ -8,8 +11,10 @@ namespace DotNetNuke.Entities.Portals
     public class PortalInfo
     {
         public int PortalID { get; set; }
+        public int PortalId { get { return PortalID; } set { PortalID = value; } }
         public string PortalName { get; set; }
         public int AdministratorRoleId { get; set; }
+        public int AdministratorId { get; set; }
     }
 
     public class PortalController
@@ -20,7 +25,14 @@ namespace DotNetNuke.Entities.Portals
             if (portalId != settings.PortalId)
                 return null;
             RoleInfo admins = new RoleController().GetRoleByName(portalId, settings.AdministratorRoleName);
-            return new PortalInfo { PortalID = portalId, PortalName = settings.PortalName, AdministratorRoleId = admins == null ? -1 : admins.RoleID };
+            UserInfo admin = UserController.Users.FirstOrDefault(u => u.Roles.Contains(settings.AdministratorRoleName));
+            return new PortalInfo
+            {
+                PortalID = portalId,
+                PortalName = settings.PortalName,
+                AdministratorRoleId = admins == null ? -1 : admins.RoleID,
+                AdministratorId = admin == null ? -1 : admin.UserID
+            };
         }
 
         public ArrayList GetPortals()

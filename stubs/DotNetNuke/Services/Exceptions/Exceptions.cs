@@ -9,7 +9,7 @@ using DotNetNuke.UI.Skins.Controls;
 
 namespace DotNetNuke.Services.Exceptions
 {
-    public sealed class Exceptions
+    public sealed partial class Exceptions
     {
         private Exceptions() { }
 

@@ -10,7 +10,7 @@ using DotNetNuke.Common.Utilities;
 
 namespace DotNetNuke.Services.Localization
 {
-    public class Localization
+    public partial class Localization
     {
         /// <summary>Whether missing resource keys are marked; they are not.</summary>
         public static bool ShowMissingKeys { get { return false; } }
