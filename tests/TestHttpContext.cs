@@ -3,6 +3,9 @@ using System.IO;
 using System.Web;
 using System.Web.Hosting;
 
+// The host-based test classes serve the one built site, each from its own host: one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ZalneLix.Tests
 {
     /// <summary>
