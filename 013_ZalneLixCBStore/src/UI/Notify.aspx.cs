@@ -6,7 +6,6 @@ using ZalneLix.CB.Store.Utilities;
 using ZalneLix.ContentBuilder;
 using ZalneLix.ContentBuilder.Utilities;
 using ZalneLix.ContentBuilder.LINQ;
-using ZalneLix.ContentBuilder.Objects;
 using System.Text;
 using System.Net;
 using System.IO;

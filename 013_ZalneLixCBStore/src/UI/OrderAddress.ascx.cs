@@ -12,12 +12,9 @@ using DotNetNuke.Entities.Users;
 using DotNetNuke.Security;
 
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Services.FileSystem;
 using DotNetNuke.Services.Search;
 using DotNetNuke.Services.Exceptions;
-using DotNetNuke.Services.Tabs;
 using System.Xml.Serialization;
-using DotNetNuke.UI.Utilities;
 using DotNetNuke.UI.Skins.Controls;
 using DotNetNuke.Entities.Modules.Actions;
 using System.Linq;
@@ -29,7 +26,6 @@ using DotNetNuke.Security.Membership;
 
 using ZalneLix.ContentBuilder;
 using ZalneLix.ContentBuilder.LINQ;
-using ZalneLix.ContentBuilder.Objects;
 using ZalneLix.ContentBuilder.Utilities;
 using ZalneLix.CB.ComponentArt;
 using ZalneLix.CB.ComponentArt.Web.UI;

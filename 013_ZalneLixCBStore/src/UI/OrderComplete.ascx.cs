@@ -7,19 +7,15 @@ using DotNetNuke.Entities.Portals;
 using DotNetNuke.Security;
 
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Services.FileSystem;
 using DotNetNuke.Services.Search;
 using DotNetNuke.Services.Exceptions;
-using DotNetNuke.Services.Tabs;
 using System.Xml.Serialization;
-using DotNetNuke.UI.Utilities;
 using DotNetNuke.UI.Skins.Controls;
 using DotNetNuke.Entities.Modules.Actions;
 using System.Web.UI.WebControls.WebParts;
 
 using ZalneLix.ContentBuilder;
 using ZalneLix.ContentBuilder.LINQ;
-using ZalneLix.ContentBuilder.Objects;
 using ZalneLix.ContentBuilder.Utilities;
 using ZalneLix.CB.ComponentArt;
 using ZalneLix.CB.ComponentArt.Web.UI;

@@ -19,7 +19,6 @@ using ZalneLix.ContentBuilder.LINQ;
 using ZalneLix.ContentBuilder.Utilities;
 using System.Text;
 using System.Drawing;
-using ZalneLix.CB.Store.LINQ;
 using ZalneLix.CB.Store.Utilities;
 
 namespace ZalneLix.CB.Store.UserControls

@@ -10,7 +10,7 @@ namespace ZalneLix.CB.Store.Utilities
     /// <summary>
     /// Store helpers shared by the store's controls and notifications.
     /// </summary>
-    public abstract class StoreUtils
+    public abstract partial class StoreUtils
     {
         /// <summary>
         /// The passed object only supplies the type to deserialize; a new instance is returned.

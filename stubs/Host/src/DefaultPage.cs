@@ -18,7 +18,7 @@ using DotNetNuke.Security;
 
 namespace ZalneLix.Host
 {
-    public class DefaultPage : Page
+    public class DefaultPage : DotNetNuke.Framework.CDefault
     {
         protected PlaceHolder ContentPane;
 

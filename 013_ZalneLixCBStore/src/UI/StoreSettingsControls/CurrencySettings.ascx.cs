@@ -8,11 +8,8 @@ using ZalneLix.CB.Store.Utilities;
 using System.Data.SqlClient;
 using DotNetNuke.Common;
 using DotNetNuke.Security.Roles;
-using DotNetNuke.Security.Roles.Internal;
 using ZalneLix.ContentBuilder.Utilities;
-using ProviderTypes = DotNetNuke.Security.Membership.MembershipProviderConfig;
 
-using ComponentArt.Web.UI;
 using DotNetNuke;
 
 using ZalneLix.ContentBuilder.Config;

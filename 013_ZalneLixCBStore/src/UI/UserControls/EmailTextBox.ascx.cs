@@ -1,5 +1,4 @@
 using System;
-using DotNetNuke.Common.Lists;
 using DotNetNuke.Services.Localization;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Services.Exceptions;

@@ -18,7 +18,6 @@ using System.Web.Script.Serialization;
 using ZalneLix.CB.ComponentArt.Web.UI;
 using ZalneLix.ContentBuilder;
 using ZalneLix.ContentBuilder.Utilities;
-using ZalneLix.ContentBuilder.Common;
 using ZalneLix.CB.Store.Utilities;
 using ZalneLix.ContentBuilder.LINQ;
 

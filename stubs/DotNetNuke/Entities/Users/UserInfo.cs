@@ -10,7 +10,7 @@ using DotNetNuke.Security.Roles;
 
 namespace DotNetNuke.Entities.Users
 {
-    public class UserProfile
+    public partial class UserProfile
     {
         private readonly Dictionary<string, string> _properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -32,7 +32,7 @@ namespace DotNetNuke.Entities.Users
         }
     }
 
-    public class UserInfo
+    public partial class UserInfo
     {
         public UserInfo()
         {
@@ -58,7 +58,7 @@ namespace DotNetNuke.Entities.Users
         }
     }
 
-    public class UserController
+    public partial class UserController
     {
         private static List<UserInfo> _users;
 

@@ -22,7 +22,7 @@ namespace DotNetNuke.Security.Roles
         public int UserID { get; set; }
     }
 
-    public class RoleController
+    public partial class RoleController
     {
         private static List<RoleInfo> _roles;
 

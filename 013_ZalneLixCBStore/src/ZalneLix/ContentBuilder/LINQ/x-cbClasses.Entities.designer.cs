@@ -290,6 +290,66 @@ namespace ZalneLix.ContentBuilder.LINQ
 			}
 		}
 		
+		private string _PhoneNumber;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PhoneNumber", DbType="NVarChar(50)")]
+		public string PhoneNumber
+		{
+			get
+			{
+				return this._PhoneNumber;
+			}
+			set
+			{
+				if ((this._PhoneNumber != value))
+				{
+					this.SendPropertyChanging();
+					this._PhoneNumber = value;
+					this.SendPropertyChanged("PhoneNumber");
+				}
+			}
+		}
+		
+		private string _ZipPostalCode;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ZipPostalCode", DbType="NVarChar(20)")]
+		public string ZipPostalCode
+		{
+			get
+			{
+				return this._ZipPostalCode;
+			}
+			set
+			{
+				if ((this._ZipPostalCode != value))
+				{
+					this.SendPropertyChanging();
+					this._ZipPostalCode = value;
+					this.SendPropertyChanged("ZipPostalCode");
+				}
+			}
+		}
+		
+		private string _StateProvince;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_StateProvince", DbType="NVarChar(100)")]
+		public string StateProvince
+		{
+			get
+			{
+				return this._StateProvince;
+			}
+			set
+			{
+				if ((this._StateProvince != value))
+				{
+					this.SendPropertyChanging();
+					this._StateProvince = value;
+					this.SendPropertyChanged("StateProvince");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1016,6 +1076,86 @@ namespace ZalneLix.ContentBuilder.LINQ
 			}
 		}
 		
+		private int _OrderId;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderId", DbType="Int NOT NULL")]
+		public int OrderId
+		{
+			get
+			{
+				return this._OrderId;
+			}
+			set
+			{
+				if ((this._OrderId != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderId = value;
+					this.SendPropertyChanged("OrderId");
+				}
+			}
+		}
+		
+		private System.Nullable<int> _OptionId;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OptionId", DbType="Int")]
+		public System.Nullable<int> OptionId
+		{
+			get
+			{
+				return this._OptionId;
+			}
+			set
+			{
+				if ((this._OptionId != value))
+				{
+					this.SendPropertyChanging();
+					this._OptionId = value;
+					this.SendPropertyChanged("OptionId");
+				}
+			}
+		}
+		
+		private decimal _Quantity;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Quantity", DbType="Decimal(18,2) NOT NULL")]
+		public decimal Quantity
+		{
+			get
+			{
+				return this._Quantity;
+			}
+			set
+			{
+				if ((this._Quantity != value))
+				{
+					this.SendPropertyChanging();
+					this._Quantity = value;
+					this.SendPropertyChanged("Quantity");
+				}
+			}
+		}
+		
+		private decimal _Price;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Price", DbType="Money NOT NULL")]
+		public decimal Price
+		{
+			get
+			{
+				return this._Price;
+			}
+			set
+			{
+				if ((this._Price != value))
+				{
+					this.SendPropertyChanging();
+					this._Price = value;
+					this.SendPropertyChanged("Price");
+				}
+			}
+		}
+		
 		public event PropertyChangingEventHandler PropertyChanging;
 		
 		public event PropertyChangedEventHandler PropertyChanged;
@@ -1169,6 +1309,166 @@ namespace ZalneLix.ContentBuilder.LINQ
 					this._txn_id = value;
 					this.SendPropertyChanged("txn_id");
 					this.Ontxn_idChanged();
+				}
+			}
+		}
+		
+		private System.DateTime _OrderDate;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OrderDate", DbType="DateTime NOT NULL")]
+		public System.DateTime OrderDate
+		{
+			get
+			{
+				return this._OrderDate;
+			}
+			set
+			{
+				if ((this._OrderDate != value))
+				{
+					this.SendPropertyChanging();
+					this._OrderDate = value;
+					this.SendPropertyChanged("OrderDate");
+				}
+			}
+		}
+		
+		private System.Nullable<System.DateTime> _PaymentDate;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_PaymentDate", DbType="DateTime")]
+		public System.Nullable<System.DateTime> PaymentDate
+		{
+			get
+			{
+				return this._PaymentDate;
+			}
+			set
+			{
+				if ((this._PaymentDate != value))
+				{
+					this.SendPropertyChanging();
+					this._PaymentDate = value;
+					this.SendPropertyChanged("PaymentDate");
+				}
+			}
+		}
+		
+		private decimal _ShippingMethodPrice;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShippingMethodPrice", DbType="Money NOT NULL")]
+		public decimal ShippingMethodPrice
+		{
+			get
+			{
+				return this._ShippingMethodPrice;
+			}
+			set
+			{
+				if ((this._ShippingMethodPrice != value))
+				{
+					this.SendPropertyChanging();
+					this._ShippingMethodPrice = value;
+					this.SendPropertyChanged("ShippingMethodPrice");
+				}
+			}
+		}
+		
+		private bool _IsConfirmed;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsConfirmed", DbType="Bit NOT NULL")]
+		public bool IsConfirmed
+		{
+			get
+			{
+				return this._IsConfirmed;
+			}
+			set
+			{
+				if ((this._IsConfirmed != value))
+				{
+					this.SendPropertyChanging();
+					this._IsConfirmed = value;
+					this.SendPropertyChanged("IsConfirmed");
+				}
+			}
+		}
+		
+		private bool _Accepted;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Accepted", DbType="Bit NOT NULL")]
+		public bool Accepted
+		{
+			get
+			{
+				return this._Accepted;
+			}
+			set
+			{
+				if ((this._Accepted != value))
+				{
+					this.SendPropertyChanging();
+					this._Accepted = value;
+					this.SendPropertyChanged("Accepted");
+				}
+			}
+		}
+		
+		private System.Nullable<int> _ShippingAddressId;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ShippingAddressId", DbType="Int")]
+		public System.Nullable<int> ShippingAddressId
+		{
+			get
+			{
+				return this._ShippingAddressId;
+			}
+			set
+			{
+				if ((this._ShippingAddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._ShippingAddressId = value;
+					this.SendPropertyChanged("ShippingAddressId");
+				}
+			}
+		}
+		
+		private System.Nullable<int> _BillingAddressId;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_BillingAddressId", DbType="Int")]
+		public System.Nullable<int> BillingAddressId
+		{
+			get
+			{
+				return this._BillingAddressId;
+			}
+			set
+			{
+				if ((this._BillingAddressId != value))
+				{
+					this.SendPropertyChanging();
+					this._BillingAddressId = value;
+					this.SendPropertyChanged("BillingAddressId");
+				}
+			}
+		}
+		
+		private bool _IsExternal;
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsExternal", DbType="Bit NOT NULL")]
+		public bool IsExternal
+		{
+			get
+			{
+				return this._IsExternal;
+			}
+			set
+			{
+				if ((this._IsExternal != value))
+				{
+					this.SendPropertyChanging();
+					this._IsExternal = value;
+					this.SendPropertyChanged("IsExternal");
 				}
 			}
 		}

@@ -26,6 +26,14 @@ namespace ZalneLix.ContentBuilder.Utilities
         #endregion
 
         /// <summary>
+        /// The licence key the store sends with its licence requests (store settings).
+        /// </summary>
+        public static string GetSerialNumber()
+        {
+            return CBSettings.GetSettingValue(ZalneLix.CB.Store.Utilities.StoreConsts._c_CBLicenseFusionLicenseKey);
+        }
+
+        /// <summary>
         /// Returns an empty list when the adaptor setting is off, the assembly file is absent, the
         /// controller or licence type is not found, or GetApplication returns null. Otherwise it
         /// returns the list from Order.
