@@ -1,16 +1,27 @@
 // Stand-in for PayPal's payment notification check (POST cmd=_notify-validate to
-// https://www.paypal.com/cgi-bin/webscr or the sandbox's): the host's web.config routes those
-// addresses here (system.net/webRequestModules), so nothing reaches PayPal. It answers
-// "INVALID": no notification is ever a verified payment.
+// https://www.paypal.com/cgi-bin/webscr or the sandbox's): as a module of the host's web.config
+// (system.web/httpModules) it takes over web requests to those addresses, so nothing reaches
+// PayPal. It answers "INVALID": no notification is ever a verified payment.
 using System;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Web;
 
 namespace PayPalStandIn
 {
-    public class PayPalNotifyValidation : IWebRequestCreate
+    public class PayPalNotifyValidation : IWebRequestCreate, IHttpModule
     {
+        public void Init(HttpApplication application)
+        {
+            WebRequest.RegisterPrefix("https://www.paypal.com/", this);
+            WebRequest.RegisterPrefix("https://www.sandbox.paypal.com/", this);
+        }
+
+        public void Dispose()
+        {
+        }
+
         public WebRequest Create(Uri uri)
         {
             return new Request(uri);

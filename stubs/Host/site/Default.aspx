@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="ZalneLix.Host.DefaultPage" %>
+<%@ Register TagPrefix="dnn" TagName="CART" Src="~/DesktopModules/ZalneLix.CB.CartSkin/CartSkin.ascx" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -6,6 +7,7 @@
 </head>
 <body>
     <form id="Form" runat="server">
+        <dnn:CART ID="dnnCART" runat="server" />
         <asp:PlaceHolder ID="ContentPane" runat="server" />
     </form>
 </body>

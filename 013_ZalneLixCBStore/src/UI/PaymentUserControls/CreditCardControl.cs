@@ -78,6 +78,7 @@ namespace ZalneLix.CB.Store.UI.PaymentUserControls
         {
             PaymentMethodInfo infoPayment = new PaymentMethodInfo();
 
+            infoPayment.IsCreditCardPayment = true;
             infoPayment.CreditCardName = creditCardName.Text;
             infoPayment.CreditCardNumber = creditCardNumber.Text;
 

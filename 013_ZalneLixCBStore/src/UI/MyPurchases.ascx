@@ -1,0 +1,16 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.CB.Store.UI.MyPurchases" %>
+<%@ Register TagPrefix="cart" Namespace="ZalneLix.CB.ComponentArt.Web.UI" Assembly="ZalneLix.CB.ComponentArt.Web.UI" %>
+Status: <asp:DropDownList ID="_ddlOrderStatus" runat="server" />
+<cart:Grid ID="_grdPosts" runat="server">
+    <Levels>
+        <cart:GridLevel>
+            <Columns>
+                <cart:GridColumn DataField="OrderID" HeadingText="Order" />
+                <cart:GridColumn DataField="OrderDate" HeadingText="Date" />
+                <cart:GridColumn DataField="PaymentType" HeadingText="Payment" />
+                <cart:GridColumn DataField="StatusName" HeadingText="Status" />
+                <cart:GridColumn DataField="Total" HeadingText="Total" />
+            </Columns>
+        </cart:GridLevel>
+    </Levels>
+</cart:Grid>

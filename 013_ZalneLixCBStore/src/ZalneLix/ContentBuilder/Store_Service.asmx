@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="ZalneLix.ContentBuilder.Store_Service, ZalneLix.CB.Admin" %>
