@@ -65,6 +65,7 @@ namespace ZalneLix.Host
                 var portalModule = _module as PortalModuleBase;
                 if (portalModule != null)
                     portalModule.ModuleConfiguration = configuration;
+                Add(new PlaceHolder { ID = "MessagePane" });
                 Add(_module);
             }
             catch (Exception ex)

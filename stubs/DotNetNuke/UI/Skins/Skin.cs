@@ -44,10 +44,19 @@ namespace DotNetNuke.UI.Skins
             return new ModuleMessage { Heading = Heading, Text = Message, IconType = objModuleMessageType };
         }
 
-        /// <summary>Shows the message above the control's own content.</summary>
+        /// <summary>
+        /// Shows the message above the module: in the host page's message pane when there is one
+        /// (so the module's own controls keep their places in view state), else above the
+        /// control's own content.
+        /// </summary>
         public static void AddModuleMessage(Control control, string message, ModuleMessage.ModuleMessageType moduleMessageType)
         {
-            if (control != null && !string.IsNullOrEmpty(message))
+            if (control == null || string.IsNullOrEmpty(message))
+                return;
+            Control pane = control.Page == null ? null : control.Page.FindControl("MessagePane");
+            if (pane != null)
+                pane.Controls.Add(GetModuleMessageControl("", message, moduleMessageType));
+            else
                 control.Controls.AddAt(0, GetModuleMessageControl("", message, moduleMessageType));
         }
     }

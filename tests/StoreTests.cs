@@ -1,0 +1,167 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+using ZalneLix.CB.Store.Utilities;
+using ZalneLix.Host;
+
+namespace ZalneLix.Tests
+{
+    /// <summary>The built site served by the start, with one visitor's session (cookies).</summary>
+    public sealed class StoreSite : IDisposable
+    {
+        private readonly SiteHost _host;
+        public readonly CookieContainer Cookies = new CookieContainer();
+        public readonly int StoreMid;
+
+        public StoreSite()
+        {
+            string site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            _host = SiteHost.Start(site, port);
+            StoreMid = int.Parse(Regex.Match(Send("Default.aspx", null).Body, @"<tr><td>(\d+)</td><td>ZalneLix.CB.Store</td>").Groups[1].Value);
+        }
+
+        public class Reply { public int Status; public string Location; public string Body; }
+
+        /// <summary>GET, or POST of the form fields; redirects are not followed.</summary>
+        public Reply Send(string path, string form)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(_host.Url + path);
+            request.CookieContainer = Cookies;
+            request.AllowAutoRedirect = false;
+            if (form != null)
+            {
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                byte[] body = Encoding.UTF8.GetBytes(form);
+                using (Stream stream = request.GetRequestStream())
+                    stream.Write(body, 0, body.Length);
+            }
+            HttpWebResponse response;
+            try { response = (HttpWebResponse)request.GetResponse(); }
+            catch (WebException ex) when (ex.Response != null) { response = (HttpWebResponse)ex.Response; }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream()))
+                return new Reply { Status = (int)response.StatusCode, Location = response.Headers["Location"], Body = reader.ReadToEnd() };
+        }
+
+        /// <summary>Posts the page's form back with its view state and the given fields.</summary>
+        public Reply PostBack(string path, Reply page, params string[] fields)
+        {
+            var form = new StringBuilder("__VIEWSTATE=" + HttpUtility.UrlEncode(Regex.Match(page.Body, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value));
+            for (int i = 0; i + 1 < fields.Length; i += 2)
+                form.Append('&').Append(HttpUtility.UrlEncode(fields[i])).Append('=').Append(HttpUtility.UrlEncode(fields[i + 1]));
+            return Send(path, form.ToString());
+        }
+
+        public void Dispose()
+        {
+            _host.Dispose();
+        }
+    }
+
+    public class StoreTests : IClassFixture<StoreSite>
+    {
+        private readonly StoreSite _site;
+
+        public StoreTests(StoreSite site)
+        {
+            _site = site;
+        }
+
+        private string Control(string key)
+        {
+            return "Default.aspx?tabid=" + _site.StoreMid + "&mid=" + _site.StoreMid + "&ctl=" + key;
+        }
+
+        /// <summary>
+        /// The cart opened for a customer's order: the skin object on every page turns from the
+        /// empty-cart text into a link to the store's cart, and the cart shows its buttons with its
+        /// own message for the order lines it cannot read without the database.
+        /// </summary>
+        [Fact]
+        public void CartOpensForTheCustomerAndTheCartSkinLinksToIt()
+        {
+            Assert.Contains("<div class=\"cbCart\">Your Shopping Cart Is Empty</div>", _site.Send("Default.aspx", null).Body);
+
+            var cart = _site.Send(Control("ShoppingCart") + "&custId=3&orderId=9", null);
+
+            Assert.Equal(200, cart.Status);
+            Assert.Contains("<div class=\"cbCart\"><a href=\"/Default.aspx?tabid=" + _site.StoreMid + "&ctl=ShoppingCart&mid=" + _site.StoreMid + "\">View Cart</a></div>", cart.Body);
+            Assert.Contains("name=\"ShoppingCart$_btnCheckout\"", cart.Body);
+            Assert.Contains("Error: ShoppingCart is currently unavailable.", cart.Body);
+        }
+
+        /// <summary>The payment method chosen in one step is what the next step asks for: a card.</summary>
+        [Fact]
+        public void CheckoutGoesFromThePaymentMethodToItsForm()
+        {
+            var methods = _site.Send(Control("PaymentMethods"), null);
+            var chosen = _site.PostBack(Control("PaymentMethods"), methods,
+                "PaymentMethods$rbPaymentMethods", "CreditCard", "PaymentMethods$btnNextStep", "Next");
+
+            Assert.Equal(302, chosen.Status);
+            Assert.EndsWith("/Default.aspx?tabid=" + _site.StoreMid + "&ctl=PaymentOrder&mid=" + _site.StoreMid, chosen.Location);
+            Assert.Contains("name=\"PaymentOrder$_ctlCreditCardControl$creditCardNumber\"", _site.Send(Control("PaymentOrder"), null).Body);
+        }
+
+        /// <summary>
+        /// A card number failing the check keeps the buyer on the payment step with the
+        /// validator's message; one passing it goes on to store the payment (the database).
+        /// </summary>
+        [Fact]
+        public void CardNumberFailingTheCheckStaysOnThePaymentStep()
+        {
+            var methods = _site.Send(Control("PaymentMethods"), null);
+            _site.PostBack(Control("PaymentMethods"), methods, "PaymentMethods$rbPaymentMethods", "CreditCard", "PaymentMethods$btnNextStep", "Next");
+            var payment = _site.Send(Control("PaymentOrder"), null);
+            Func<string, StoreSite.Reply> pay = number => _site.PostBack(Control("PaymentOrder"), payment,
+                "PaymentOrder$_ctlCreditCardControl$creditCardName", "Ann Buyer",
+                "PaymentOrder$_ctlCreditCardControl$creditCardNumber", number,
+                "PaymentOrder$_ctlCreditCardControl$creditCardCVV2", "123",
+                "PaymentOrder$btnNextStep", "Next");
+
+            var refused = pay("4111111111111112");
+            Assert.Equal(200, refused.Status);
+            Assert.Contains(">Invalid Credit Card Number</span>", refused.Body);
+
+            var passed = pay("4111111111111111");
+            Assert.DoesNotContain("Invalid Credit Card Number", passed.Body);
+            Assert.Contains("SqlException", passed.Body);
+        }
+
+        /// <summary>Tax is on the goods only, rounded to cents; the total adds goods, shipping and tax.</summary>
+        [Fact]
+        public void OrderTotalsTaxTheGoodsAndAddTheShipping()
+        {
+            decimal total, tax;
+            StoreUtils.CalculateOrderTotals(100m, 10m, 20m, out total, out tax);
+            Assert.Equal(20m, tax);
+            Assert.Equal(130m, total);
+
+            StoreUtils.CalculateOrderTotals(33.33m, 0m, 7.5m, out total, out tax);
+            Assert.Equal(2.50m, tax);
+        }
+
+        /// <summary>
+        /// The required-fields store setting holds a flag for each place of the store's field list,
+        /// as its settings control saves them; a short or missing setting leaves the rest optional.
+        /// </summary>
+        [Fact]
+        public void RequiredAddressFieldsFollowTheStoreSetting()
+        {
+            Assert.Equal(new[] { "FirstName", "Address1", "City", "ZipCode", "Country" },
+                StoreUtils.GetRequiredAddressFields("1|0|0|0|0|1|0|1|0|1|1|"));
+            Assert.Equal(new[] { "FirstName" }, StoreUtils.GetRequiredAddressFields("1|0|"));
+            Assert.Empty(StoreUtils.GetRequiredAddressFields(""));
+        }
+    }
+}
