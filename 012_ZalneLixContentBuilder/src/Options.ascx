@@ -11,7 +11,7 @@
 <cart:TreeView ID="tvCategories" runat="server" />
 <asp:UpdatePanel ID="upSearchPanel" runat="server">
     <ContentTemplate>
-        <cb:PagingControl ID="_ctlPaging" runat="server" OnCommand="PagingClick" />
+        <cb:PagingControl ID="_ctlPaging" runat="server" OnPageChanged="PagingClick" />
         <asp:Label ID="_lblItemsNotFound" runat="server" Text="No articles in the checked categories." Visible="false" />
         <asp:GridView ID="_gdvListings" runat="server" AutoGenerateColumns="false">
             <Columns>
@@ -31,7 +31,7 @@
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>
-        <cb:PagingControl ID="_ctlPagingBottom" runat="server" OnCommand="PagingClick" />
+        <cb:PagingControl ID="_ctlPagingBottom" runat="server" OnPageChanged="PagingClick" />
     </ContentTemplate>
 </asp:UpdatePanel>
 <asp:LinkButton ID="cmdUpdate" runat="server" Text="Update" />

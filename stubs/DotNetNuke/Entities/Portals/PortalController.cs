@@ -15,6 +15,7 @@ namespace DotNetNuke.Entities.Portals
         public string PortalName { get; set; }
         public int AdministratorRoleId { get; set; }
         public int AdministratorId { get; set; }
+        public string Email { get; set; }
     }
 
     public class PortalController
@@ -31,13 +32,19 @@ namespace DotNetNuke.Entities.Portals
                 PortalID = portalId,
                 PortalName = settings.PortalName,
                 AdministratorRoleId = admins == null ? -1 : admins.RoleID,
-                AdministratorId = admin == null ? -1 : admin.UserID
+                AdministratorId = admin == null ? -1 : admin.UserID,
+                Email = settings.Email
             };
         }
 
         public ArrayList GetPortals()
         {
             return new ArrayList { GetPortal(new PortalSettings().PortalId) };
+        }
+
+        public static PortalSettings GetCurrentPortalSettings()
+        {
+            return Common.Globals.GetPortalSettings();
         }
     }
 }
