@@ -3,7 +3,6 @@ using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using DotNetNuke;
-using DotNetNuke.Security.Permissions;
 using ZalneLix.CB.ComponentArt.Web.UI;
 using System.Collections;
 

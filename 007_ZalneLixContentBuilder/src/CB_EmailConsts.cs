@@ -12,7 +12,7 @@ namespace ZalneLix.ContentBuilder
         /// Type and assembly name the scheduler uses to create the job; it must match
         /// CB_EmailSchedulerClient's namespace and assembly.
         /// </summary>
-        internal const string C_Scheduler_TypeFulName = "ZalneLix.ContentBuilder.CB_EmailSchedulerClient,ZalneLix.CB.EmailSubscription";
+        internal const string C_Scheduler_TypeFulName = "ZalneLix.ContentBuilder.CB_EmailSchedulerClient,ZalneLix.CB.Admin";
         /// <summary>
         /// Stored per user; the job sends HTML only when the saved value equals
         /// C_UserSettings_EmailFormat_Html exactly, anything else goes out as text.

@@ -66,7 +66,7 @@ namespace ZalneLix.ContentBuilder
                     lbError.Visible = false;
                     // Set before the postback check so the schedule control knows the scheduler
                     // type on every request, not only on the first load.
-                    CB_ScheduleSettings.TypeFullName = "ZalneLix.ContentBuilder.CB_EmailSchedulerClient,ZalneLix.CB.EmailSubscription";
+                    CB_ScheduleSettings.TypeFullName = "ZalneLix.ContentBuilder.CB_EmailSchedulerClient,ZalneLix.CB.Admin";
                     if (Page.IsPostBack == false)
                     {
                         ZalneLix.ContentBuilder.BAL.ZalneLix_CB_GlobalSettingsController ctlGS = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_GlobalSettingsController();

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Entities.Modules;
-using DotNetNuke.UI.Modules;
 using DotNetNuke.UI.UserControls;
 using DotNetNuke.Services.Scheduling;
 using schedulingHelper = DotNetNuke.Services.Scheduling.SchedulingProvider;

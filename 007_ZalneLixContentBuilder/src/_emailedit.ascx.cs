@@ -11,9 +11,7 @@ using DotNetNuke.Entities.Host;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Entities.Portals;
-using DotNetNuke.Instrumentation;
 using DotNetNuke.Services.Localization;
-using ComponentArt.Web.UI;
 using ZalneLix.ContentBuilder.BAL;
 using ListItem = System.Web.UI.WebControls.ListItem;
 

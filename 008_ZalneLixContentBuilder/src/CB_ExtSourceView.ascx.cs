@@ -16,7 +16,6 @@ using DotNetNuke.Services.Localization;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Entities.Modules.Actions;
 using DotNetNuke.Common.Utilities;
-using DotNetNuke.Security.Permissions;
 
 #endregion
 

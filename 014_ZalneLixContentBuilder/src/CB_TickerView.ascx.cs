@@ -11,15 +11,11 @@ using System.Web.UI.HtmlControls;
 
 using DotNetNuke;
 using DotNetNuke.Common;
-using DotNetNuke.Common.Lists;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Entities.Host;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Entities.Modules.Actions;
-using DotNetNuke.UI.Utilities;
-using DotNetNuke.Entities.Tabs;
 using DotNetNuke.Services.Exceptions;
-using DotNetNuke.Services.Syndication;
 using DotNetNuke.UI.Skins;
 using DotNetNuke.UI.Skins.Controls;
 

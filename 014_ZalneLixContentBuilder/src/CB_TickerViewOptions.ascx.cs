@@ -14,12 +14,9 @@ using System.Web.UI.HtmlControls;
 
 using DotNetNuke;
 using DotNetNuke.Common;
-using DotNetNuke.Common.Lists;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Entities.Modules;
 using DotNetNuke.Entities.Modules.Actions;
-using DotNetNuke.UI.Utilities;
-using DotNetNuke.Entities.Tabs;
 using DotNetNuke.Services.Exceptions;
 using DotNetNuke.UI.Skins.Controls;
 

@@ -79,11 +79,15 @@ namespace ZalneLix.Host
         protected override void OnPreRenderComplete(EventArgs e)
         {
             base.OnPreRenderComplete(e);
-            var actionable = _module as IActionable;
-            if (actionable == null)
+            if (_module == null)
                 return;
+            var actions = new System.Collections.ArrayList();
+            if (_module is PortalModuleBase)
+                actions.AddRange(((PortalModuleBase)_module).Actions);
+            if (_module is IActionable)
+                actions.AddRange(((IActionable)_module).ModuleActions);
             var links = new StringBuilder();
-            foreach (ModuleAction action in actionable.ModuleActions)
+            foreach (ModuleAction action in actions)
                 if (action.Visible && Allowed(action.Secure) && !string.IsNullOrEmpty(action.Url))
                     links.Append("<a class=\"action\" href=\"").Append(HttpUtility.HtmlAttributeEncode(action.Url)).Append('"')
                          .Append(action.NewWindow ? " target=\"_blank\"" : "").Append('>')
@@ -123,7 +127,7 @@ namespace ZalneLix.Host
 
         private void ShowModuleList()
         {
-            var html = new StringBuilder("<h2>Modules</h2>\n<table class=\"modules\"><tr><th>mid</th><th>module definition</th><th>control key</th><th>title</th><th>type</th><th>view</th></tr>\n");
+            var html = new StringBuilder("<p><a href=\"Scheduler.aspx\">Scheduler</a></p><h2>Modules</h2>\n<table class=\"modules\"><tr><th>mid</th><th>module definition</th><th>control key</th><th>title</th><th>type</th><th>view</th></tr>\n");
             foreach (ModuleDefinition definition in SiteModules.Definitions)
                 foreach (ManifestControl control in definition.Controls)
                 {

@@ -92,6 +92,11 @@ namespace DotNetNuke.Entities.Users
             return Users.FirstOrDefault(u => u.UserID == userId);
         }
 
+        public UserInfo GetUser(int portalId, int userId)
+        {
+            return GetUserById(portalId, userId);
+        }
+
         public static UserInfo GetUserByName(int portalId, string username)
         {
             return Users.FirstOrDefault(u => string.Equals(u.Username, username, StringComparison.OrdinalIgnoreCase));

@@ -16,6 +16,11 @@ namespace DotNetNuke.Services.Mail
 
     public class Mail
     {
+        public static string SendMail(string MailFrom, string MailTo, string Cc, string Bcc, MailPriority Priority, string Subject, MailFormat BodyFormat, System.Text.Encoding BodyEncoding, string Body, string Attachment, string SMTPServer, string SMTPAuthentication, string SMTPUsername, string SMTPPassword)
+        {
+            return SendMail(MailFrom, MailTo, Bcc, Subject, Body, Attachment, BodyFormat.ToString(), SMTPServer, SMTPAuthentication, SMTPUsername, SMTPPassword);
+        }
+
         /// <summary>Returns an empty string when the message is written, else the error.</summary>
         public static string SendMail(string MailFrom, string MailTo, string Bcc, string Subject, string Body, string Attachment, string BodyType, string SMTPServer, string SMTPAuthentication, string SMTPUsername, string SMTPPassword)
         {

@@ -15,6 +15,9 @@ namespace DotNetNuke.UI.UserControls
             set { txtDesktopHTML.Text = value; }
         }
 
+        /// <summary>Set by callers before reading Text; Text is always the HTML as typed.</summary>
+        public bool HtmlEncode { get; set; }
+
         public Unit Width
         {
             get { return txtDesktopHTML.Width; }
