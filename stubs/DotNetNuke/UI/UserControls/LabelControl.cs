@@ -27,6 +27,9 @@ namespace DotNetNuke.UI.UserControls
 
         public string ResourceKey { get; set; }
 
+        /// <summary>The ID of the field the label names.</summary>
+        public string ControlName { get; set; }
+
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
