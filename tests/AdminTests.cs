@@ -16,16 +16,12 @@ namespace ZalneLix.Tests
     {
         public class Site : IDisposable
         {
-            public readonly string Dir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
+            public readonly string Dir = BuiltSite.Folder;
             public readonly SiteHost Host;
 
             public Site()
             {
-                var free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                int port = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
-                Host = SiteHost.Start(Dir, port);
+                Host = BuiltSite.Start();
             }
 
             public void Dispose()

@@ -28,7 +28,7 @@ namespace ZalneLix.Tests
     /// </summary>
     public class ArticleEditTests
     {
-        private static readonly string Site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
+        private static readonly string Site = BuiltSite.Folder;
 
         /// <summary>Runs inside the test application, with the built site's views copied into it.</summary>
         private static void InSite(CrossAppDomainDelegate test)
@@ -181,11 +181,7 @@ namespace ZalneLix.Tests
         [Fact]
         public void HostServesTheRolesWebServiceToScript()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            using (SiteHost host = SiteHost.Start(Site, port))
+            using (SiteHost host = BuiltSite.Start())
             using (var client = new WebClient())
             {
                 client.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";

@@ -20,17 +20,13 @@ namespace ZalneLix.Tests
     /// <summary>The built site served by the start, with the mid of the article list module.</summary>
     public sealed class ListViewSite : IDisposable
     {
-        public readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
+        public readonly string Folder = BuiltSite.Folder;
         public readonly SiteHost Host;
         public readonly string Mid;
 
         public ListViewSite()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            Host = SiteHost.Start(Folder, port);
+            Host = BuiltSite.Start();
             Mid = Regex.Match(Get("Default.aspx"), @"<tr><td>(\d+)</td><td>ZalneLix.CB.ListView</td>").Groups[1].Value;
         }
 

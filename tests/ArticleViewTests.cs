@@ -22,16 +22,12 @@ namespace ZalneLix.Tests
     /// <summary>The built site, served once for the tests of the article view's controls (module 3, the full view).</summary>
     public sealed class FullViewSite : IDisposable
     {
-        public readonly string Dir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
+        public readonly string Dir = BuiltSite.Folder;
         public readonly SiteHost Host;
 
         public FullViewSite()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            Host = SiteHost.Start(Dir, port);
+            Host = BuiltSite.Start();
         }
 
         public void Dispose()

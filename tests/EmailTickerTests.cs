@@ -27,12 +27,7 @@ namespace ZalneLix.Tests
 
             public Site()
             {
-                string site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
-                var free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                int port = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
-                Host = SiteHost.Start(site, port);
+                Host = BuiltSite.Start();
             }
 
             public void Dispose()

@@ -20,13 +20,8 @@ namespace ZalneLix.Tests
         [Fact]
         public void DefaultPageRendersAndPostsTheLicenseForm()
         {
-            string site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
 
-            using (SiteHost host = SiteHost.Start(site, port))
+            using (SiteHost host = BuiltSite.Start())
             using (var client = new WebClient())
             {
                 string url = host.Url + "Default.aspx?mid=1&ctl=License";
@@ -35,7 +30,7 @@ namespace ZalneLix.Tests
                 Assert.Contains("<form method=\"post\" action=\"Default.aspx?mid=1&amp;ctl=License\"", page);
                 Assert.Contains("name=\"License$_txtLicenseKey\"", page);
                 Assert.Contains("name=\"License$_btnCheck\"", page);
-                Assert.Contains("Evaluation has expired for domain: 127.0.0.1:" + port, page);
+                Assert.Contains("Evaluation has expired for domain: 127.0.0.1:" + new Uri(host.Url).Port, page);
 
                 var form = new NameValueCollection
                 {

@@ -20,12 +20,7 @@ namespace ZalneLix.Tests
 
         public StoreSite()
         {
-            string site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "site"));
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            _host = SiteHost.Start(site, port);
+            _host = BuiltSite.Start();
             StoreMid = int.Parse(Regex.Match(Send("Default.aspx", null).Body, @"<tr><td>(\d+)</td><td>ZalneLix.CB.Store</td>").Groups[1].Value);
         }
 
