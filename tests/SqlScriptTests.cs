@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 using Xunit;
+using ZalneLix.ContentBuilder;
 
 namespace ZalneLix.Tests
 {
@@ -75,6 +76,34 @@ namespace ZalneLix.Tests
             }
             Assert.True(mapped >= 18, "LINQ tables found: " + mapped);
             Assert.Empty(missing);
+        }
+
+        [Fact]
+        public void SeededColumnCatalogueHoldsExactlyTheNamesTheArticleFormMaps()
+        {
+            var mapped = Regex.Matches(File.ReadAllText(Path.Combine(Root, "002_ZalneLixContentBuilder", "src", "ArticleContentEdit.aspx.cs")), @"cName == ""([^""]+)""")
+                .Cast<Match>().Select(m => m.Groups[1].Value);
+            Assert.Equal(mapped.OrderBy(n => n, StringComparer.Ordinal), SeedRows("ZalneLix_CB_TemplateColumns").Select(r => r[0]).OrderBy(n => n, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void SeededTemplateReadsIntoNamedTabsHoldingEveryCatalogueColumnWithItsType()
+        {
+            var template = new ArticleTemplateXML(SeedRows("ZalneLix_CB_Templates").Single()[2]);
+            var tabs = template.Tabs.Cast<ArticleTemplateXMLTab>().ToList();
+            Assert.All(tabs, t => Assert.NotEqual("", t.Name));
+            Assert.Equal(Consts.C_APPROVE_TAB_CONTENT_GUID, tabs.Last().Guid);
+            var placed = tabs.SelectMany(t => t.Columns.Cast<ArticleTemplateXMLColumn>()).Select(c => c.Name + ":" + c.Type);
+            Assert.Equal(SeedRows("ZalneLix_CB_TemplateColumns").Select(r => r[0] + ":" + r[1]).OrderBy(n => n), placed.OrderBy(n => n));
+        }
+
+        /// <summary>The string values of each row that the install script's INSERT ... VALUES puts into a table.</summary>
+        private static List<string[]> SeedRows(string table)
+        {
+            return Parse("01.00.00.SqlDataProvider").OfType<InsertStatement>()
+                .Where(i => NoCase.Equals(((NamedTableReference)i.InsertSpecification.Target).SchemaObject.BaseIdentifier.Value, table))
+                .SelectMany(i => ((ValuesInsertSource)i.InsertSpecification.InsertSource).RowValues)
+                .Select(r => r.ColumnValues.Select(v => ((StringLiteral)v).Value).ToArray()).ToList();
         }
 
         private class Call { public string Name; public int Count; public List<string> Named; }
