@@ -133,6 +133,22 @@ namespace ZalneLix.Tests
             Assert.Contains("SqlException", passed.Body);
         }
 
+        /// <summary>
+        /// The catalogue settings' category tree loads from its web service: the settings method of the
+        /// roles service runs and fails at its category query, which the tree shows.
+        /// </summary>
+        [Fact]
+        public void CategoryTreeOfTheSettingsRunsItsWebMethod()
+        {
+            var settings = _site.Send(Control("ModuleOptions"), null);
+
+            string tree = Regex.Match(settings.Body, "<div id=\"StoreProductSetting__tvNew\">.*?</div>", RegexOptions.Singleline).Value;
+            Assert.Contains("<pre class=\"WebServiceError\">", tree);
+            Assert.Contains("SqlException", tree);
+            Assert.Contains("at ZalneLix.ContentBuilder.CB_RolesService.recursiveFillTree", tree);
+            Assert.Contains("at ZalneLix.ContentBuilder.CB_RolesService.BuildCategoriesTreeSettings", tree);
+        }
+
         /// <summary>Tax is on the goods only, rounded to cents; the total adds goods, shipping and tax.</summary>
         [Fact]
         public void OrderTotalsTaxTheGoodsAndAddTheShipping()

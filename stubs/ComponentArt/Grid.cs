@@ -4,14 +4,17 @@
 // first level's visible columns (cells from server templates where a column names one), heading
 // links that sort, page links and, with AutoPostBackOnSelect, rows that select. These post back
 // and raise SortCommand, PageIndexChanged, SelectCommand and then NeedDataSource/NeedRebind;
-// commands from template controls raise ItemCommand. Client templates and web service loading
-// are kept as set but not run: no client script library is rebuilt.
+// commands from template controls raise ItemCommand. Client templates are kept as set but not
+// run: no client script library is rebuilt. With RunningMode WebService the grid gets its rows as it
+// renders from the WebServiceSelectMethod of its WebService (WebServiceCall): one page, asked for by
+// WebServiceCustomParameter, page, page size and sort, its rows read as the JSON the client received.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
+using System.Web.Script.Serialization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -47,6 +50,8 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 		// The template cells made at binding: row, column index and template ID, and their containers.
 		private List<object[]> _cells = new List<object[]>();
 		private readonly Dictionary<string, Control> _cellContainers = new Dictionary<string, Control>();
+		private int? _serviceRecordCount;
+		private Exception _serviceError;
 
 		public event NeedDataSourceEventHandler NeedDataSource;
 
@@ -75,6 +80,14 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 		public string TreeLineImagesFolderUrl { get; set; }
 
 		public string GroupingNotificationText { get; set; }
+
+		public GridRunningMode RunningMode { get; set; }
+
+		/// <summary>Full class name of the web service (registered with the ScriptManager) the rows come from.</summary>
+		public string WebService { get; set; }
+
+		/// <summary>The web method that answers a GridWebServiceSelectRequest with one page of rows.</summary>
+		public string WebServiceSelectMethod { get; set; }
 
 		public string WebServiceCustomParameter { get; set; }
 
@@ -145,9 +158,9 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 
 			List<object[]> rows = ReadRows(DataSource, out _fields);
 			SortRows(ref rows);
-			RecordCount = rows.Count;
+			RecordCount = _serviceRecordCount ?? rows.Count;
 			IEnumerable<object[]> page = rows;
-			if (PageSize > 0)
+			if (PageSize > 0 && _serviceRecordCount == null)
 			{
 				int pageCount = Math.Max(1, (rows.Count + PageSize - 1) / PageSize);
 				if (CurrentPageIndex >= pageCount || CurrentPageIndex < 0)
@@ -246,6 +259,45 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 		}
 
 		#endregion
+
+		/// <summary>In WebService mode, binds the page of rows the web method returns; a failed call shows in the grid.</summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (RunningMode != GridRunningMode.WebService)
+				return;
+			string[] sort = Sort.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			GridWebServiceSelectRequest request = new GridWebServiceSelectRequest
+			{
+				CustomParameter = WebServiceCustomParameter ?? string.Empty,
+				CurrentPageIndex = CurrentPageIndex,
+				PageSize = PageSize,
+				SortField = sort.Length > 0 ? sort[0] : string.Empty,
+				SortOrder = sort.Length > 0 ? (sort.Length > 1 ? sort[1].ToUpperInvariant() : "ASC") : string.Empty,
+			};
+			GridWebServiceSelectResponse response;
+			try
+			{
+				response = (GridWebServiceSelectResponse)WebServiceCall.Invoke(this, WebService, WebServiceSelectMethod, request);
+			}
+			catch (Exception ex)
+			{
+				_serviceError = ex;
+				return;
+			}
+			JavaScriptSerializer json = new JavaScriptSerializer();
+			DataTable rows = new DataTable();
+			foreach (Dictionary<string, object> item in (object[])json.DeserializeObject(json.Serialize(response.Items ?? new object[0])))
+			{
+				foreach (string field in item.Keys)
+					if (!rows.Columns.Contains(field))
+						rows.Columns.Add(field, typeof(object));
+				rows.Rows.Add(rows.Columns.Cast<DataColumn>().Select(c => item.ContainsKey(c.ColumnName) ? item[c.ColumnName] : null).ToArray());
+			}
+			_serviceRecordCount = response.RecordCount;
+			DataSource = rows;
+			DataBind();
+		}
 
 		#region State and postback
 
@@ -438,6 +490,8 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 				writer.RenderEndTag();
 			}
 			writer.RenderEndTag();
+			if (_serviceError != null)
+				WebServiceCall.RenderError(writer, _serviceError);
 		}
 
 		#endregion

@@ -3,7 +3,10 @@
 // renders them as nested lists (<details> for nodes with children, check boxes as inputs), reads
 // the posted check boxes and selection back, and raises NodeCheckChanged and NodeSelected. The
 // ClientSideOn* names are called from the rendered onclick with a plain {ID, Value, Checked}
-// object; no client script library is rebuilt.
+// object; no client script library is rebuilt. A tree naming a WebService and WebServiceMethod
+// loads its nodes from that web method as it renders (WebServiceCall): the root level, then each
+// node set to UseWebService, with the request made from WebServiceCustomParameter; a check changed
+// on postback goes to the service's method named by ClientSideOnNodeCheckChanged, with the node's value.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -28,6 +31,7 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 		private readonly NavigationCustomTemplateCollection _serverTemplates = new NavigationCustomTemplateCollection();
 		private readonly List<TreeViewNode> _changedNodes = new List<TreeViewNode>();
 		private TreeViewNode _selectedNode;
+		private Exception _serviceError;
 
 		public TreeView()
 		{
@@ -48,8 +52,15 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 		/// <summary>Name of a page script function called with the node when its text is clicked.</summary>
 		public string ClientSideOnNodeSelect { get; set; }
 
-		/// <summary>Name of a page script function called with the node when its check box is clicked.</summary>
+		/// <summary>Name of a page script function called with the node when its check box is clicked;
+		/// with a WebService, the name of that service's method the node's value goes to.</summary>
 		public string ClientSideOnNodeCheckChanged { get; set; }
+
+		/// <summary>Full class name of the web service (registered with the ScriptManager) the nodes come from.</summary>
+		public string WebService { get; set; }
+
+		/// <summary>The web method that answers a TreeViewWebServiceRequest with the nodes under its Node.</summary>
+		public string WebServiceMethod { get; set; }
 
 		public string WebServiceCustomParameter { get; set; }
 
@@ -137,8 +148,12 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 		void IPostBackDataHandler.RaisePostDataChangedEvent()
 		{
 			foreach (TreeViewNode node in _changedNodes)
+			{
+				if (!string.IsNullOrEmpty(WebService) && !string.IsNullOrEmpty(ClientSideOnNodeCheckChanged))
+					WebServiceCall.Invoke(this, WebService, ClientSideOnNodeCheckChanged, node.Value);
 				if (NodeCheckChanged != null)
 					NodeCheckChanged(this, new TreeViewNodeEventArgs(node));
+			}
 			_changedNodes.Clear();
 		}
 
@@ -153,6 +168,42 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 					if (NodeSelected != null)
 						NodeSelected(this, new TreeViewNodeEventArgs(node));
 				}
+			}
+		}
+
+		#endregion
+
+		#region Web service
+
+		/// <summary>An empty tree with a web service loads its nodes before its state is saved.</summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (!string.IsNullOrEmpty(WebService) && _nodes.Count == 0)
+				LoadNodes(null);
+		}
+
+		/// <summary>Adds the nodes the web method returns under parent (null: the root level), and loads
+		/// the children of each returned node set to UseWebService, as expanding it did. A failed call
+		/// stops the loading and shows in the tree.</summary>
+		private void LoadNodes(TreeViewNode parent)
+		{
+			TreeViewWebServiceResponse response;
+			try
+			{
+				response = (TreeViewWebServiceResponse)WebServiceCall.Invoke(this, WebService, WebServiceMethod,
+					new TreeViewWebServiceRequest { CustomParameter = WebServiceCustomParameter ?? string.Empty, Node = parent });
+			}
+			catch (Exception ex)
+			{
+				_serviceError = ex;
+				return;
+			}
+			foreach (TreeViewNode node in response.Nodes.ToList())
+			{
+				(parent != null ? parent.Nodes : _nodes).Add(node);
+				if (node.UseWebService && node.Nodes.Count == 0 && _serviceError == null)
+					LoadNodes(node);
 			}
 		}
 
@@ -216,6 +267,8 @@ namespace ZalneLix.CB.ComponentArt.Web.UI
 			writer.RenderBeginTag(HtmlTextWriterTag.Input);
 			writer.RenderEndTag();
 			RenderNodes(_nodes, writer);
+			if (_serviceError != null)
+				WebServiceCall.RenderError(writer, _serviceError);
 		}
 
 		/// <summary>Nodes with children render as &lt;details&gt;, open when expanded or above the selected node.</summary>
