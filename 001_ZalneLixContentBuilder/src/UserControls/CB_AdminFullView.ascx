@@ -25,7 +25,7 @@
                 </Levels>
                 <ServerTemplates>
                     <cart:GridServerTemplate ID="toggle">
-                        <Template><a href="#" onclick="FullViewToggleModule('<%# Container.DataItem["ModuleID"] %>'); return false;">Remove</a></Template>
+                        <Template><a href="#" onclick="FullViewToggleModule('<%# Container.DataItem["ModuleID"] %>'); return false;"><%# Convert.ToBoolean(Container.DataItem["IsLinked"]) ? "Remove" : "Add" %></a></Template>
                     </cart:GridServerTemplate>
                 </ServerTemplates>
             </cart:Grid>

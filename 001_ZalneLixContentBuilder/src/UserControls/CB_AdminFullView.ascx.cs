@@ -209,7 +209,7 @@ namespace ZalneLix.ContentBuilder.UserControls {
         /// </summary>
         private System.Data.DataSet BuildGridData() {
             DataProvider dataProvider = DataProvider.Instance();
-            // The grid lists modules linked to the selected classification.
+            // The grid lists the full-view modules, each marked linked or not to the selected classification.
             var dr = ((System.Data.SqlClient.SqlDataReader)dataProvider.ZalneLix_CB_Admin_FullView_GetByClassifications(ClassificationID));
             System.Data.DataSet ds = DotNetNuke.Common.Globals.ConvertDataReaderToDataSet(dr);
 
