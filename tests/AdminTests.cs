@@ -140,5 +140,55 @@ namespace ZalneLix.Tests
             Assert.Contains("name=\"EditGSArticleSettings$txtImageMaxWidth\"", page);
             Assert.Contains("<option selected=\"selected\" value=\"Medium\">Medium", page);
         }
+
+        /// <summary>
+        /// The article settings' button adds the video upload handler to web.config: a video posted to Upload.axd
+        /// then reaches it and stops at its video record (no database), no file saved; the button takes it out again.
+        /// Saving web.config restarts the site, so posts go on until the new one answers.
+        /// </summary>
+        [Fact]
+        public void UploadHandlerSwitchedOnFromArticleSettingsTakesAPostedVideo()
+        {
+            const string settings = "mid=1&ctl=EditGSArticleSettings", button = "EditGSArticleSettings$_btnDisableEnable";
+            string video = Path.Combine(Path.GetTempPath(), "clip.mp4"), upload = _site.Host.Url + "Upload.axd?userid=3&portalid=0&ArticleID=7";
+            File.WriteAllBytes(video, new byte[2048]);
+            Assert.Contains("name=\"" + button + "\" value=\"Enable\"", Get(settings));
+
+            Assert.Equal(HttpStatusCode.OK, Post(settings, Get(settings), button, new NameValueCollection()));
+            try
+            {
+                Assert.Contains("name=\"" + button + "\" value=\"Disable\"", Get(settings));
+                string answer = PostUntil(upload, video, a => !a.StartsWith("404"));
+                Assert.StartsWith("500 File could not be uploaded.", answer);
+                Assert.False(Directory.Exists(Path.Combine(_site.Dir, "Portals", "0", "CBVideo")));
+            }
+            finally
+            {
+                Post(settings, Get(settings), button, new NameValueCollection());
+            }
+            Assert.Contains("name=\"" + button + "\" value=\"Enable\"", Get(settings));
+            Assert.StartsWith("404", PostUntil(upload, video, a => a.StartsWith("404")));
+        }
+
+        /// <summary>Posts the file until the status and body answered meet the condition (20 s at most); gives the last answer.</summary>
+        private static string PostUntil(string url, string file, Predicate<string> done)
+        {
+            string answer = null;
+            for (int i = 0; i < 40 && (answer == null || !done(answer)); i++)
+            {
+                System.Threading.Thread.Sleep(i == 0 ? 0 : 500);
+                try
+                {
+                    using (var client = new WebClient())
+                        answer = "200 " + Encoding.UTF8.GetString(client.UploadFile(url, file));
+                }
+                catch (WebException ex) when (ex.Response != null)
+                {
+                    using (var reader = new StreamReader(ex.Response.GetResponseStream()))
+                        answer = (int)((HttpWebResponse)ex.Response).StatusCode + " " + reader.ReadToEnd();
+                }
+            }
+            return answer;
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace ZalneLix.ContentBuilder.Tools
         /// This type string must match the XPath literals in WebConfigController exactly, because
         /// they are written out there rather than read from here.
         /// </summary>
-        public const string _c_VideoBased_Upload_type = "ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Video";
+        public const string _c_VideoBased_Upload_type = "ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Admin";
         public const string _c_VideoBased_Upload_Name = "ZalneLix.CB.Video.UploadHandler";
 
         public static string _const_ModuleFolderName = "ZalneLix.CB.Video";

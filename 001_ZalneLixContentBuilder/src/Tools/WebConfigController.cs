@@ -42,7 +42,7 @@ namespace ZalneLix.ContentBuilder.Tools
                     setAttribute("path", "Upload.axd", _oNodeRemove, _config);
                     setAttribute("verb", "POST,GET", _oNodeRemove, _config);
                 }
-                XmlNode _oNodeAdd = _oNode1.SelectSingleNode("add[@type='ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Video']");
+                XmlNode _oNodeAdd = _oNode1.SelectSingleNode("add[@type='ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Admin']");
                 if (_oNodeAdd != null)
                 {
                     _oNode1.RemoveChild(_oNodeAdd);
@@ -51,7 +51,7 @@ namespace ZalneLix.ContentBuilder.Tools
                 {
                     _oNodeAdd = _config.CreateElement("add");
                     _oNode1.AppendChild(_oNodeAdd);
-                    setAttribute("type", "ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Video", _oNodeAdd, _config);
+                    setAttribute("type", "ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Admin", _oNodeAdd, _config);
                     setAttribute("verb", "POST,GET", _oNodeAdd, _config);
                     setAttribute("path", "Upload.axd", _oNodeAdd, _config);
                     setAttribute("validate", "true", _oNodeAdd, _config);
@@ -83,7 +83,7 @@ namespace ZalneLix.ContentBuilder.Tools
                     _oNodeAdd = _config.CreateElement("add");
                     _oNode2.AppendChild(_oNodeAdd);
                     setAttribute("name", "ZalneLix.CB.Video.UploadHandler", _oNodeAdd, _config);
-                    setAttribute("type", "ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Video", _oNodeAdd, _config);
+                    setAttribute("type", "ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Admin", _oNodeAdd, _config);
                     setAttribute("verb", "POST,GET", _oNodeAdd, _config);
                     setAttribute("path", "Upload.axd", _oNodeAdd, _config);
                 }
@@ -138,7 +138,7 @@ namespace ZalneLix.ContentBuilder.Tools
                 {
                     // Only the system.web add entry is checked, so the system.webServer section
                     // can disagree with the result.
-                    XmlNode _oNodeAdd = _oNode1.SelectSingleNode("add[@type='ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Video']");
+                    XmlNode _oNodeAdd = _oNode1.SelectSingleNode("add[@type='ZalneLix.CB.Video.Tools.Upload, ZalneLix.CB.Admin']");
                     if (_oNodeAdd != null)
                     {
                         _bFoundHandlerForward = true;

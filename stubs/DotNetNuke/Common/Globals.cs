@@ -23,6 +23,12 @@ namespace DotNetNuke.Common
             }
         }
 
+        /// <summary>The site's path on the server: empty at the root, else "/name".</summary>
+        public static string ApplicationPath
+        {
+            get { return (HttpRuntime.AppDomainAppVirtualPath ?? "/").TrimEnd('/'); }
+        }
+
         /// <summary>The request's portal settings, kept in the request's items as the host does.</summary>
         public static PortalSettings GetPortalSettings()
         {

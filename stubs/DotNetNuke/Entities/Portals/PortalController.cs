@@ -16,6 +16,8 @@ namespace DotNetNuke.Entities.Portals
         public int AdministratorRoleId { get; set; }
         public int AdministratorId { get; set; }
         public string Email { get; set; }
+        /// <summary>The portal's home folder under the site, as "Portals/{id}".</summary>
+        public string HomeDirectory { get; set; }
     }
 
     public class PortalController
@@ -33,7 +35,8 @@ namespace DotNetNuke.Entities.Portals
                 PortalName = settings.PortalName,
                 AdministratorRoleId = admins == null ? -1 : admins.RoleID,
                 AdministratorId = admin == null ? -1 : admin.UserID,
-                Email = settings.Email
+                Email = settings.Email,
+                HomeDirectory = "Portals/" + portalId
             };
         }
 
