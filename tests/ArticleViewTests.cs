@@ -249,6 +249,21 @@ namespace ZalneLix.Tests
             });
         }
 
+        /// <summary>The article view's title shows an ordinary article's own image (saved from the site root with
+        /// backslashes) beside the store's image; a store item's own image is left to the store's view.</summary>
+        [Fact]
+        public void ArticleViewShowsTheArticlesOwnImage()
+        {
+            var title = new ZalneLix.ContentBuilder.SCSTools.SCSToolXML();
+            title.LoadXSL(Path.Combine(_site.Dir, "DesktopModules", "ZalneLix.CB.FullView", "XmlXsl", "CB_ArticleView.xsl"));
+
+            title.LoadXML("<ROOT><row ArticleID=\"7\" Title=\"Seven\" IsStoreItem=\"0\" Image=\"\\Portals\\0\\ZalneLix_CB\\StoreProducts\\product_7.png\" /></ROOT>");
+            Assert.Contains("<img src=\"/Portals/0/ZalneLix_CB/StoreProducts/product_7.png\"", title.Transformation());
+
+            title.LoadXML("<ROOT><row ArticleID=\"8\" Title=\"Eight\" IsStoreItem=\"1\" Image=\"\\Portals\\0\\x.png\" ImageUrl=\"\" /></ROOT>");
+            Assert.DoesNotContain("<img", title.Transformation());
+        }
+
         /// <summary>[Page Break] and [PageBreak] split the single view's body into pages with a pager; empty
         /// pieces get no page but count in the "of N"; a body without breaks stays one page.</summary>
         [Fact]

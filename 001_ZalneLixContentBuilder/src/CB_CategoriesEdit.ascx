@@ -1,16 +1,13 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.ContentBuilder.CB_CategoriesEdit" %>
 <%@ Register TagPrefix="cart" Namespace="ZalneLix.CB.ComponentArt.Web.UI" Assembly="ZalneLix.CB.ComponentArt.Web.UI" %>
 <script type="text/javascript">
-    function CategoriesNodeSelect(node) { <%= TreViewCategoriesCallback.ClientObjectId %>.callback('NODE_SELECT' + node.ID); }
-    function TreeViewAddRoot() {
-        var name = document.getElementById('<%= txtNewNode.ClientID %>').value;
-        if (name != '') <%= TreViewCategoriesCallback.ClientObjectId %>.callback('ADD_ROOT' + name);
-    }
+    // Add Root posts back: btnAddRoot_Click adds the root and redraws the tree, so nothing is added from here.
+    function TreeViewAddRoot() { }
 </script>
 <asp:Panel ID="pnlView" runat="server">
     <cart:CallBack ID="TreViewCategoriesCallback" runat="server">
         <asp:PlaceHolder ID="PlaceHolder1" runat="server">
-            <cart:TreeView ID="tvCategories" runat="server" ClientSideOnNodeSelect="CategoriesNodeSelect" />
+            <cart:TreeView ID="tvCategories" runat="server" />
         </asp:PlaceHolder>
     </cart:CallBack>
     <asp:Button ID="btnBigger" runat="server" Text="+" />

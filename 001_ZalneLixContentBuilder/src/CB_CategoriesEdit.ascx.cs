@@ -103,11 +103,13 @@ namespace ZalneLix.ContentBuilder
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.btnAddRoot.Click += new System.EventHandler(this.btnAddRoot_Click);
 			this.btnAddSelected.Click += new System.EventHandler(this.btnAddSelected_Click);
 			this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
 			this.btnBigger.Click += new System.EventHandler(this.btnBigger_Click);
 			this.btnSmaller.Click += new System.EventHandler(this.btnSmaller_Click);
 			TreViewCategoriesCallback.Callback += new CallBack.CallbackEventHandler(this.TreViewCategoriesCallback_Callback);
+			this.tvCategories.NodeSelected += new ZalneLix.CB.ComponentArt.Web.UI.TreeView.NodeSelectedEventHandler(this.tvCategories_NodeSelected);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -124,6 +126,7 @@ namespace ZalneLix.ContentBuilder
                 dp.ClassificationsAdd(0, txtNewNode.Text, "", "");
                 txtNewNode.Text = "";
             }
+            buildCATreeView(tvCategories, false);
 		}
 
 		private void btnAddSelected_Click(object sender, EventArgs e)

@@ -6,7 +6,7 @@
             <cart:TreeView ID="tvCategories" runat="server" ClientSideOnNodeSelect="ArticleBrowserCategorySelect" />
             <asp:Image ID="imgAddNewContent" runat="server" Visible="false" />
             <asp:LinkButton ID="btnAddNewContent" runat="server" Text="Add new article" Visible="false" />
-            <cart:Grid ID="grdArticleList" runat="server">
+            <cart:Grid ID="grdArticleList" runat="server" AutoPostBackOnSelect="true">
                 <Levels>
                     <cart:GridLevel>
                         <Columns>

@@ -54,6 +54,7 @@ namespace ZalneLix.ContentBuilder
             this.grdArticleList.NeedDataSource += new ComponentArt.Web.UI.Grid.NeedDataSourceEventHandler(this.grdArticleList_NeedDataSource);
             this.grdArticleList.PageIndexChanged += new ComponentArt.Web.UI.Grid.PageIndexChangedEventHandler(this.grdArticleList_PageIndexChanged);
             this.grdArticleList.SortCommand += new ComponentArt.Web.UI.Grid.SortCommandEventHandler(this.grdArticleList_SortCommand);
+            this.grdArticleList.SelectCommand += new ComponentArt.Web.UI.Grid.GridItemEventHandler(this.grdArticleList_SelectCommand);
             this.Load += new System.EventHandler(this.Page_Load);
             this.btnAddNewContent.Click += new System.EventHandler(this.btnAddNewContent_Click);
             this.grdArticleList.ItemCommand += new ComponentArt.Web.UI.Grid.ItemCommandEventHandler(this.grdArticleList_ItemCommand);

@@ -29,7 +29,7 @@
         <td><dnn:Label ID="plQuery" runat="server" Text="Query" ControlName="txtQuery" /></td>
         <td>
             <asp:TextBox ID="txtQuery" runat="server" TextMode="MultiLine" Rows="6" Columns="80" />
-            <asp:RequiredFieldValidator ID="reqvalQuery" runat="server" ControlToValidate="txtQuery" ErrorMessage="Enter a query" Display="Dynamic" />
+            <asp:RequiredFieldValidator ID="reqvalQuery" runat="server" ValidationGroup="ExtSource" ControlToValidate="txtQuery" ErrorMessage="Enter a query" Display="Dynamic" />
         </td>
     </tr>
     <tr>
@@ -39,7 +39,7 @@
 </table>
 <asp:GridView ID="GridView1" runat="server" Visible="false" />
 <p>
-    <asp:LinkButton ID="cmdUpdate" runat="server" Text="Update" />
+    <asp:LinkButton ID="cmdUpdate" runat="server" ValidationGroup="ExtSource" Text="Update" />
     <asp:LinkButton ID="cmdCancel" runat="server" Text="Cancel" CausesValidation="false" />
     <asp:LinkButton ID="cmdPreview" runat="server" Text="Preview" CausesValidation="false" />
 </p>

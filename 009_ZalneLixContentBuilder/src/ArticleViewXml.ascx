@@ -6,6 +6,7 @@
 <%@ Register TagPrefix="cb" TagName="ProductOptions" Src="UserControls/CB_ProductOptions.ascx" %>
 <%@ Register TagPrefix="cb" TagName="RelatedArticles" Src="UserControls/CB_RelatedArticles.ascx" %>
 <%@ Register TagPrefix="cb" TagName="PhotoAlbum" Src="UserControls/PhotoAlbum.ascx" %>
+<%@ Register TagPrefix="cb" TagName="AuthorInfoView" Src="UserControls/CB_AuthorInfoView.ascx" %>
 <asp:Literal ID="litLicInfo" runat="server" />
 <asp:Panel ID="pnlAll" runat="server">
     <asp:LinkButton ID="_lnkEditArt" runat="server" Text="Edit article" />
@@ -15,7 +16,11 @@
     <asp:PlaceHolder ID="plhMultipageContent" runat="server" />
     <asp:Literal ID="_litPlayer" runat="server" />
     <table><tr id="_trPhotos" runat="server"><td><cb:PhotoAlbum ID="_ctlPhotoAlbum" runat="server" /></td></tr></table>
-    <asp:Panel ID="pnlAuthors" runat="server" Visible="false"><asp:Repeater ID="Repeater1" runat="server" /></asp:Panel>
+    <asp:Panel ID="pnlAuthors" runat="server" Visible="false">
+        <asp:Repeater ID="Repeater1" runat="server">
+            <ItemTemplate><cb:AuthorInfoView runat="server" AuthorId='<%# (int)Container.DataItem %>' ShowAuthorWithArticle='<%# showAuthorWithArticle.ToString() %>' ShowShortBio='<%# showShortBio.ToString() %>' /></ItemTemplate>
+        </asp:Repeater>
+    </asp:Panel>
     <cb:EmailPageLink ID="ctrEmailPageLink" runat="server" />
     <span onchange="CB_SetCommentsEnabled()">
         <asp:CheckBox ID="_chkCommentsEnabled" runat="server" />

@@ -48,8 +48,8 @@
         <td>Image location</td>
         <td>
             <asp:RadioButtonList ID="rblImageLocation" runat="server" RepeatDirection="Horizontal">
-                <asp:ListItem Value="Left">Left</asp:ListItem>
-                <asp:ListItem Value="Right">Right</asp:ListItem>
+                <asp:ListItem Value="0">Article's folder</asp:ListItem>
+                <asp:ListItem Value="1">Portal's home folder</asp:ListItem>
             </asp:RadioButtonList>
         </td>
     </tr>

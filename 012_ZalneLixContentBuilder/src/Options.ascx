@@ -12,6 +12,10 @@
 <asp:UpdatePanel ID="upSearchPanel" runat="server">
     <ContentTemplate>
         <cb:PagingControl ID="_ctlPaging" runat="server" OnPageChanged="PagingClick" />
+        Sort by <asp:DropDownList ID="ddlSortBy" runat="server" AutoPostBack="true" OnSelectedIndexChanged="SortBySelectedIndexChanged">
+            <asp:ListItem Value="Title">Title</asp:ListItem>
+            <asp:ListItem Value="CreatedDate">Created</asp:ListItem>
+        </asp:DropDownList>
         <asp:Label ID="_lblItemsNotFound" runat="server" Text="No articles in the checked categories." Visible="false" />
         <asp:GridView ID="_gdvListings" runat="server" AutoGenerateColumns="false">
             <Columns>

@@ -6,7 +6,7 @@
         <td><dnn:Label ID="plEditText" runat="server" Text="Source name" ControlName="txtEditText" /></td>
         <td>
             <asp:TextBox ID="txtEditText" runat="server" />
-            <asp:RequiredFieldValidator ID="reqvalName" runat="server" ControlToValidate="txtEditText" ErrorMessage="Enter a name" Display="Dynamic" />
+            <asp:RequiredFieldValidator ID="reqvalName" runat="server" ValidationGroup="ExtSource" ControlToValidate="txtEditText" ErrorMessage="Enter a name" Display="Dynamic" />
         </td>
     </tr>
     <tr>
@@ -17,7 +17,7 @@
                     <asp:ListBox ID="lbxDefinedConnections" runat="server" Rows="4" onchange="connDatabase(this.value)" /><br />
                     <dnn:Label ID="plConnectionName" runat="server" Text="Connection name" ControlName="txtConnectionName" />
                     <asp:TextBox ID="txtConnectionName" runat="server" />
-                    <asp:RequiredFieldValidator ID="reqConnectionName" runat="server" ControlToValidate="txtConnectionName" ErrorMessage="Enter a connection name" Display="Dynamic" /><br />
+                    <asp:RequiredFieldValidator ID="reqConnectionName" runat="server" ValidationGroup="Connection" ControlToValidate="txtConnectionName" ErrorMessage="Enter a connection name" Display="Dynamic" /><br />
                     <asp:RadioButton ID="rbLocal" runat="server" GroupName="Location" Text="This site's database server" onclick="connDatabase('LISTDB:')" />
                     <asp:RadioButton ID="rbRemote" runat="server" GroupName="Location" Text="Connection string:" />
                     <asp:TextBox ID="txtConnectionstring" runat="server" Columns="60" /><br />
@@ -30,7 +30,7 @@
         <td></td>
         <td>
             <asp:PlaceHolder ID="PlaceHolder3" runat="server">
-                <asp:LinkButton ID="cmdConnectToDatabase" runat="server" Text="Connect to database" />
+                <asp:LinkButton ID="cmdConnectToDatabase" runat="server" ValidationGroup="Connection" Text="Connect to database" />
                 <asp:Label ID="lblWarning" runat="server" />
             </asp:PlaceHolder>
         </td>

@@ -4,5 +4,7 @@
   <xsl:template match="/ROOT/*[1]">
     <h1 class="Head"><xsl:value-of select="@Title" /></h1>
     <xsl:if test="@ImageUrl != ''"><img src="{@ImageUrl}" alt="" /></xsl:if>
+    <!-- The article's own image (not a store item's): a path from the site root, saved with backslashes. -->
+    <xsl:if test="@Image != '' and not(@IsStoreItem = '1')"><img src="{translate(@Image, '\', '/')}" alt="" /></xsl:if>
   </xsl:template>
 </xsl:stylesheet>
