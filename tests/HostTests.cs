@@ -43,5 +43,21 @@ namespace ZalneLix.Tests
                 Assert.Contains("<td>Please Enter License Key</td>", posted);
             }
         }
+
+        /// <summary>
+        /// The article browser (mid 2) opens its related-articles key, Consts.CB_ART_RELATED_ARTICLES,
+        /// on the external related content editor, whose add link takes its text from its resources.
+        /// </summary>
+        [Fact]
+        public void ArticleBrowserOpensTheRelatedArticlesEditor()
+        {
+            using (SiteHost host = BuiltSite.Start())
+            using (var client = new WebClient())
+            {
+                string page = client.DownloadString(host.Url + "Default.aspx?mid=2&ctl=" + ZalneLix.ContentBuilder.Consts.CB_ART_RELATED_ARTICLES + "&ArticleID=1");
+
+                Assert.Contains("<a id=\"ExtRelatedContentView__btnCreateAbout\" href=\"javascript:__doPostBack(&#39;ExtRelatedContentView$_btnCreateAbout&#39;,&#39;&#39;)\">Add related link</a>", page);
+            }
+        }
     }
 }

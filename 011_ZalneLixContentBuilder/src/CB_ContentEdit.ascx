@@ -48,7 +48,7 @@
         <asp:CompareValidator ID="valArchiveOnDate" runat="server" ControlToValidate="txtArchiveOnDate" Operator="DataTypeCheck" Type="Date" Display="Dynamic" ErrorMessage="Invalid date" /></td></tr>
     <tr><td>Created</td><td><asp:Label ID="lblCreatedBy" runat="server" /> <asp:Label ID="lblCreatedDate" runat="server" /></td></tr>
     <tr><td>Created date</td><td><asp:TextBox ID="txtCreatedDate" runat="server" Columns="12" />
-        <asp:ImageButton ID="cmdCreatedDate" runat="server" AlternateText="Calendar" CausesValidation="false" />
+        <asp:ImageButton ID="cmdCreatedDate" runat="server" ImageUrl="images/calendar.gif" AlternateText="Calendar" CausesValidation="false" />
         <asp:CompareValidator ID="valCreatedDateFrom" runat="server" ControlToValidate="txtCreatedDate" Operator="DataTypeCheck" Type="Date" Display="Dynamic" ErrorMessage="Invalid date" />
         <asp:Calendar ID="calCreatedDate" runat="server" Visible="false" /></td></tr>
 </table>

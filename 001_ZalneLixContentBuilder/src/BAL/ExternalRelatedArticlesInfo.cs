@@ -7,11 +7,91 @@ namespace ZalneLix.ContentBuilder.BAL
     /// </summary>
     public class ExternalRelatedArticlesInfo
     {
-        public Int32 ExternalRelatedId { get; set; }
-        public Int32 MainArticleId { get; set; }
-        public string Image { get; set; }
-        public string Title { get; set; }
-        public string Description { get; set; }
-        public string Url { get; set; }
+        #region "Private Variables"
+
+        Int32 mExternalRelatedId;
+        Int32 mMainArticleId;
+        string mImage;
+        string mTitle;
+        string mDescription;
+        string mUrl;
+
+        #endregion
+
+        #region "Public Properties"
+
+        public Int32 ExternalRelatedId
+        {
+            get
+            {
+                return mExternalRelatedId;
+            }
+            set
+            {
+                mExternalRelatedId = value;
+            }
+        }
+
+        public Int32 MainArticleId
+        {
+            get
+            {
+                return mMainArticleId;
+            }
+            set
+            {
+                mMainArticleId = value;
+            }
+        }
+
+        public string Image
+        {
+            get
+            {
+                return mImage;
+            }
+            set
+            {
+                mImage = value;
+            }
+        }
+
+        public string Title
+        {
+            get
+            {
+                return mTitle;
+            }
+            set
+            {
+                mTitle = value;
+            }
+        }
+
+        public string Description
+        {
+            get
+            {
+                return mDescription;
+            }
+            set
+            {
+                mDescription = value;
+            }
+        }
+
+        public string Url
+        {
+            get
+            {
+                return mUrl;
+            }
+            set
+            {
+                mUrl = value;
+            }
+        }
+
+        #endregion
     }
 }
