@@ -130,6 +130,25 @@ namespace ZalneLix.Tests
             Assert.Contains("name=\"Settings$chksf2_Title\" checked", page);
         }
 
+        /// <summary>
+        /// The upload handler's Enable/Disable rewrites web.config, which restarts the application:
+        /// module settings outlast it, as they last until the program stops. Pressed twice, so
+        /// web.config is as it was.
+        /// </summary>
+        [Fact]
+        public void ModuleSettingsOutlastTheRestartAfterTheHandlerSwitch()
+        {
+            const string options = "mid=4&ctl=ModuleOptions", articles = "mid=1&ctl=EditGSArticleSettings";
+            Post(options, Get(options), "Settings$lnkUpdate", new NameValueCollection { { "Settings$txtWidth", "480px" }, { "Settings$txtPageSize", "20" } });
+            for (int i = 0; i < 2; i++)
+            {
+                Post(articles, Get(articles), "", new NameValueCollection { { "EditGSArticleSettings$_btnDisableEnable", "Enable" } });
+                System.Threading.Thread.Sleep(1000);
+            }
+
+            Assert.Contains("value=\"480px\"", Get(options));
+        }
+
         /// <summary>Global article settings live in the database: without one the form still shows, with the error in the module.</summary>
         [Fact]
         public void ArticleSettingsShowTheDatabaseErrorInTheModule()

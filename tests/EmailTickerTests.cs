@@ -49,11 +49,11 @@ namespace ZalneLix.Tests
             string mid = ModuleId("ZalneLix.CB.EmailSubscription");
             string url = "Default.aspx?tabid=" + mid + "&mid=" + mid;
             string page = Send(url, null).Body;
-            Assert.Contains("ctl=EmailSettingsGlobal&amp;mid=" + mid + "\">Global subscription settings</a>", page);
+            Assert.Contains("/ctl/EmailSettingsGlobal/mid/" + mid + "/Default.aspx\">Global subscription settings</a>", page);
 
             var subscribed = Send(url, Form(page, "__EVENTTARGET", "CB_EmailView$btnSubscribe"));
             Assert.Equal(302, subscribed.Status);
-            Assert.EndsWith("ctl=Edit&mid=" + mid, subscribed.Location);
+            Assert.EndsWith("/ctl/Edit/mid/" + mid + "/Default.aspx", subscribed.Location);
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace ZalneLix.Tests
         {
             string mid = ModuleId("ZalneLix.CB.ExtSources");
             string page = Send("Default.aspx?tabid=" + mid + "&mid=" + mid, null).Body;
-            Assert.Contains("ctl=Edit&amp;mid=" + mid + "\">Add External Source</a>", page);
+            Assert.Contains("/ctl/Edit/mid/" + mid + "/Default.aspx\">Add External Source</a>", page);
             Assert.Contains("<div class=\"dnnFormMessage RedError\">", page);
             Assert.Contains("id=\"CB_ExtSourceView_grdList\"", page);
         }

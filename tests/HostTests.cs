@@ -30,7 +30,7 @@ namespace ZalneLix.Tests
                 Assert.Contains("<form method=\"post\" action=\"Default.aspx?mid=1&amp;ctl=License\"", page);
                 Assert.Contains("name=\"License$_txtLicenseKey\"", page);
                 Assert.Contains("name=\"License$_btnCheck\"", page);
-                Assert.Contains("Evaluation has expired for domain: 127.0.0.1:" + new Uri(host.Url).Port, page);
+                Assert.Contains("Evaluation has expired for domain: 127.0.0.1:" + new Uri(host.Url).Port + "</td>", page);
 
                 var form = new NameValueCollection
                 {

@@ -90,12 +90,15 @@ namespace ZalneLix.Tests
             var cart = _site.Send(Control("ShoppingCart") + "&custId=3&orderId=9", null);
 
             Assert.Equal(200, cart.Status);
-            Assert.Contains("<div class=\"cbCart\"><a href=\"/Default.aspx?tabid=" + _site.StoreMid + "&ctl=ShoppingCart&mid=" + _site.StoreMid + "\">View Cart</a></div>", cart.Body);
+            Assert.Contains("<div class=\"cbCart\"><a href=\"/tabid/" + _site.StoreMid + "/ctl/ShoppingCart/mid/" + _site.StoreMid + "/Default.aspx\">View Cart</a></div>", cart.Body);
             Assert.Contains("name=\"ShoppingCart$_btnCheckout\"", cart.Body);
             Assert.Contains("Error: ShoppingCart is currently unavailable.", cart.Body);
         }
 
-        /// <summary>The payment method chosen in one step is what the next step asks for: a card.</summary>
+        /// <summary>
+        /// The payment method chosen in one step is what the next step asks for: a card, at the
+        /// step's friendly address (/tabid/T/ctl/KEY/mid/M/Default.aspx), served as its query form.
+        /// </summary>
         [Fact]
         public void CheckoutGoesFromThePaymentMethodToItsForm()
         {
@@ -104,8 +107,9 @@ namespace ZalneLix.Tests
                 "PaymentMethods$rbPaymentMethods", "CreditCard", "PaymentMethods$btnNextStep", "Next");
 
             Assert.Equal(302, chosen.Status);
-            Assert.EndsWith("/Default.aspx?tabid=" + _site.StoreMid + "&ctl=PaymentOrder&mid=" + _site.StoreMid, chosen.Location);
-            Assert.Contains("name=\"PaymentOrder$_ctlCreditCardControl$creditCardNumber\"", _site.Send(Control("PaymentOrder"), null).Body);
+            Assert.EndsWith("/tabid/" + _site.StoreMid + "/ctl/PaymentOrder/mid/" + _site.StoreMid + "/Default.aspx", chosen.Location);
+            // The next step opens at the friendly address the store sends the buyer to.
+            Assert.Contains("name=\"PaymentOrder$_ctlCreditCardControl$creditCardNumber\"", _site.Send(Regex.Replace(chosen.Location, "^(http://[^/]+)?/", ""), null).Body);
         }
 
         /// <summary>

@@ -53,11 +53,12 @@ namespace DotNetNuke.Common
 
         /// <summary>
         /// A link to a page of the portal: Default.aspx?tabid=T, then ctl=ControlKey, then each
-        /// parameter, given either as "name=value" or as a name followed by its value.
+        /// parameter, given either as "name=value" or as a name followed by its value. With the
+        /// host's friendly URLs on, it is written in their form (see FriendlyUrl).
         /// </summary>
         public static string NavigateURL(int TabID, string ControlKey, params string[] AdditionalParameters)
         {
-            var url = new System.Text.StringBuilder((HttpRuntime.AppDomainAppVirtualPath ?? "/").TrimEnd('/') + "/Default.aspx?tabid=" + TabID);
+            var url = new System.Text.StringBuilder("~/Default.aspx?tabid=" + TabID);
             if (!string.IsNullOrEmpty(ControlKey))
                 url.Append("&ctl=").Append(HttpUtility.UrlEncode(ControlKey));
             string[] parameters = AdditionalParameters ?? new string[0];
@@ -70,7 +71,7 @@ namespace DotNetNuke.Common
                 else if (i + 1 < parameters.Length)
                     url.Append('&').Append(parameters[i]).Append('=').Append(HttpUtility.UrlEncode(parameters[++i]));
             }
-            return url.ToString();
+            return DotNetNuke.Entities.Host.Host.UseFriendlyUrls ? FriendlyUrl(null, url.ToString(), GetPortalSettings()) : FromRoot(url.ToString());
         }
 
         /// <summary>The files of a folder whose extension is in the comma-separated list (all when empty).</summary>

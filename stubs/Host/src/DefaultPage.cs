@@ -133,7 +133,7 @@ namespace ZalneLix.Host
 
         private void ShowModuleList()
         {
-            var html = new StringBuilder("<p><a href=\"Scheduler.aspx\">Scheduler</a></p><h2>Modules</h2>\n<table class=\"modules\"><tr><th>mid</th><th>module definition</th><th>control key</th><th>title</th><th>type</th><th>view</th></tr>\n");
+            var html = new StringBuilder("<p><a href=\"" + ResolveUrl("~/Scheduler.aspx") + "\">Scheduler</a></p><h2>Modules</h2>\n<table class=\"modules\"><tr><th>mid</th><th>module definition</th><th>control key</th><th>title</th><th>type</th><th>view</th></tr>\n");
             foreach (ModuleDefinition definition in SiteModules.Definitions)
                 foreach (ManifestControl control in definition.Controls)
                 {

@@ -38,6 +38,13 @@ namespace ZalneLix.Host
             return null;
         }
 
+        /// <summary>Hands the domain the host's module settings and the address it serves (host:port), before its first request.</summary>
+        public void Keep(DotNetNuke.Entities.Modules.SettingsStore settings, string alias)
+        {
+            AppDomain.CurrentDomain.SetData(typeof(DotNetNuke.Entities.Modules.SettingsStore).FullName, settings);
+            AppDomain.CurrentDomain.SetData("HostAlias", alias);
+        }
+
         public ResponseData Process(RequestData request)
         {
             var worker = new WorkerRequest(request);

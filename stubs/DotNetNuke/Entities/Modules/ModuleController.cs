@@ -1,6 +1,8 @@
 // Stand-in for the DNN host's module instances and settings (DotNetNuke.Entities.Modules). The
-// host stand-in registers the module instances it serves; settings are kept in memory for the
-// life of the site, per module and per tab-module, as the host keeps them per module instance.
+// host stand-in registers the module instances it serves; settings are kept in memory per module
+// and per tab-module, as the host keeps them per module instance. They are held by the host
+// process (a SettingsStore it hands to each application domain of the site, under its type's
+// name), so they last until the program stops, over application restarts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,8 +41,7 @@ namespace DotNetNuke.Entities.Modules
     public class ModuleController
     {
         private static readonly List<ModuleInfo> Modules = new List<ModuleInfo>();
-        private static readonly Dictionary<int, Hashtable> ModuleSettings = new Dictionary<int, Hashtable>();
-        private static readonly Dictionary<int, Hashtable> TabModuleSettings = new Dictionary<int, Hashtable>();
+        private static readonly SettingsStore Store = AppDomain.CurrentDomain.GetData(typeof(SettingsStore).FullName) as SettingsStore ?? new SettingsStore();
 
         /// <summary>Registers a module instance with the host (the host stand-in does this).</summary>
         public int AddModule(ModuleInfo objModule)
@@ -79,48 +80,65 @@ namespace DotNetNuke.Entities.Modules
 
         public Hashtable GetModuleSettings(int ModuleId)
         {
-            return Copy(ModuleSettings, ModuleId);
+            return Store.Get("Module", ModuleId);
         }
 
         public Hashtable GetTabModuleSettings(int TabModuleId)
         {
-            return Copy(TabModuleSettings, TabModuleId);
+            return Store.Get("TabModule", TabModuleId);
         }
 
         public void UpdateModuleSetting(int ModuleId, string SettingName, string SettingValue)
         {
-            Update(ModuleSettings, ModuleId, SettingName, SettingValue);
+            Store.Update("Module", ModuleId, SettingName, SettingValue);
         }
 
         public void UpdateTabModuleSetting(int TabModuleId, string SettingName, string SettingValue)
         {
-            Update(TabModuleSettings, TabModuleId, SettingName, SettingValue);
+            Store.Update("TabModule", TabModuleId, SettingName, SettingValue);
         }
 
         public void DeleteModuleSetting(int ModuleId, string SettingName)
         {
-            lock (ModuleSettings)
-                if (ModuleSettings.ContainsKey(ModuleId))
-                    ModuleSettings[ModuleId].Remove(SettingName);
+            Store.Delete("Module", ModuleId, SettingName);
+        }
+    }
+
+    /// <summary>Module and tab-module settings, by kind and id; made in the host process and used across domains.</summary>
+    public class SettingsStore : MarshalByRefObject
+    {
+        private readonly Dictionary<string, Hashtable> _settings = new Dictionary<string, Hashtable>();
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
         }
 
-        private static Hashtable Copy(Dictionary<int, Hashtable> store, int id)
+        /// <summary>A copy of the settings.</summary>
+        public Hashtable Get(string kind, int id)
         {
-            lock (store)
+            lock (_settings)
             {
                 Hashtable settings;
-                return store.TryGetValue(id, out settings) ? new Hashtable(settings) : new Hashtable();
+                return _settings.TryGetValue(kind + id, out settings) ? new Hashtable(settings) : new Hashtable();
             }
         }
 
-        private static void Update(Dictionary<int, Hashtable> store, int id, string name, string value)
+        public void Update(string kind, int id, string name, string value)
         {
-            lock (store)
+            lock (_settings)
             {
-                if (!store.ContainsKey(id))
-                    store[id] = new Hashtable();
-                store[id][name] = value;
+                if (!_settings.ContainsKey(kind + id))
+                    _settings[kind + id] = new Hashtable();
+                _settings[kind + id][name] = value;
             }
+        }
+
+        public void Delete(string kind, int id, string name)
+        {
+            lock (_settings)
+                if (_settings.ContainsKey(kind + id))
+                    _settings[kind + id].Remove(name);
         }
     }
 }

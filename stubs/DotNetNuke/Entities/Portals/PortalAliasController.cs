@@ -1,5 +1,7 @@
-// Stand-in for the DNN host's portal aliases: the one portal's aliases are listed in web.config
-// (appSettings "PortalAliases", comma separated; "localhost" when not set).
+// Stand-in for the DNN host's portal aliases: the one portal answers to the address the host
+// serves it at (handed to the site's domain by the host process as "HostAlias", e.g.
+// 127.0.0.1:8080) and to those listed in web.config (appSettings "PortalAliases", comma
+// separated; "localhost" when not set).
 using System;
 using System.Collections;
 using System.Configuration;
@@ -17,6 +19,7 @@ namespace DotNetNuke.Entities.Portals
     public class PortalAliasCollection : DictionaryBase
     {
         public void Add(string key, PortalAliasInfo value) { Dictionary.Add(key, value); }
+        public bool Contains(string key) { return Dictionary.Contains(key); }
     }
 
     public class PortalAliasController
@@ -24,10 +27,11 @@ namespace DotNetNuke.Entities.Portals
         public PortalAliasCollection GetPortalAliases()
         {
             PortalAliasCollection aliases = new PortalAliasCollection();
-            string setting = ConfigurationManager.AppSettings["PortalAliases"] ?? "localhost";
+            string setting = AppDomain.CurrentDomain.GetData("HostAlias") + "," + (ConfigurationManager.AppSettings["PortalAliases"] ?? "localhost");
             int id = 0;
             foreach (string alias in setting.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                aliases.Add(alias.Trim(), new PortalAliasInfo { PortalAliasID = ++id, PortalID = 0, HTTPAlias = alias.Trim() });
+                if (!aliases.Contains(alias.Trim()))
+                    aliases.Add(alias.Trim(), new PortalAliasInfo { PortalAliasID = ++id, PortalID = 0, HTTPAlias = alias.Trim() });
             return aliases;
         }
 

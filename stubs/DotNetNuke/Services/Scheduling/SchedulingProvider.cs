@@ -1,7 +1,8 @@
 // Stand-in for DotNetNuke.Services.Scheduling.SchedulingProvider (the DNN host's scheduler):
-// the registered tasks, kept in memory for the life of the site. A task runs only when asked
-// (RunScheduleItemNow, from the host's Scheduler.aspx page): its type, "Namespace.Class,Assembly",
-// is made with its ScheduleHistoryItem and DoWork is called.
+// the registered tasks, kept in memory for the life of the site; each read gives copies, as the
+// host reads them from its database, so a task changes only through UpdateSchedule. A task runs
+// only when asked (RunScheduleItemNow, from the host's Scheduler.aspx page): its type,
+// "Namespace.Class,Assembly", is made with its ScheduleHistoryItem and DoWork is called.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,14 +22,31 @@ namespace DotNetNuke.Services.Scheduling
         public List<ScheduleItem> GetSchedule()
         {
             lock (_items)
-                return _items.ToList();
+                return _items.Select(Copy).ToList();
         }
 
         /// <summary>The task of this type; the server filter is not used (one server).</summary>
         public ScheduleItem GetSchedule(string TypeFullName, string Server)
         {
             lock (_items)
-                return _items.FirstOrDefault(i => i.TypeFullName == TypeFullName);
+                return _items.Where(i => i.TypeFullName == TypeFullName).Select(Copy).FirstOrDefault();
+        }
+
+        private static ScheduleItem Copy(ScheduleItem item)
+        {
+            return new ScheduleItem
+            {
+                ScheduleID = item.ScheduleID,
+                TypeFullName = item.TypeFullName,
+                Enabled = item.Enabled,
+                TimeLapse = item.TimeLapse,
+                TimeLapseMeasurement = item.TimeLapseMeasurement,
+                RetryTimeLapse = item.RetryTimeLapse,
+                RetryTimeLapseMeasurement = item.RetryTimeLapseMeasurement,
+                RetainHistoryNum = item.RetainHistoryNum,
+                AttachToEvent = item.AttachToEvent,
+                ObjectDependencies = item.ObjectDependencies,
+            };
         }
 
         public int AddSchedule(ScheduleItem objScheduleItem)
