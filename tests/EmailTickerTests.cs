@@ -69,8 +69,9 @@ namespace ZalneLix.Tests
         }
 
         /// <summary>
-        /// The global settings register the mail task with the scheduler; the host's scheduler page
-        /// runs it, and the task's own error handling reports the missing database.
+        /// The global settings register the mail task with the scheduler; a refused change leaves it
+        /// as it was; the host's scheduler page runs it, and the task's own error handling reports
+        /// the missing database.
         /// </summary>
         [Fact]
         public void MailTaskRegisteredFromTheGlobalSettingsRunsFromTheHostScheduler()
@@ -83,7 +84,13 @@ namespace ZalneLix.Tests
                             schedule + "txtTimeLapse", "1", schedule + "ddlTimeLapseMeasurement", "d", schedule + "txtRetryTimeLapse", "",
                             schedule + "ddlRetryTimeLapseMeasurement", "h", schedule + "ddlRetainHistoryNum", "10", schedule + "ddlAttachToEvent", "");
             Assert.Equal(302, Send(url, form).Status);
-            Assert.Contains("Update schedule", Send(url, null).Body);
+            page = Send(url, null).Body;
+            Assert.Contains("Update schedule", page);
+
+            // A refused change (Enabled unticked, an interval that is no number) leaves the task as it was.
+            var refused = Form(page, "__EVENTTARGET", schedule + "cmdChangeInSchedule", schedule + "txtTimeLapse", "x", schedule + "ddlTimeLapseMeasurement", "d",
+                               schedule + "txtRetryTimeLapse", "", schedule + "ddlRetryTimeLapseMeasurement", "h", schedule + "ddlRetainHistoryNum", "10", schedule + "ddlAttachToEvent", "");
+            Assert.Contains("Input string was not in a correct format.", Send(url, refused).Body);
 
             string tasks = Send("Scheduler.aspx", null).Body;
             string id = Regex.Match(tasks, @"<td>(\d+)</td><td>ZalneLix.ContentBuilder.CB_EmailSchedulerClient,ZalneLix.CB.Admin</td><td>True</td><td>1d</td>").Groups[1].Value;
