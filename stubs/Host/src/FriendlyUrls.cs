@@ -2,7 +2,6 @@
 // /name/value/.../Default.aspx (e.g. /tabid/5/ctl/Edit/mid/5/Default.aspx), is served by
 // Default.aspx with its path pairs read as the query, before the request's own query. The page's
 // plain form (Default.aspx?tabid=5&...) is served as it is.
-using System;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
