@@ -119,7 +119,26 @@ namespace ZalneLix.Host
 
         public override string GetFilePathTranslated()
         {
-            return Path.Combine(HttpRuntime.AppDomainAppPath, _filePath.TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
+            return IgnoreCase(Path.Combine(HttpRuntime.AppDomainAppPath, _filePath.TrimStart('/').Replace('/', Path.DirectorySeparatorChar)));
+        }
+
+        public override string MapPath(string virtualPath)
+        {
+            return IgnoreCase(base.MapPath(virtualPath));
+        }
+
+        /// <summary>DNN's file system ignores case: a path that is not there as written takes the case of the entries that are.</summary>
+        private static string IgnoreCase(string path)
+        {
+            if (string.IsNullOrEmpty(path) || File.Exists(path) || Directory.Exists(path))
+                return path;
+            string parent = IgnoreCase(Path.GetDirectoryName(path));
+            string name = Path.GetFileName(path);
+            if (parent != null && Directory.Exists(parent))
+                foreach (string entry in Directory.GetFileSystemEntries(parent))
+                    if (string.Equals(Path.GetFileName(entry), name, StringComparison.OrdinalIgnoreCase))
+                        return entry;
+            return parent == null ? path : Path.Combine(parent, name);
         }
         public override string GetQueryString() { return _query; }
         public override byte[] GetQueryStringRawBytes() { return System.Text.Encoding.ASCII.GetBytes(_query); }
