@@ -45,6 +45,21 @@ namespace ZalneLix.Host
             AppDomain.CurrentDomain.SetData("HostAlias", alias);
         }
 
+        /// <summary>The site's domain, which the host unloads when it is done with it.</summary>
+        public AppDomain Domain
+        {
+            get { return AppDomain.CurrentDomain; }
+        }
+
+        /// <summary>web.config as this domain read it.</summary>
+        private readonly DateTime _config = File.GetLastWriteTimeUtc(Path.Combine(HttpRuntime.AppDomainAppPath, "web.config"));
+
+        /// <summary>Whether web.config was saved since this domain read it: then the site's next domain serves.</summary>
+        public bool ConfigChanged
+        {
+            get { return File.GetLastWriteTimeUtc(Path.Combine(HttpRuntime.AppDomainAppPath, "web.config")) != _config; }
+        }
+
         public ResponseData Process(RequestData request)
         {
             var worker = new WorkerRequest(request);
