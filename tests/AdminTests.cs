@@ -141,10 +141,7 @@ namespace ZalneLix.Tests
             const string options = "mid=4&ctl=ModuleOptions", articles = "mid=1&ctl=EditGSArticleSettings";
             Post(options, Get(options), "Settings$lnkUpdate", new NameValueCollection { { "Settings$txtWidth", "480px" }, { "Settings$txtPageSize", "20" } });
             for (int i = 0; i < 2; i++)
-            {
                 Post(articles, Get(articles), "", new NameValueCollection { { "EditGSArticleSettings$_btnDisableEnable", "Enable" } });
-                System.Threading.Thread.Sleep(1000);
-            }
 
             Assert.Contains("value=\"480px\"", Get(options));
         }

@@ -52,12 +52,17 @@ namespace ZalneLix.Host
         }
 
         /// <summary>web.config as this domain read it.</summary>
-        private readonly DateTime _config = File.GetLastWriteTimeUtc(Path.Combine(HttpRuntime.AppDomainAppPath, "web.config"));
+        private readonly DateTime _config = ConfigSaved();
+
+        private static DateTime ConfigSaved()
+        {
+            return File.GetLastWriteTimeUtc(Path.Combine(HttpRuntime.AppDomainAppPath, "web.config"));
+        }
 
         /// <summary>Whether web.config was saved since this domain read it: then the site's next domain serves.</summary>
         public bool ConfigChanged
         {
-            get { return File.GetLastWriteTimeUtc(Path.Combine(HttpRuntime.AppDomainAppPath, "web.config")) != _config; }
+            get { return ConfigSaved() != _config; }
         }
 
         public ResponseData Process(RequestData request)
