@@ -88,6 +88,27 @@ namespace ZalneLix.Tests
             Assert.Equal("0", ((CheckBoxList)((Control)fields[7]).FindControl("chlbxArticlesPortals")).SelectedValue);
         }
 
+        /// <summary>The seeded default template's first tab gives a new article its category tree, author tree and portals.</summary>
+        [Fact]
+        public void SeededTemplateGivesTheEditorItsCategoryAndAuthorTreesAndPortals()
+        {
+            Environment.SetEnvironmentVariable("CB_TEST_TEMPLATE", SqlScriptTests.SeedRows("ZalneLix_CB_Templates").Single()[2]);
+            InSite(BuildSeededFirstTab);
+        }
+
+        private static void BuildSeededFirstTab()
+        {
+            var form = Load<CB_ArticleContentEditEx>("CB_ArticleContentEditEx.ascx");
+            var template = new ArticleTemplateXML(Environment.GetEnvironmentVariable("CB_TEST_TEMPLATE"));
+            var fields = new ArrayList();
+            typeof(ArticleContentEditProvider).GetMethod("AddColumnsControlsToPageView", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { new PageView(), ((ArticleTemplateXMLTab)template.Tabs[0]).Columns, form.ModuleConfiguration, form, fields, null, -1 });
+
+            var trees = fields.OfType<CB_ArticleTreeViewEdit>().ToList();
+            Assert.Equal(new[] { "Categories:False", "Authors:True" }, trees.Select(t => t.Name + ":" + t.IsAuthorTreeView));
+            Assert.Single(fields.OfType<CB_ArticlePortalsEdit>());
+        }
+
         [Fact]
         public void TemplateColumnNamesMapToArticleColumns()
         {

@@ -222,14 +222,20 @@ namespace ZalneLix.Tests
         }
 
         /// <summary>Each row fills the row template, each filled row takes the next [DATA] of a copy of the main
-        /// template, unknown tokens go, and "read more" leads to the article or to the outside link.</summary>
+        /// template, unknown tokens go, and "read more" leads to the article or to the outside link, the
+        /// article's with the image its resources name, shipped beside the control.</summary>
         [Fact]
         public void RelatedContentTemplateTokensAreReplacedRowByRow()
         {
+            Environment.SetEnvironmentVariable("CB_TEST_SITE", _site.Dir);
             TestHttpContext.Run(() =>
             {
-                TestHttpContext.Start();
-                var related = new CB_RelatedArticles { Page = new Page() };
+                HttpContext.Current = new HttpContext(new System.Web.Hosting.SimpleWorkerRequest("Default.aspx", "", new StringWriter()));
+                string site = Environment.GetEnvironmentVariable("CB_TEST_SITE");
+                var related = new CB_RelatedArticles { Page = new Page(), AppRelativeVirtualPath = "~/DesktopModules/ZalneLix.CB.FullView/UserControls/CB_RelatedArticles.ascx" };
+                string resources = Path.Combine("DesktopModules", "ZalneLix.CB.FullView", "UserControls", "App_LocalResources");
+                Directory.CreateDirectory(Path.Combine(HttpRuntime.AppDomainAppPath, resources));
+                File.Copy(Path.Combine(site, resources, "CB_RelatedArticles.ascx.resx"), Path.Combine(HttpRuntime.AppDomainAppPath, resources, "CB_RelatedArticles.ascx.resx"), true);
                 Set(related, "mainTemplate", "<ul class=\"r__MODULE_ID\">[DATA]</ul>");
                 Set(related, "commentTemplate", "<li>[RelatedTitle][RelatedDescription][ReadMore][Author]</li>");
                 var rows = new DataTable();
@@ -246,6 +252,8 @@ namespace ZalneLix.Tests
                 Assert.Matches("href=\"[^\"]*ArticleID=7", html);
                 Assert.Contains("<a class=\"read-more\" href=\"http://127.0.0.1/page\">", html);
                 Assert.DoesNotContain("[", html);
+                string image = Regex.Match(html, "<img border=\"0\" src=\"/([^\"]+)\"").Groups[1].Value;
+                Assert.True(File.Exists(Path.Combine(site, image)), image);
             });
         }
 
@@ -262,6 +270,23 @@ namespace ZalneLix.Tests
 
             title.LoadXML("<ROOT><row ArticleID=\"8\" Title=\"Eight\" IsStoreItem=\"1\" Image=\"\\Portals\\0\\x.png\" ImageUrl=\"\" /></ROOT>");
             Assert.DoesNotContain("<img", title.Transformation());
+        }
+
+        /// <summary>The single view options' "Sort by" choice is what the list is sorted by, ascending, as a header link sets it.</summary>
+        [Fact]
+        public void SortByChoiceSortsTheList()
+        {
+            var options = new CB_SingleViewOptions();
+            var choice = new DropDownList();
+            choice.Items.Add("Title");
+            choice.Items.Add("CreatedDate");
+            choice.SelectedValue = "CreatedDate";
+
+            // The list it rebinds comes from SQL Server, which is not here.
+            Record.Exception(() => options.SortBySelectedIndexChanged(choice, EventArgs.Empty));
+
+            var state = (StateBag)typeof(Control).GetProperty("ViewState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(options);
+            Assert.Equal("CreatedDate ASC", state["SortExpression"] + " " + state["SortOrder"]);
         }
 
         /// <summary>[Page Break] and [PageBreak] split the single view's body into pages with a pager; empty

@@ -78,12 +78,21 @@ namespace ZalneLix.Tests
             Assert.Empty(missing);
         }
 
+        /// <summary>The catalogue holds the names the article form maps to article columns, and the editor's own
+        /// fields that hold no article data (trees, portals, external sources, video, options, discounts,
+        /// applications), each of a type the form builds and each W column picked by the form's name test.</summary>
         [Fact]
-        public void SeededColumnCatalogueHoldsExactlyTheNamesTheArticleFormMaps()
+        public void SeededColumnCatalogueHoldsTheMappedNamesAndTheEditorsOwnFields()
         {
-            var mapped = Regex.Matches(File.ReadAllText(Path.Combine(Root, "002_ZalneLixContentBuilder", "src", "ArticleContentEdit.aspx.cs")), @"cName == ""([^""]+)""")
-                .Cast<Match>().Select(m => m.Groups[1].Value);
-            Assert.Equal(mapped.OrderBy(n => n, StringComparer.Ordinal), SeedRows("ZalneLix_CB_TemplateColumns").Select(r => r[0]).OrderBy(n => n, StringComparer.Ordinal));
+            string form = File.ReadAllText(Path.Combine(Root, "002_ZalneLixContentBuilder", "src", "ArticleContentEdit.aspx.cs"));
+            var mapped = Regex.Matches(form, @"cName == ""([^""]+)""").Cast<Match>().Select(m => m.Groups[1].Value);
+            var own = new[] { Consts.CLASSIFICATIONS_TITLE, Consts.AUTHORS_TITLE, "Portals", "External sources", "Video upload", "Product options", "Product discounts", "Product applications" };
+            var handled = Regex.Matches(form, @"case \(?""(\w)""\)?:").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            var seeded = SeedRows("ZalneLix_CB_TemplateColumns");
+            Assert.Equal(mapped.Concat(own).OrderBy(n => n, StringComparer.Ordinal), seeded.Select(r => r[0]).OrderBy(n => n, StringComparer.Ordinal));
+            Assert.All(seeded, r => Assert.Contains(r[1], handled));
+            Assert.Equal(new[] { "external", "portals", "video" },
+                seeded.Where(r => r[1] == "W").Select(r => new[] { "portals", "external", "video" }.First(k => r[0].ToLower().Contains(k))).OrderBy(k => k));
         }
 
         [Fact]
@@ -93,12 +102,15 @@ namespace ZalneLix.Tests
             var tabs = template.Tabs.Cast<ArticleTemplateXMLTab>().ToList();
             Assert.All(tabs, t => Assert.NotEqual("", t.Name));
             Assert.Equal(Consts.C_APPROVE_TAB_CONTENT_GUID, tabs.Last().Guid);
+            var first = tabs[0].Columns.Cast<ArticleTemplateXMLColumn>().Select(c => c.Name + ":" + c.Type).ToList();
+            Assert.Contains(Consts.CLASSIFICATIONS_TITLE + ":T", first);
+            Assert.Contains(Consts.AUTHORS_TITLE + ":T", first);
             var placed = tabs.SelectMany(t => t.Columns.Cast<ArticleTemplateXMLColumn>()).Select(c => c.Name + ":" + c.Type);
             Assert.Equal(SeedRows("ZalneLix_CB_TemplateColumns").Select(r => r[0] + ":" + r[1]).OrderBy(n => n), placed.OrderBy(n => n));
         }
 
         /// <summary>The string values of each row that the install script's INSERT ... VALUES puts into a table.</summary>
-        private static List<string[]> SeedRows(string table)
+        internal static List<string[]> SeedRows(string table)
         {
             return Parse("01.00.00.SqlDataProvider").OfType<InsertStatement>()
                 .Where(i => NoCase.Equals(((NamedTableReference)i.InsertSpecification.Target).SchemaObject.BaseIdentifier.Value, table))

@@ -153,6 +153,24 @@ namespace ZalneLix.Tests
             Assert.Contains("at ZalneLix.ContentBuilder.CB_RolesService.BuildCategoriesTreeSettings", tree);
         }
 
+        /// <summary>
+        /// StoreAdmin's "Shipping methods" action opens its key, PostEdit, on the shipping methods editor:
+        /// its list goes to the database, and its add button opens the form for a new method.
+        /// </summary>
+        [Fact]
+        public void ShippingMethodsActionOpensTheShippingMethodsEditor()
+        {
+            string mid = Regex.Match(_site.Send("Default.aspx", null).Body, @"<tr><td>(\d+)</td><td>ZalneLix.CB.StoreAdmin</td>").Groups[1].Value;
+            string path = "Default.aspx?tabid=" + mid + "&mid=" + mid + "&ctl=" + ZalneLix.ContentBuilder.Consts._c_Posts_PostEdit;
+
+            var editor = _site.Send(path, null);
+            Assert.Contains("<h2>Shipping Methods</h2>", editor.Body);
+            Assert.Contains("Error: ShippingMethodsView is currently unavailable. Snix_Connect", editor.Body);
+
+            var added = _site.PostBack(path, editor, "__EVENTTARGET", "ShippingMethodsView$_btnCreateShippingMethod");
+            Assert.Contains("value=\"0.00\" size=\"8\" name=\"ShippingMethodsView$_txtShippingMethodPrice\"", added.Body);
+        }
+
         /// <summary>Tax is on the goods only, rounded to cents; the total adds goods, shipping and tax.</summary>
         [Fact]
         public void OrderTotalsTaxTheGoodsAndAddTheShipping()

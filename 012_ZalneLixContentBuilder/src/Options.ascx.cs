@@ -518,7 +518,8 @@ namespace ZalneLix.ContentBuilder
         {
             if (sender is DropDownList)
             {
-                string sortExpr = (sender as DropDownList).SelectedValue;
+                this.ViewState["SortExpression"] = (sender as DropDownList).SelectedValue;
+                this.ViewState["SortOrder"] = "ASC";
             }
 
             bindData();

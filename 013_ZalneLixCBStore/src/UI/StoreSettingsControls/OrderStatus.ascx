@@ -1,6 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.CB.Store.UI.StoreSettingsControls.OrderStatusView" %>
 <%@ Register TagPrefix="cart" Namespace="ZalneLix.CB.ComponentArt.Web.UI" Assembly="ZalneLix.CB.ComponentArt.Web.UI" %>
-<asp:GridView ID="_grdList" runat="server" AutoGenerateColumns="false" AllowPaging="true">
+<asp:GridView ID="_grdList" runat="server" AutoGenerateColumns="false">
     <Columns>
         <asp:BoundField HeaderText="Status" DataField="StatusName" />
         <asp:BoundField HeaderText="Sequence" DataField="Sequence" />

@@ -1,5 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="ZalneLix.CB.Store.UI.StoreSettingsControls.ShippingMethodsView" %>
-<asp:GridView ID="_grdList" runat="server" AutoGenerateColumns="false" AllowPaging="true">
+<asp:GridView ID="_grdList" runat="server" AutoGenerateColumns="false">
     <Columns>
         <asp:BoundField HeaderText="Name" DataField="ShippingMethodName" />
         <asp:BoundField HeaderText="Description" DataField="ShippingMethodDescription" />
