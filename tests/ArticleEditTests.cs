@@ -70,15 +70,10 @@ namespace ZalneLix.Tests
 
         private static void BuildFields()
         {
-            var form = Load<CB_ArticleContentEditEx>("CB_ArticleContentEditEx.ascx");
-            var template = new ArticleTemplateXML("<template name=\"News\" description=\"\"><roles /><tabs><tab name=\"Main\" id=\"1\" guid=\"g\"><columns>"
+            var fields = FirstTabFields("<template name=\"News\" description=\"\"><roles /><tabs><tab name=\"Main\" id=\"1\" guid=\"g\"><columns>"
                 + "<column id=\"1\" name=\"Title\" type=\"S\" /><column id=\"2\" name=\"Is New\" type=\"C\" /><column id=\"3\" name=\"Start publishing\" type=\"D\" />"
                 + "<column id=\"4\" name=\"Public content\" type=\"R\" /><column id=\"5\" name=\"Price\" type=\"M\" /><column id=\"6\" name=\"Image\" type=\"I\" />"
                 + "<column id=\"7\" name=\"Categories\" type=\"T\" /><column id=\"8\" name=\"Portals\" type=\"W\" /></columns></tab></tabs></template>");
-            var pageView = new PageView();
-            var fields = new ArrayList();
-            typeof(ArticleContentEditProvider).GetMethod("AddColumnsControlsToPageView", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { pageView, ((ArticleTemplateXMLTab)template.Tabs[0]).Columns, form.ModuleConfiguration, form, fields, null, -1 });
 
             Assert.Equal(new[] { typeof(CB_ArticleTextBoxEdit), typeof(CB_ArticleCheckboxEdit), typeof(CB_ArticleDateEdit), typeof(CB_ArticleRichTextEditorEdit),
                                  typeof(CB_ArticleMoneyBoxEdit), typeof(CB_ArticleImageEdit), typeof(CB_ArticleTreeViewEdit), typeof(CB_ArticlePortalsEdit) },
@@ -98,15 +93,22 @@ namespace ZalneLix.Tests
 
         private static void BuildSeededFirstTab()
         {
-            var form = Load<CB_ArticleContentEditEx>("CB_ArticleContentEditEx.ascx");
-            var template = new ArticleTemplateXML(Environment.GetEnvironmentVariable("CB_TEST_TEMPLATE"));
-            var fields = new ArrayList();
-            typeof(ArticleContentEditProvider).GetMethod("AddColumnsControlsToPageView", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { new PageView(), ((ArticleTemplateXMLTab)template.Tabs[0]).Columns, form.ModuleConfiguration, form, fields, null, -1 });
+            var fields = FirstTabFields(Environment.GetEnvironmentVariable("CB_TEST_TEMPLATE"));
 
             var trees = fields.OfType<CB_ArticleTreeViewEdit>().ToList();
             Assert.Equal(new[] { "Categories:False", "Authors:True" }, trees.Select(t => t.Name + ":" + t.IsAuthorTreeView));
             Assert.Single(fields.OfType<CB_ArticlePortalsEdit>());
+        }
+
+        /// <summary>The field controls the edit form builds, for a new article, from the first tab of the template.</summary>
+        private static ArrayList FirstTabFields(string templateXml)
+        {
+            var form = Load<CB_ArticleContentEditEx>("CB_ArticleContentEditEx.ascx");
+            var template = new ArticleTemplateXML(templateXml);
+            var fields = new ArrayList();
+            typeof(ArticleContentEditProvider).GetMethod("AddColumnsControlsToPageView", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { new PageView(), ((ArticleTemplateXMLTab)template.Tabs[0]).Columns, form.ModuleConfiguration, form, fields, null, -1 });
+            return fields;
         }
 
         [Fact]

@@ -21,7 +21,13 @@ namespace ZalneLix.Tests
         public StoreSite()
         {
             _host = BuiltSite.Start();
-            StoreMid = int.Parse(Regex.Match(Send("Default.aspx", null).Body, @"<tr><td>(\d+)</td><td>ZalneLix.CB.Store</td>").Groups[1].Value);
+            StoreMid = Mid("ZalneLix.CB.Store");
+        }
+
+        /// <summary>The mid of a module definition, as the host's module list gives it.</summary>
+        public int Mid(string definition)
+        {
+            return int.Parse(Regex.Match(Send("Default.aspx", null).Body, @"<tr><td>(\d+)</td><td>" + Regex.Escape(definition) + "</td>").Groups[1].Value);
         }
 
         public class Reply { public int Status; public string Location; public string Body; }
@@ -160,7 +166,7 @@ namespace ZalneLix.Tests
         [Fact]
         public void ShippingMethodsActionOpensTheShippingMethodsEditor()
         {
-            string mid = Regex.Match(_site.Send("Default.aspx", null).Body, @"<tr><td>(\d+)</td><td>ZalneLix.CB.StoreAdmin</td>").Groups[1].Value;
+            int mid = _site.Mid("ZalneLix.CB.StoreAdmin");
             string path = "Default.aspx?tabid=" + mid + "&mid=" + mid + "&ctl=" + ZalneLix.ContentBuilder.Consts._c_Posts_PostEdit;
 
             var editor = _site.Send(path, null);
