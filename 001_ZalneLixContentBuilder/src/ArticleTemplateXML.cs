@@ -53,9 +53,9 @@ namespace ZalneLix.ContentBuilder
             XmlAttributeCollection attrCol = elems[0].Attributes;
             //Set the template Name:
             _mName = attrCol[0].Value;
-            // The indexer returns null when there is no second attribute, so a template without a
-            // description leaves _mDescription null.
-            if (attrCol[1] != null)
+            // The indexer throws when there is no second attribute, so the count is checked; a
+            // template without a description leaves _mDescription null.
+            if (attrCol.Count > 1)
                 _mDescription = attrCol[1].Value;
             //Set the roles
             parseRoles(elems[0].ChildNodes[0].ChildNodes);
