@@ -374,8 +374,11 @@ namespace ZalneLix.ContentBuilder
 					{
 						lblError.Text = ex.Message;
 						lblError.Visible = true;
-						// Returning early skips the rebuild, so the callback output is left empty
-						// when the delete fails.
+						// On a failed delete the tree is redrawn with the selection kept, and the
+						// error is rendered into the callback output.
+						buildCATreeView(tvCategories, false);
+						PlaceHolder1.RenderControl(e.Output);
+						lblError.RenderControl(e.Output);
 						return;
 					}
 				}
