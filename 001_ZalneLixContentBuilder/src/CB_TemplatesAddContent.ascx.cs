@@ -22,6 +22,7 @@ namespace ZalneLix.ContentBuilder {
         /// cmdDelete skips the delete on -1.
         /// </summary>
         int TemplateID = -1;
+        bool saveFailed = false;
 
 
         //***********************  Form Functions independant from Edit module  **************************//
@@ -51,14 +52,15 @@ namespace ZalneLix.ContentBuilder {
                 if (Request["CB_TEMPLATE_ID"] != null) {
                     ArticleTemplateXML tml;
                     if (Request["CB_TEMPLATE_ID"].ToString() == "<new>") {
-                        // The template object is built only when the session holds none, so
-                        // returning from the tab edit page keeps the unsaved tabs and roles
-                        // already in the session.
-                        if (Session["C_SESSION_TEMPLATE_OBJECT"] == null) {
+                        // The template object is built when the session holds none or holds
+                        // another template's, so returning from the tab edit page keeps the
+                        // unsaved tabs and roles already in the session.
+                        if (Session["C_SESSION_TEMPLATE_OBJECT"] == null || !Equals(Session["C_SESSION_TEMPLATE_ID"], -1)) {
                             string MainTabName = Localization.GetString("MainTabName", base.LocalResourceFile);
                             string ApproveTabName = Localization.GetString("ApproveTabName", base.LocalResourceFile);
                             tml = new ArticleTemplateXML(MainTabName, ApproveTabName);
                             Session.Add("C_SESSION_TEMPLATE_OBJECT", tml);
+                            Session["C_SESSION_TEMPLATE_ID"] = -1;
 
                             BAL.ZalneLix_CB_TemplateColumnsController templateColumnsController = new BAL.ZalneLix_CB_TemplateColumnsController();
                             // The full column list is cached next to the template object and
@@ -71,9 +73,10 @@ namespace ZalneLix.ContentBuilder {
                         BAL.ZalneLix_CB_TemplatesController templatesController = new BAL.ZalneLix_CB_TemplatesController();
                         BAL.ZalneLix_CB_TemplatesInfo templateInfo = templatesController.GetItem(TemplateID);
 
-                        if (Session["C_SESSION_TEMPLATE_OBJECT"] == null) {
+                        if (Session["C_SESSION_TEMPLATE_OBJECT"] == null || !Equals(Session["C_SESSION_TEMPLATE_ID"], TemplateID)) {
                             tml = new ArticleTemplateXML(templateInfo.TemplateBody);
                             Session.Add("C_SESSION_TEMPLATE_OBJECT", tml);
+                            Session["C_SESSION_TEMPLATE_ID"] = TemplateID;
 
                             BAL.ZalneLix_CB_TemplateColumnsController templateColumnsController = new BAL.ZalneLix_CB_TemplateColumnsController();
                             Session.Add("SESSION_COLUMNS_ALL", templateColumnsController.GetAll());
@@ -84,6 +87,8 @@ namespace ZalneLix.ContentBuilder {
                 }
 
 
+
+                this.selectRoles((ArticleTemplateXML)Session["C_SESSION_TEMPLATE_OBJECT"]);
 
                 // Runs after the session object is set up; GetTabs casts the session entry and
                 // would throw if no template object were present.
@@ -215,6 +220,7 @@ namespace ZalneLix.ContentBuilder {
                 }
 
             } catch {
+                saveFailed = true;
                 string errMsg = Localization.GetString("ErrorOnSaveTemplate", base.LocalResourceFile);
                 DotNetNuke.UI.Skins.Skin.AddModuleMessage(this, errMsg, ModuleMessage.ModuleMessageType.RedError);
             }
@@ -229,6 +235,8 @@ namespace ZalneLix.ContentBuilder {
                 BAL.ZalneLix_CB_TemplatesController tmpController = new BAL.ZalneLix_CB_TemplatesController();
                 tmpController.Delete(TemplateID);
             }
+            Session["C_SESSION_TEMPLATE_OBJECT"] = null;
+            Session["SESSION_COLUMNS_ALL"] = null;
             Response.Redirect(DotNetNuke.Common.Globals.NavigateURL(TabId), true);
         }
 
@@ -238,6 +246,7 @@ namespace ZalneLix.ContentBuilder {
                 // box selection would not reach the XML body.
                 this.saveCurrentPortalRoles();
                 SaveTemplate(this.txtTemplateName.Text);
+                if (saveFailed) return;
             }
             // Session state is cleared even when the name is empty and nothing is saved, so the
             // next visit loads from the database again.
