@@ -54,9 +54,9 @@ namespace ZalneLix.ContentBuilder
 
                 // The uncompressed flag picks the readable build instead of the minified one.
                 if (uncompressed)
-                    src = "http://ajax.googleapis.com/ajax/libs/jquery/1.3.2/jquery.js";
+                    src = "https://ajax.googleapis.com/ajax/libs/jquery/1.3.2/jquery.js";
                 else
-                    src = "http://ajax.googleapis.com/ajax/libs/jquery/1.3.2/jquery.min.js";
+                    src = "https://ajax.googleapis.com/ajax/libs/jquery/1.3.2/jquery.min.js";
 
                 // Only include if not already included
                 if (page.Header.FindControl("jquery") == null)
@@ -101,9 +101,9 @@ namespace ZalneLix.ContentBuilder
                     string src = null;
 
                     if (uncompressed)
-                        src = "http://ajax.googleapis.com/ajax/libs/jqueryui/1.7.2/jquery-ui.js";
+                        src = "https://ajax.googleapis.com/ajax/libs/jqueryui/1.7.2/jquery-ui.js";
                     else
-                        src = "http://ajax.googleapis.com/ajax/libs/jqueryui/1.7.2/jquery-ui.min.js";
+                        src = "https://ajax.googleapis.com/ajax/libs/jqueryui/1.7.2/jquery-ui.min.js";
 
                     page.ClientScript.RegisterClientScriptInclude("jqueryUI", src);
                 }
@@ -184,7 +184,7 @@ namespace ZalneLix.ContentBuilder
                 control = new HtmlGenericControl("script");
                 control.Attributes.Add("type", "text/javascript");
                 control.ID = id;
-                control.InnerText = content;
+                control.InnerHtml = content;
                 page.Header.Controls.Add(control);
             }
         }
