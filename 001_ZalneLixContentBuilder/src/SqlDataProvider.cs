@@ -881,7 +881,7 @@ namespace ZalneLix.ContentBuilder
             _command = GetCommand("ZalneLix_CB_Classifications_Update");
             _command.Parameters.Add(new SqlParameter("@ClassificationID", SqlDbType.Int, 4, ParameterDirection.Input, false, 0, 0, String.Empty, DataRowVersion.Proposed, itemID));
             _command.Parameters.Add(new SqlParameter("@Name", SqlDbType.NVarChar, 50, ParameterDirection.Input, false, 0, 0, String.Empty, DataRowVersion.Proposed, className));
-            _command.Parameters.Add(new SqlParameter("@Details", SqlDbType.NVarChar, 50, ParameterDirection.Input, false, 0, 0, String.Empty, DataRowVersion.Proposed, details));
+            _command.Parameters.Add(new SqlParameter("@Details", SqlDbType.NVarChar, 200, ParameterDirection.Input, false, 0, 0, String.Empty, DataRowVersion.Proposed, details));
             _command.Parameters.Add(new SqlParameter("@ImageLink", SqlDbType.NVarChar, 30, ParameterDirection.Input, true, 0, 0, String.Empty, DataRowVersion.Proposed, imageLink));
 
             // To fix SQL 2005 TEXT/NTEXT mixing problem
