@@ -172,10 +172,13 @@ namespace ZalneLix.ContentBuilder
             // Set child nodes
             for (int i = 0; i < found_node.Nodes.Count; i++)
             {
-                // A child already in the list is removed whatever isChecked is; a child that is
+                // A child already in the list is removed only when not isChecked; a child that is
                 // not listed is added only when isChecked.
                 if (ArrCheckedNodes.IndexOf(found_node.Nodes[i].Value) != -1)
-                    ArrCheckedNodes.RemoveAt(ArrCheckedNodes.IndexOf(found_node.Nodes[i].Value));
+                {
+                    if (!isChecked)
+                        ArrCheckedNodes.RemoveAt(ArrCheckedNodes.IndexOf(found_node.Nodes[i].Value));
+                }
                 else
                 {
                     if (isChecked)
@@ -233,9 +236,9 @@ namespace ZalneLix.ContentBuilder
 
                 if (dbRow["Details"].ToString() != "")
                 {
-                    // Details is placed unencoded into an HTML mailto link and the name is
+                    // Details is attribute-encoded into an HTML mailto link and the name is
                     // repeated after the comma, e.g. "Ann, <a ...><b>Ann</b></a>".
-                    sName += ", <a href=mailto:" + dbRow["Details"].ToString() + "><b>" + sName + "</b></a>";
+                    sName += ", <a href=\"mailto:" + HttpUtility.HtmlAttributeEncode(dbRow["Details"].ToString()) + "\"><b>" + sName + "</b></a>";
                 }
             }
             return sName;
