@@ -198,6 +198,9 @@ namespace ZalneLix.ContentBuilder.UserControls {
         }
 
         private void grdArticleList_SortCommand(object sender, ZalneLix.CB.ComponentArt.Web.UI.GridSortCommandEventArgs e) {
+            if (this.Session[SelectedCategoriesNode] != null) {
+                ClassificationID = Convert.ToInt32(this.Session[SelectedCategoriesNode].ToString().Replace("n", ""));
+            }
             grdArticleList.Sort = e.SortExpression;
         }
 
