@@ -255,10 +255,10 @@ namespace ZalneLix.ContentBuilder.UserControls
 
                     // One file per author, named by id and real image type, so a new upload
                     // replaces the old one. For example, a PNG for author 7 becomes
-                    // "Author_7.png". A new author (id -1) gets "Author_.png", which all new
-                    // authors share.
+                    // "Author_7.png". A new author (id -1) gets a name with a unique suffix
+                    // instead, such as "Author_<guid>.png".
                     string saveFilename = "Author_" + _ItemId + fileExtensionValue;
-                    if (_ItemId == -1) saveFilename = "Author_" + fileExtensionValue;
+                    if (_ItemId == -1) saveFilename = "Author_" + Guid.NewGuid().ToString("N") + fileExtensionValue;
 
                     // create home directory if needed
                     if (!Directory.Exists(imageDir))
@@ -277,10 +277,10 @@ namespace ZalneLix.ContentBuilder.UserControls
                 else
                 {
                     //No file has been selected.
-                    //set it to empty...
+                    //keep the existing photo...
                     if (cmdBrowse.PostedFile.FileName == string.Empty)
                     {
-                        author.PhotoFilePath = null;
+                        author.PhotoFilePath = previousPhotoFilePath;
                     }
                     else
                     {
