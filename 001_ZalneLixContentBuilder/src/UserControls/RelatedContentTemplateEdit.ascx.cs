@@ -51,6 +51,7 @@ namespace ZalneLix.ContentBuilder.UserControls
         /// </summary>
         protected string mainTemplate;
         protected string commentTemplate;
+        private bool templateSaveFailed;
 
 		#region Web Form Designer generated code
 	
@@ -161,6 +162,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             catch
             {
                 
+                templateSaveFailed = true;
                 string msg = Localization.GetString("ErrorOnSaveTemplate", this.LocalResourceFile);
                 DotNetNuke.UI.Skins.Skin.AddModuleMessage(this, msg, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
             }
@@ -241,7 +243,8 @@ namespace ZalneLix.ContentBuilder.UserControls
                 SaveTemplate(txtTemplateName.Text, txtMainTemplate.Text, txtTemplate.Text);
             }
 
-            Response.Redirect(DotNetNuke.Common.Globals.NavigateURL());
+            if (!templateSaveFailed)
+                Response.Redirect(DotNetNuke.Common.Globals.NavigateURL());
         }
 
         private void lnkCancel_Click(object sender, System.EventArgs e)
