@@ -29,6 +29,7 @@ namespace ZalneLix.ContentBuilder.UserControls
         protected System.Web.UI.WebControls.CheckBox chkPagingEnabled;
         protected string mainTemplate = null;
         protected string commentTemplate = null;
+        private bool saveFailed = false;
         
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -140,6 +141,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             }
             catch
             {
+                saveFailed = true;
                 string xMessage = Localization.GetString("ErrorOnSaveTemplate", base.LocalResourceFile);
                 Skin.AddModuleMessage(this, xMessage, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.YellowWarning);
             }
@@ -205,7 +207,9 @@ namespace ZalneLix.ContentBuilder.UserControls
             commentTemplate = XmlUtils.GetNodeValue(node, "commentTemplate", "");
             txtPageSize.Text = XmlUtils.GetNodeValue(node, "pageSize", "");
             // The stored value is "True" or "False", written by SaveTemplate from bool.ToString().
-            chkPagingEnabled.Checked = Convert.ToBoolean(XmlUtils.GetNodeValue(node, "pagingEnabled", ""));
+            bool pagingEnabled;
+            bool.TryParse(XmlUtils.GetNodeValue(node, "pagingEnabled", ""), out pagingEnabled);
+            chkPagingEnabled.Checked = pagingEnabled;
         }
 
         private void lnkUpdate_Click(object sender, System.EventArgs e)
@@ -214,6 +218,10 @@ namespace ZalneLix.ContentBuilder.UserControls
             if (!string.IsNullOrEmpty(txtTemplateName.Text))
             {
                 SaveTemplate(txtTemplateName.Text, txtMainTemplate.Text, txtTemplate.Text);
+                if (saveFailed)
+                {
+                    return;
+                }
             }
             Response.Redirect(Globals.NavigateURL());
         }
