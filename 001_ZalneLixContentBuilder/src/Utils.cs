@@ -502,7 +502,7 @@ namespace ZalneLix.ContentBuilder
                 // On a cache miss the whole map is dropped and reloaded, so any article that is
                 // still absent causes a database read on every call.
                 HttpContext.Current.Cache.Remove(Consts._c_ZALNELIX_CB_SingleViewTabs);
-                _ListOfTabsId.Clear();
+                _ListOfTabsId = new Dictionary<string, int>();
 
                 // The procedure returns rows for all portals and articles. The first row for each
                 // key wins.
