@@ -188,6 +188,9 @@ namespace ZalneLix.ContentBuilder
             lbxAvailableColumns.DataSource = myAllColumns;
             lbxAvailableColumns.DataBind();
 
+            if (myTemplate == null)
+                return;
+
             foreach (ArticleTemplateXMLTab xTab in myTemplate.Tabs)
             {
                 foreach (ArticleTemplateXMLColumn myColumn in xTab.Columns)
@@ -210,7 +213,7 @@ namespace ZalneLix.ContentBuilder
             ArrayList myAllColumns = myController.GetAll();
             ArrayList mySelectColumns = new ArrayList();
 
-            if (this.mGuid != string.Empty)
+            if (this.mGuid != string.Empty && myTemplate != null)
             {
                 foreach (ArticleTemplateXMLTab xTab in myTemplate.Tabs)
                 {
