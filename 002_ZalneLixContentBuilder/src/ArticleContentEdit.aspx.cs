@@ -707,10 +707,14 @@ namespace ZalneLix.ContentBuilder
                     }
 
 					// The first read is repeated with the same arguments so that the form shows
-					// the row just created. If that read is still empty, the columns are built
-					// with a null row.
+					// the row just created. If that read is still empty for an existing item,
+					// the method returns false.
 					dr = DataProvider.Instance().ContentsSelectOne(pItemID, pItemVersionID, pLanguage);
 					dt = Globals.ConvertDataReaderToDataTable(dr);
+					if (dt.Rows.Count == 0 && pItemID != Null.NullInteger)
+					{
+						return false;
+					}
                 }
 
                 foreach (ArticleTemplateXMLTab tab in pTabs)
@@ -728,10 +732,8 @@ namespace ZalneLix.ContentBuilder
 						pvContent.CssClass = "PageContent";
 						mpContent.PageViews.Add(pvContent);
 
-                        // A null row is passed when the language read stays empty. Only the
-                        // guarded reads of pDR survive that when pItemID is set. The unguarded
-                        // reads in the dropdown, and the one in the closing loop of this method,
-                        // index a row that may be missing.
+                        // A null row is passed only for a new item whose language read stays
+                        // empty; an existing item without a row has returned false above.
                         AddColumnsControlsToPageView(ref pvContent, tab.Columns,
                                                      pg.ModuleConfiguration, pg, ref pDynamicControls,
                                                      dt.Rows.Count == 0
