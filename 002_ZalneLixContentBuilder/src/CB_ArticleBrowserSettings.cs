@@ -166,11 +166,13 @@ namespace ZalneLix.ContentBuilder
             DataColumn dc = new DataColumn("name", System.Type.GetType("System.String"));
             dt.Columns.Add(dc);
 
-            // Each row's first field is taken as a column name; the reader is not closed here.
-            SqlDataReader dr = (SqlDataReader)DataProvider.Instance().ZalneLix_CB_ArticlesBrowserSEttings_ColumnList();
-            while (dr.Read())
+            // Each row's first field is taken as a column name; the reader is closed once read.
+            using (SqlDataReader dr = (SqlDataReader)DataProvider.Instance().ZalneLix_CB_ArticlesBrowserSEttings_ColumnList())
             {
-                AddRow(dr[0].ToString(), dt);
+                while (dr.Read())
+                {
+                    AddRow(dr[0].ToString(), dt);
+                }
             }
             return dt;
         }
