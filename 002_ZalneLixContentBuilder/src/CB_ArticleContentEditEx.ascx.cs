@@ -86,10 +86,14 @@ namespace ZalneLix.ContentBuilder
                 {
                     _itemVersionId = Int32.Parse(Request.Params["VersionId"]);
                 }
+                if (ViewState["NewArticleID"] != null)
+                {
+                    _itemID = (int)ViewState["NewArticleID"];
+                }
 
                 // This visibility is replaced on first load by the VersionsEnabled setting below.
                 // On postbacks this line sets it.
-                if (_ddlTemplates.SelectedValue == "Article")
+                if (CBSettings.GetSettingValueBool("VersionsEnabled"))
                 {
                     _trVersions.Visible = true;
                 }
@@ -278,13 +282,14 @@ namespace ZalneLix.ContentBuilder
                             }
                             // This condition is never true: foundItemIndex is set only when the
                             // template was found. Templates missing from the setting's list
-                            // therefore stay in arrTemplates.
+                            // are removed after this loop.
                             if (!isTemplateInArrays && foundItemIndex != -1)
                             {
                                 arrTemplates.RemoveAt(foundItemIndex);
                             }
                         }
                     }
+                    arrTemplates = new ArrayList(arrTemplates.Cast<ZalneLix_CB_TemplatesInfo>().Where(ti => addTemplates.Any(id => id != "" && Convert.ToInt32(id) == ti.TemplateID)).ToList());
                 }
             }
 
@@ -734,6 +739,7 @@ namespace ZalneLix.ContentBuilder
                                                               ExternalUrlNewWindow, _templateID, isStoreItem,
                                                               UrlContentType, commentsEnabled, isCommentsExpanded, isRelatedContentExpanded,
                                                               versionsEnabled,_ddlArticleLanguage.SelectedValue);
+                ViewState["NewArticleID"] = _itemID;
 
                 // The product row is created only here, for new store items. For existing articles
                 // the product is updated, or added if missing, in the "ImageUrl" branch below.
