@@ -117,7 +117,7 @@ namespace ZalneLix.ContentBuilder
                         }
                         else
                         {
-                            pNode.Nodes.Add(
+                            TreeViewNode childNode =
                                                    createNode(
                                                       _classification.Name,
                                                       _classification.ClassificationID.ToString(),
@@ -125,9 +125,9 @@ namespace ZalneLix.ContentBuilder
                                                       false, 
                                                       dtChecked,
                                                       true,
-                                                      arrCats)
-                            );
-                            recursiveFillTree(_classification.ClassificationID, pNode, dtChecked, treCategories, arrCats);
+                                                      arrCats);
+                            pNode.Nodes.Add(childNode);
+                            recursiveFillTree(_classification.ClassificationID, childNode, dtChecked, treCategories, arrCats);
                         }
                 
                     }
