@@ -69,7 +69,8 @@ namespace ZalneLix.ContentBuilder.UserControls
         /// <param name="e"></param>
         void _lnkBack_Click(object sender, EventArgs e)
         {
-            Response.Redirect(ViewState["UrlRefferer2"].ToString(), true);
+            object referrer = ViewState["UrlRefferer2"];
+            Response.Redirect(referrer != null ? referrer.ToString() : Globals.NavigateURL(), true);
         }
 
         /// <summary>
