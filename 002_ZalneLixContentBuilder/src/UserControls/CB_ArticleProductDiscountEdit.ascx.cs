@@ -211,9 +211,17 @@ namespace ZalneLix.ContentBuilder.UserControls
                         {
                             x.DateStart = Convert.ToDateTime(_txtStart.Text);
                         }
+                        else
+                        {
+                            x.DateStart = null;
+                        }
                         if (_txtStop.Text.Trim() != "")
                         {
                             x.DateStop = Convert.ToDateTime(_txtStop.Text);
+                        }
+                        else
+                        {
+                            x.DateStop = null;
                         }
                     }
                     LINQDB.SubmitChanges();
