@@ -101,6 +101,13 @@ namespace ZalneLix.ContentBuilder.UserControls
                 _lblInvalidOption.Visible = true;
                 return;
             }
+            decimal price;
+            if (!decimal.TryParse(_txbPrice.Text, out price))
+            {
+                _lblInvalidOption.Text = "Price has invalid value";
+                _lblInvalidOption.Visible = true;
+                return;
+            }
             if(_txtOptionName.Text.Trim() != "")
             {
                 using (var occd = new CBClassesDataContext(CBLINQUtils.ReturnCurrentConnectionString()))
