@@ -210,11 +210,11 @@ namespace ZalneLix.ContentBuilder.UserControls
                 node.ServerTemplateId = "RenderHtml";
                 tv.Nodes.Add(node);
                 // A non-superuser whose first and last name match an author row gets that author
-                // ticked automatically, on every build, and it may be added to the list more than
-                // once.
+                // ticked automatically on first load, and only once.
                 if (dbRow["FirstName"].ToString().Equals(UserInfo.FirstName) && dbRow["LastName"].ToString().Equals(UserInfo.LastName) && !UserInfo.IsSuperUser)
                 {
-                    checkedValues.Add(dbRow["AuthorID"].ToString());
+                    if (!Page.IsPostBack && checkedValues.IndexOf(dbRow["AuthorID"].ToString()) == -1)
+                        checkedValues.Add(dbRow["AuthorID"].ToString());
                     Session[CheckedAuthorsValues] = checkedValues;
                 }
             }
