@@ -107,7 +107,15 @@ namespace ZalneLix.ContentBuilder.UserControls
                     System.Collections.ArrayList videos = videoController.GetByZalneLix_CB_Listings(_ArticleID);
                     foreach (ZalneLix_CB_VideosInfo video in videos)
                     {
+                        // The videos of a new article (-1) are other users' too: only this user's count.
+                        if (_ArticleID == -1 && video.UserId != UserInfo.UserID)
+                            continue;
                         string videoFile = fullPathToDirectory + video.VideoId + VideoConsts._c_Default_Output_Video_Format;
+                        if (File.Exists(fullPathToDirectory + "ErrorLog_" + video.VideoId + ".txt"))
+                        {
+                            VideoId = video.VideoId;
+                            addStatus = 3;
+                        }
                         if (!string.IsNullOrEmpty(video.ThumbFilename))
                         {
                             // the thumbnail should exist if conversion completed
@@ -339,6 +347,9 @@ namespace ZalneLix.ContentBuilder.UserControls
                     System.Collections.ArrayList videos = videoController.GetByZalneLix_CB_Listings(_ArticleID);
                     foreach (ZalneLix_CB_VideosInfo video in videos)
                     {
+                        // The videos of a new article (-1) are other users' too: only this user's count.
+                        if (_ArticleID == -1 && video.UserId != UserInfo.UserID)
+                            continue;
                         string videoFile = fullPathToDirectory + video.VideoId + VideoConsts._c_Default_Output_Video_Format;
                         if (File.Exists(videoFile))
                         {
