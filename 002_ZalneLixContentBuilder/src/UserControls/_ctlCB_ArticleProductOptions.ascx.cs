@@ -175,11 +175,17 @@ namespace ZalneLix.ContentBuilder.UserControls
             // Resets the error label text and hides it before validation runs again.
             this.loadFromResources();
             int res;
-            // ViewOrder is checked up front, but the price is not, so an invalid price throws at
-            // Convert.ToDecimal.
+            // ViewOrder and the price are checked up front, before any conversion.
             if (!int.TryParse(_txtViewOrder.Text, out res))
             {
                 this._lblInvalidOption.Text = "View Order has invalid value";
+                this._lblInvalidOption.Visible = true;
+                return;
+            }
+            decimal price;
+            if (!decimal.TryParse(_txbPrice.Text, out price))
+            {
+                this._lblInvalidOption.Text = "Price has invalid value";
                 this._lblInvalidOption.Visible = true;
                 return;
             }
