@@ -274,7 +274,7 @@ namespace ZalneLix.ContentBuilder
             {
                 col = AddColumnsToGrid(ReturnGridColumnName("ArtTitle.Text"), 0, defaultLevel);
                 // Title and CreatedDate cells point at server templates by ID; ServerTemplates is
-                // cleared right after, so those IDs must be supplied by the control's markup.
+                // kept when either is shown, so those IDs must be supplied by the control's markup.
                 col.DataCellServerTemplateId = "arttemplate";
             }
 
@@ -285,7 +285,8 @@ namespace ZalneLix.ContentBuilder
                 col.DataCellServerTemplateId = "arttemplate2";
             }
 
-            grdAuthors.ServerTemplates.Clear();
+            if (!checkVisibility("Title", false) && !checkVisibility("CreatedDate", false))
+                grdAuthors.ServerTemplates.Clear();
 
         }
 
