@@ -44,6 +44,10 @@ public abstract class ConverterDB
             foreach (DataRow myRow in schemaTable.Rows)
             {
                 strColumnName = (string)myRow["ColumnName"];
+                String strBaseName = strColumnName;
+                int nSuffix = 1;
+                while (strColumnName.Length > 0 && dataTable.Columns.Contains(strColumnName))
+                    strColumnName = strBaseName + (nSuffix++).ToString();
                 // Columns take the name and CLR type from the schema, so each value copied below
                 // must match that type.
                 dataColumn = new DataColumn(strColumnName, (Type)(myRow["DataType"]));
