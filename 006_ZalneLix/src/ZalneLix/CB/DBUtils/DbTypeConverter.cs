@@ -84,10 +84,9 @@ public abstract class DbTypeConverter
             oleDbType = OleDbType.VarWChar;
             odbcType = OdbcType.NVarChar;
             break;
-        // DbType.Time maps to the SQL Server Timestamp type, which is a row version, not a time of
-        // day.
+        // DbType.Time maps to the SQL Server Time type, a time of day.
         case DbType.Time:
-            sqlDbType = SqlDbType.Timestamp;
+            sqlDbType = SqlDbType.Time;
             oleDbType = OleDbType.DBTime;
             odbcType = OdbcType.Time;
             break;
@@ -116,12 +115,12 @@ public abstract class DbTypeConverter
             oleDbType = OleDbType.Char;
             odbcType = OdbcType.Char;
             break;
-        // Currency is sent to ODBC as Real, a single-precision float, while SQL Server and OLE DB
+        // Currency is sent to ODBC as Decimal, while SQL Server and OLE DB
         // keep Money and Currency.
         case DbType.Currency:
             sqlDbType = SqlDbType.Money;
             oleDbType = OleDbType.Currency;
-            odbcType = OdbcType.Real;
+            odbcType = OdbcType.Decimal;
             break;
         // Date and DateTime both give SqlDbType.DateTime; only OLE DB and ODBC tell them apart.
         case DbType.Date:
