@@ -169,9 +169,10 @@ namespace ZalneLix.ContentBuilder
             {
                 lblScheduleError.Text = exc.Message;
                 lblScheduleError.Visible = true;
+                return;
             }
             // The redirect reloads the page so the buttons and fields reflect the new schedule
-            // state; because it ends the request, any error text set just above is not shown.
+            // state; it is skipped after an error so the error text set just above is shown.
             Response.Redirect(Request.Url.OriginalString);
 
         }
@@ -189,6 +190,7 @@ namespace ZalneLix.ContentBuilder
                 {
                     lblScheduleError.Text = Localization.GetString("ErrorScheduleTaskNotFound", LocalResourceFile);
                     lblScheduleError.Visible = true;
+                    return;
                 }
 
             }
@@ -196,9 +198,9 @@ namespace ZalneLix.ContentBuilder
             {
                 lblScheduleError.Text = exc.Message;
                 lblScheduleError.Visible = true;
+                return;
             }
-            // As with adding, the redirect runs even after an error, so the error label does not
-            // appear.
+            // As with adding, the redirect is skipped after an error, so the error label appears.
             Response.Redirect(Request.Url.OriginalString);
 
         }
