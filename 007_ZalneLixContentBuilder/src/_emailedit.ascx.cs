@@ -38,9 +38,9 @@ namespace ZalneLix.ContentBuilder
             if (!Page.IsPostBack)
             {
 
-                // The session list is filled from the database only once per session; later visits
-                // keep unsaved selections.
-                if (Session[CheckedCategoriesValues] == null)
+                // The session list is filled from the database once per module in a row; later visits
+                // to the same module keep unsaved selections.
+                if (Session[CheckedCategoriesValues] == null || !ModuleId.Equals(Session[CheckedCategoriesValues + "ModuleId"]))
                 {
                     CB_EmailSubscriptionsUsersController objCtl = new CB_EmailSubscriptionsUsersController();
                     ArrayList objInfos = objCtl.GetByUsers(ModuleId, UserId);
@@ -50,6 +50,7 @@ namespace ZalneLix.ContentBuilder
                         cats.Add(info.ClassificationID.ToString());
                     }
                     Session[CheckedCategoriesValues] = cats;
+                    Session[CheckedCategoriesValues + "ModuleId"] = ModuleId;
                 }
                 // Values must equal the constants the job compares against, "HTML" and "Text".
                 ListItem itm = new ListItem("HTML", "HTML", true);
