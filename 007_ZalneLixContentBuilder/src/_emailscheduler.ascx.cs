@@ -165,9 +165,8 @@ namespace ZalneLix.ContentBuilder {
             if (instance == null)
             {
                 instance = _ArticleCtl.GetItem(articleID, portalID);
-                // Null results are cached as well, so a missing article is not looked up again;
-                // its later use throws.
-                _ArticlesList.Add(hashtableKey, instance);
+                // Null results are stored too, but a missing article is looked up again each time.
+                _ArticlesList[hashtableKey] = instance;
             }
             return instance;
         }
@@ -283,10 +282,13 @@ namespace ZalneLix.ContentBuilder {
                                 }
                             }
                             objArticle = GetArticleInfo(objSend.ArticleID, objSend.PortalID);
-                            tempString = objArticle.Title + " (" + objArticle.CreatedDate.ToShortDateString() + ")" +
-                                           newLine + objArticle.Description + newLine +
-                                           objArticle.Link + newLine + newLine;
-                            emailSubject += tempString;
+                            if (objArticle != null)
+                            {
+                                tempString = objArticle.Title + " (" + objArticle.CreatedDate.ToShortDateString() + ")" +
+                                               newLine + objArticle.Description + newLine +
+                                               objArticle.Link + newLine + newLine;
+                                emailSubject += tempString;
+                            }
 
                         }
                         // Advances past the row even when it was a duplicate; the last row ends
@@ -303,9 +305,9 @@ namespace ZalneLix.ContentBuilder {
                     }
                     while (thePortalID == objSend.PortalID && theModuleID == objSend.ModuleID  && previousUserID == objSend.UserID);
                     //Substitute template variables
-                    templateSubject = ApplyVariables(templateSubject, thePortalName, theUser.Username, null);
+                    templateSubject = ApplyVariables(templateSubject, thePortalName, theUser == null ? "" : theUser.Username, null);
                     // Holds the assembled article list, despite its name.
-                    template = ApplyVariables(template, thePortalName, theUser.Username, emailSubject);
+                    template = ApplyVariables(template, thePortalName, theUser == null ? "" : theUser.Username, emailSubject);
                     //Reverse encoded characters
                     template = template.Replace("&amp;", "&");
                     // Running the replacement twice turns double-encoded "&amp;amp;" into "&"; it
@@ -317,10 +319,10 @@ namespace ZalneLix.ContentBuilder {
                     template = template.Replace("&quot;", "\"");
 
 
+                    FromAddress = "";
                     if (!useGlobalSettings)
                     {
-                        // FromAddress keeps its value from earlier groups when a module value is
-                        // missing.
+                        // A missing module value falls back to the global address.
                         FromAddress = GetModuleSetting(theModuleID, CB_EmailConsts.C_Settings_FromAddress);
                     }
                     if ((FromAddress == null) || (FromAddress == ""))
@@ -337,7 +339,10 @@ namespace ZalneLix.ContentBuilder {
 
                     try
                     {
-                        SendEmail(templateSubject, theUser.Email, FromAddress, template, objUserSettings.EmailFormat == CB_EmailConsts.C_UserSettings_EmailFormat_Html ? MailFormat.Html : MailFormat.Text);
+                        if (theUser != null)
+                        {
+                            SendEmail(templateSubject, theUser.Email, FromAddress, template, objUserSettings.EmailFormat == CB_EmailConsts.C_UserSettings_EmailFormat_Html ? MailFormat.Html : MailFormat.Text);
+                        }
                     }
                     catch (Exception ex)
                     {
