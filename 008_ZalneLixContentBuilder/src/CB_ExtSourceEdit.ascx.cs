@@ -287,7 +287,7 @@ namespace ZalneLix.ContentBuilder
                 Session["DDL"] = "equal";
 
 
-            if (Session["DDL"] != null)
+            if (Session["DDL"] != null && whereCols != string.Empty)
             {
                 string whereValue = txtWhereCondition.Text.Replace("'", "''");
                 switch (Session["DDL"].ToString())
@@ -312,7 +312,7 @@ namespace ZalneLix.ContentBuilder
             if (cbTop10Rows.Checked)
                 selCols = " top 10 " + selCols;
 
-            txtQuery.Text = "select " + selCols + " from " + dataTable + " where " + whereCols;
+            txtQuery.Text = "select " + selCols + " from " + dataTable + (whereCols != string.Empty ? " where " + whereCols : "");
              
         }
 
