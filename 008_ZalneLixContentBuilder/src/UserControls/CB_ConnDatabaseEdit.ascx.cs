@@ -236,9 +236,9 @@ namespace ZalneLix.ContentBuilder.UserControls
                         myParameter = Session["CheckedColumns"].ToString();
                     }
 
-                    if (myParameter.IndexOf(e.Parameter) != -1)
+                    if ((";" + myParameter).IndexOf(";" + e.Parameter + ";") != -1)
                     {
-                        myParameter = myParameter.Replace(e.Parameter + ";", "");
+                        myParameter = (";" + myParameter).Replace(";" + e.Parameter + ";", ";").Substring(1);
                     }
                     else
                     {
@@ -462,14 +462,14 @@ namespace ZalneLix.ContentBuilder.UserControls
             ProviderConfiguration conn = ProviderConfiguration.GetProviderConfiguration("data");
             Provider p = (Provider)conn.Providers[conn.DefaultProvider];
 
-            if (p.Attributes["connectionStringName"] != "" &&
+            if (!string.IsNullOrEmpty(p.Attributes["connectionStringName"]) &&
                 System.Configuration.ConfigurationManager.ConnectionStrings[p.Attributes["connectionStringName"]].ConnectionString != "")
             {
                 connectionString = System.Configuration.ConfigurationManager.ConnectionStrings[p.Attributes["connectionStringName"]].ConnectionString;
             }
             else
                 {
-                connectionString = System.Configuration.ConfigurationManager.ConnectionStrings[p.Attributes["connectionString"]].ConnectionString;
+                connectionString = p.Attributes["connectionString"];
             }
 
             string[] split = connectionString.Split(";".ToCharArray());
