@@ -50,11 +50,6 @@ namespace ZalneLix.ContentBuilder
             IsAdmin = PortalSecurity.IsInRole(da.GetRoleByName(PortalId, "Comments Moderator").ToString());
 
             bool callbackPostBack = false;
-            if (Request.Form["__EVENTTARGET"] == "CB_HideComment")
-            {
-                DataProvider.Instance().CommentsHide(int.Parse(Request.Form["__EVENTARGUMENT"]));
-                callbackPostBack = true;
-            }
 
             //share module - articleid
             try
@@ -79,6 +74,12 @@ namespace ZalneLix.ContentBuilder
             BAL.ZalneLix_CB_PermissionsForUserInfo returnInfo = ctrl.GetGrantedForUser(PortalId, UserId, articleId);
 
             IsAdmin = IsAdmin | returnInfo.AllowEditingComments;
+
+            if (Request.Form["__EVENTTARGET"] == "CB_HideComment" && IsAdmin)
+            {
+                DataProvider.Instance().CommentsHide(int.Parse(Request.Form["__EVENTARGUMENT"]));
+                callbackPostBack = true;
+            }
 
             //get the profile picture properties
             getProfilePhoto();
@@ -196,8 +197,8 @@ namespace ZalneLix.ContentBuilder
 
             XmlNode templateNode = doc.SelectSingleNode("template");
 
-            mainTemplate = XmlUtils.GetNodeValue(templateNode, "maintemplate", "");
-            commentTemplate = XmlUtils.GetNodeValue(templateNode, "commentTemplate", "");
+            mainTemplate = Server.HtmlDecode(XmlUtils.GetNodeValue(templateNode, "maintemplate", ""));
+            commentTemplate = Server.HtmlDecode(XmlUtils.GetNodeValue(templateNode, "commentTemplate", ""));
 
             try
             {
@@ -495,7 +496,7 @@ namespace ZalneLix.ContentBuilder
 
             int i = 0;
 
-            while (i < totalRows)
+            while (i < totalRows && nrDataInPage > 0)
             {
                 finalRes += mainTemplate;
 
@@ -518,7 +519,7 @@ namespace ZalneLix.ContentBuilder
             finalRes = finalRes.Replace("-enter$-", "<br/>");
 
 
-            return Server.HtmlDecode(finalRes);
+            return finalRes;
         }
         /// <summary>
         /// Returns a list of fields names that are between [ ] tags finding from the specified ItemTemplate
@@ -691,7 +692,7 @@ namespace ZalneLix.ContentBuilder
 
 
 
-                                        stringTemplate = stringTemplate.Replace(fields[i].ToString(), ReturnImagePath("Image", PortalSettings.HomeDirectory + file.Folder + file.FileName));
+                                        stringTemplate = stringTemplate.Replace(fields[i].ToString(), file != null ? ReturnImagePath("Image", PortalSettings.HomeDirectory + file.Folder + file.FileName) : "<img src=\"" + getVirtualPath(Server.MapPath(ResolveUrl(ControlPath + "images\\noPhoto.gif"))) + "\" alt=\"\" />");
                                     }
                                     else
                                     {
