@@ -26,6 +26,7 @@ namespace ZalneLix.ContentBuilder
         protected TextBox txtCss;
         protected string mainTemplate;
         protected string articleTemplate;
+        private bool saveFailed;
 
         private void Page_Load(object sender, EventArgs e)
         {
@@ -97,6 +98,7 @@ namespace ZalneLix.ContentBuilder
             }
             catch
             {
+                this.saveFailed = true;
                 string msgError = Localization.GetString("ErrorOnSaveTemplate", base.LocalResourceFile);
                 Skin.AddModuleMessage(this, msgError, ModuleMessage.ModuleMessageType.RedError);
             }
@@ -158,7 +160,11 @@ namespace ZalneLix.ContentBuilder
             {
                 this.SaveTemplate(this.txtTemplateName.Text);
             }
-            // The user is sent back to the list whether or not anything was saved.
+            // The user is sent back to the list unless the save failed, so the error message stays visible.
+            if (this.saveFailed)
+            {
+                return;
+            }
             base.Response.Redirect(base.EditUrl(Consts._c_CB_FVCssSettings), true);
         }
 
