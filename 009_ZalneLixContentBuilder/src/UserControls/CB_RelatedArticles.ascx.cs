@@ -153,7 +153,8 @@ namespace ZalneLix.ContentBuilder.UserControls
                 {
                     string[] tokens = pImage.ToLower().Split('=');
                     DotNetNuke.Services.FileSystem.IFileInfo fi = DotNetNuke.Services.FileSystem.FileManager.Instance.GetFile(Convert.ToInt32(tokens[1]));
-                    FormatedUrl = PortalSettings.HomeDirectory + fi.Folder + fi.FileName;
+                    if (fi != null)
+                        FormatedUrl = PortalSettings.HomeDirectory + fi.Folder + fi.FileName;
                 }
                 else
                     FormatedUrl = pImage;
@@ -287,7 +288,7 @@ namespace ZalneLix.ContentBuilder.UserControls
                             {
                                 string[] tokens = pRow[field].ToString().ToLower().Split('=');
                                 DotNetNuke.Services.FileSystem.IFileInfo fi = DotNetNuke.Services.FileSystem.FileManager.Instance.GetFile(Convert.ToInt32(tokens[1]));
-                                ret = ret.Replace(fields[i].ToString(), ReturnImagePath(field, PortalSettings.HomeDirectory + fi.Folder + fi.FileName));
+                                ret = ret.Replace(fields[i].ToString(), fi != null ? ReturnImagePath(field, PortalSettings.HomeDirectory + fi.Folder + fi.FileName) : "");
                             }
                             else
                                 ret = ret.Replace(fields[i].ToString(), "<img border=\"0\" src=\"" + getVirtualPath(pRow[field].ToString()) + "\" alt=\"\" />");
