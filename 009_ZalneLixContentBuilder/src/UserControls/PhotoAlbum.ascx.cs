@@ -66,8 +66,8 @@ namespace ZalneLix.ContentBuilder.UserControls
             foreach (ZalneLix_CB_FilesInfo _img in albumList)
             {
                 string _tmpStr = string.Format(output,
-                    returnPhotoPath(_img.FileId, _img.Filename, true), _img.Description
-                    , returnPhotoPath(_img.FileId, _img.Filename, false), _img.Title);
+                    returnPhotoPath(_img.FileId, _img.Filename, true), HttpUtility.HtmlEncode(_img.Description)
+                    , returnPhotoPath(_img.FileId, _img.Filename, false), HttpUtility.HtmlEncode(_img.Title));
                 strb.AppendLine(_tmpStr); 
             }
             strb.AppendLine(ArticleOutput2);
