@@ -32,7 +32,6 @@ namespace ZalneLix.ContentBuilder
         try
         {
           ViewState["UrlReferrer"] = Request.UrlReferrer.ToString();
-          cmdUpdate.Text = Server.HtmlEncode(Request.UrlReferrer.ToString());
         }
         catch
         {
