@@ -98,11 +98,11 @@ namespace ZalneLix.ContentBuilder
         
       }
 
-      // Both branches hide the link; the URL is set only for users who may add content.
+      // The link is shown, with its URL, only for users who may add content.
       if (canAddContent == true)
       {
         hlAddNewContent.NavigateUrl = EditUrl("CB_EDIT_CONTENT");
-        hlAddNewContent.Visible = false;
+        hlAddNewContent.Visible = true;
 
       }
       else
