@@ -735,10 +735,17 @@ namespace ZalneLix.ContentBuilder
 								string[] values = (pRow[columnName].ToString().ToLower().Split('='));
 								IFileInfo _fileInfo = FileManager.Instance.GetFile(Convert.ToInt32(values[1]));
 
-								_text = _text.Replace(fields[i].ToString(),
+								if (_fileInfo != null)
+									{
+									_text = _text.Replace(fields[i].ToString(),
 												"<a class=\"CBLVItem__MODULE_ID\" href=\"" + _url2 + "\">"
 													+ ReturnImagePath(columnName, PortalSettings.HomeDirectory + _fileInfo.Folder + _fileInfo.FileName)
 													+ "</a>");
+									}
+								else
+									{
+									_text = _text.Replace(fields[i].ToString(), "");
+									}
 
 								}
 							else
@@ -868,6 +875,10 @@ namespace ZalneLix.ContentBuilder
 				if (!string.IsNullOrEmpty(command))
 					{
 					ZalneLix_CB_Product _pro = q.ZalneLix_CB_Products.Where(s => s.PostId == Convert.ToInt32(command)).SingleOrDefault();
+					if (_pro == null)
+						{
+						return;
+						}
 					_price = (decimal)_pro.SalePrice;
 
 					}
