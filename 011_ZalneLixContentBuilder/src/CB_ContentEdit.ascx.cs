@@ -851,7 +851,7 @@ namespace ZalneLix.ContentBuilder
             //Article without approval can add only Admin
             if (!bAdmin)
             {
-                throw (new ApplicationException("SETTING_AUTHORIZED_ROLE_NAME to change!"));
+                chbApproved.Visible = false;
             }
         }
         private void AuthorsCallback_Callback(object sender, CallBackEventArgs e)
