@@ -197,6 +197,7 @@ namespace ZalneLix.ContentBuilder
             // inside ":11:".
             this.UserFilters = this.UserFilters.Replace(":" + e.CommandArgument + ":", "");
             ViewState["UserFilters"] = this.UserFilters;
+            Session["UserFilters"] = this.UserFilters;
             LoadCategories();
             for (int i = 0; i < rptPreConf.Controls.Count; i++)
             {
