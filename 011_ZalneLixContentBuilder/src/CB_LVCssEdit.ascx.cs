@@ -25,6 +25,7 @@ namespace ZalneLix.ContentBuilder
 
         protected string mainTemplate;
         protected string articleTemplate;
+        private bool saveFailed;
 
         #region PAGE_LOAD
         private void Page_Load(object sender, EventArgs e)
@@ -98,6 +99,7 @@ namespace ZalneLix.ContentBuilder
             }
             catch
             {
+                saveFailed = true;
                 ErrorSavingTemplateMessage = DotNetNuke.Services.Localization.Localization.GetString("ErrorOnSaveTemplate", LocalResourceFile);
                 Skin.AddModuleMessage(this, ErrorSavingTemplateMessage, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
 
@@ -180,7 +182,10 @@ namespace ZalneLix.ContentBuilder
                 SaveTemplate(txtTemplateName.Text 
                 );
             }
-            Response.Redirect(this.EditUrl("ManageCss"), true);
+            if (!saveFailed)
+            {
+                Response.Redirect(this.EditUrl("ManageCss"), true);
+            }
         }
 
         private void lnkCancel_Click(object sender, EventArgs e)
