@@ -456,7 +456,7 @@ namespace ZalneLix.ContentBuilder
                 {
                     // Values are copied as strings, so the page table loses the original column
                     // types.
-                    row[dt.Columns[j].ColumnName] = dt.Rows[i][j].ToString();
+                    row[dt.Columns[j].ColumnName] = dt.DefaultView[i][j].ToString();
                 }
 
                 dsNew.Tables[0].Rows.Add(row);
@@ -498,7 +498,7 @@ namespace ZalneLix.ContentBuilder
 
             if (intTotalRow > 0)
             {
-                _gdvListings.DataSource = dt.DefaultView;
+                _gdvListings.DataSource = dsNew.Tables[0].DefaultView;
                 _gdvListings.DataBind();
             }
 
