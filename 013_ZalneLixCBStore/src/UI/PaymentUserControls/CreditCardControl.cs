@@ -61,7 +61,8 @@ namespace ZalneLix.CB.Store.UI.PaymentUserControls
         public bool ValidateForm()
         {
             string errorMessage = "";
-            bool validcard = CreditCardValidator.ValidateCreditCardNumber(creditCardNumber.Text, StoreConsts.CreditCardTypes.Visa, out errorMessage);
+            StoreConsts.CreditCardTypes cardType = (StoreConsts.CreditCardTypes)Enum.Parse(typeof(StoreConsts.CreditCardTypes), _ddlCreditCards.SelectedValue);
+            bool validcard = CreditCardValidator.ValidateCreditCardNumber(creditCardNumber.Text, cardType, out errorMessage);
             if (!validcard)
             {
                 _lblWarning.Text = errorMessage;
