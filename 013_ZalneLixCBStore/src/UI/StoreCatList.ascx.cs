@@ -173,10 +173,9 @@ public class StoreCatList : DotNetNuke.Entities.Modules.PortalModuleBase, DotNet
                 }
                 else
                 {
-                    // This compares against parents of chosen rows, not against chosen ids. A
-                    // parent that is itself unselected still keeps the row non-root, so that row
-                    // can vanish from the tree.
-                    if (arParentCat.IndexOf(dr["ParentId"].ToString())==-1)
+                    // This compares against the ids of the chosen rows, so a row whose parent is
+                    // unselected becomes a root.
+                    if (dt.Select("Id = '" + dr["ParentId"].ToString() + "'").Length == 0)
                     {
                        dr["ParentId"] = DBNull.Value;
                     }
