@@ -76,9 +76,19 @@ public class StoreCatListSetting: DotNetNuke.Entities.Modules.PortalModuleBase
     private void loadSettings()
     {
         // The stored value is a comma list such as "3,7,". Assigning it to SelectedValue throws if
-        // no item has exactly that value, and the catch then reports a load failure.
+        // no item has exactly that value, so the first listed id that matches an item is selected.
         if (Settings[StoreConsts._c_Store_DefaultCategory] != null)
-        {_ddlDefaultCategory.SelectedValue = Settings[StoreConsts._c_Store_DefaultCategory].ToString();}
+        {
+            foreach (string strId in Settings[StoreConsts._c_Store_DefaultCategory].ToString().Split(','))
+            {
+                ListItem item = _ddlDefaultCategory.Items.FindByValue(strId);
+                if (item != null)
+                {
+                    _ddlDefaultCategory.SelectedValue = item.Value;
+                    break;
+                }
+            }
+        }
     }
 
 
