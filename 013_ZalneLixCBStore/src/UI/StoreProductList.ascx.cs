@@ -226,9 +226,9 @@ namespace ZalneLix.CB.Store.UI
                 dset.Tables[0].Rows.Add(drNew);
             }
 
-            // This is guarded by totalRow, but a PageIndex past the last page with totalRow above
-            // 0 would still find no table.
-            if (totalRow > 0)
+            // This is guarded by the table count, since a PageIndex past the last page with
+            // totalRow above 0 finds no table.
+            if (dset.Tables.Count > 0)
                 dset.Tables[0].AcceptChanges();
 
             _ctlPaging.PageSize = pageSize;
@@ -243,7 +243,7 @@ namespace ZalneLix.CB.Store.UI
             #endregion
 
             // With no products the list is not rebound, so any earlier items stay visible.
-            if (totalRow > 0)
+            if (dset.Tables.Count > 0)
             {
                 _dlstProducts.DataSource = dset.Tables[0].DefaultView;
                 _dlstProducts.DataBind();
