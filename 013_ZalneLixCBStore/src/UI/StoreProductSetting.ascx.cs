@@ -101,7 +101,11 @@ namespace ZalneLix.CB.Store.UI
 				_txtNumberOfColumns.Text = "3";
 				
 				if (Settings[StoreConsts._c_Store_DefaultCategory] != null ) 
-					_ddlDefaultCategory.SelectedValue = Settings[StoreConsts._c_Store_DefaultCategory].ToString();
+				{
+					string defaultCategory = Settings[StoreConsts._c_Store_DefaultCategory].ToString().Split(',')[0];
+					if (_ddlDefaultCategory.Items.FindByValue(defaultCategory) != null)
+						_ddlDefaultCategory.SelectedValue = defaultCategory;
+				}
 
 				if (Settings[StoreConsts._c_Store_DefaultCategoryOnly] != null ) 
 					_chkDefaultCategoryOnly.Checked = Convert.ToBoolean(Settings[StoreConsts._c_Store_DefaultCategoryOnly]);
