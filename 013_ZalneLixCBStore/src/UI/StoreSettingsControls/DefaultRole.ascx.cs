@@ -96,12 +96,14 @@ namespace ZalneLix.CB.Store.UI.StoreSettingsControls
         #region "Event Handlers"
 
         /// <summary>
-        /// Changing portal reloads that portal's stored role. The role list is rebound only when
-        /// that portal has a config file; otherwise the roles from the previous portal stay.
+        /// Changing portal reloads that portal's stored role. The role list is always rebound
+        /// for the selected portal, whether or not it has a config file.
         /// </summary>
         private void _ddlPortals_SelectedIndexChanged(object sender, EventArgs e)
         {
             int prtId = Convert.ToInt32(_ddlPortals.SelectedValue);
+
+            bindRoles(prtId);
 
             loadSettings(prtId);
         }
