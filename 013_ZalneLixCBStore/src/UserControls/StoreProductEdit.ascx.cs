@@ -88,6 +88,8 @@ namespace ZalneLix.CB.Store.UserControls
                         ViewState["UrlRefferer"] = "";
                     }
                 }
+                else
+                    ViewState["UrlRefferer"] = DotNetNuke.Common.Globals.NavigateURL();
                 // Delete is offered only for an existing product, and the confirm prompt runs in
                 // the browser before the postback.
                 if (_postId != -1)
