@@ -67,7 +67,7 @@ namespace ZalneLix.CB.Store.Utilities
 
                     // The display name comes from usrNotify and is replaced directly instead of
                     // through TokenReplace.
-                    body = body.Replace("[User:DisplayName]", usrNotify.DisplayName);
+                    body = body.Replace("[User:DisplayName]", HttpUtility.HtmlEncode(usrNotify.DisplayName));
 
                     body = objToken.ReplaceEnvironmentTokens(body);
 
@@ -106,7 +106,7 @@ namespace ZalneLix.CB.Store.Utilities
                         emailNotifications = (ZalneLix.ContentBuilder.Config.EmailNotifications)StoreUtils.Deserialize(notificationsFile, emailNotifications);
 
                         // Admins get the same subject and body as the customer.
-                        if (emailNotifications.Enabled & emailNotifications.Emails.Count > 0)
+                        if (emailNotifications.Enabled && emailNotifications.Emails != null && emailNotifications.Emails.Count > 0)
                         {
                            foreach (ZalneLix.ContentBuilder.Config.NotifyEmail emailReceiver in emailNotifications.Emails)
                            {
