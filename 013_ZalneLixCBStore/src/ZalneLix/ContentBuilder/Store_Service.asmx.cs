@@ -335,7 +335,9 @@ namespace ZalneLix.ContentBuilder
                 int parentOrderDetailId = Null.NullInteger;
                 int discId = Null.NullInteger;  
                 
-                var choosenOption = db.ZalneLix_CB_ProductOptions.SingleOrDefault(s => s.OptionId == optionId);
+                var choosenOption = db.ZalneLix_CB_ProductOptions.SingleOrDefault(s => s.OptionId == optionId && s.PostId == product.PostId && s.Active);
+                if (choosenOption == null)
+                    return data;
                 price = price + choosenOption.AdditionalPrice;
             
                 if (discId != Null.NullInteger)
