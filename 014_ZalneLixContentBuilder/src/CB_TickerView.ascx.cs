@@ -158,10 +158,11 @@ namespace ZalneLix.ContentBuilder
 			}
 			else
 			{
-				// With no saved rotation type the simple rotator is shown, but DataBind is not
-				// called here, unlike the switch branches.
+				// With no saved rotation type the simple rotator is shown and bound, as in the
+				// switch branches.
 				rtrSimpleRotator.DataSource = Ds;
 				rtrSimpleRotator.Visible=true;						
+				rtrSimpleRotator.DataBind();
 			}
 
 			
