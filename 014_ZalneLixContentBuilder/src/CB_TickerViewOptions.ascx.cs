@@ -65,8 +65,8 @@ namespace ZalneLix.ContentBuilder
         protected System.Web.UI.WebControls.PlaceHolder PlaceHolder1;
 
 		/// <summary>
-		/// Session keys; they are not scoped by module id, so two settings pages open in one
-		/// session share the same checked list.
+		/// Session keys; the checked list is marked with the module it was loaded for, and is
+		/// dropped when another module's settings open and on Update and Cancel.
 		/// </summary>
 		private string LastCheckedCategoriesValues="LastCheckedCategoriesValues";
 		private string CheckedCategoriesValues="CheckedCategoriesValues";
@@ -84,6 +84,11 @@ namespace ZalneLix.ContentBuilder
 				buildCATreeView(tvCategories,false,true);
 				
 				// Popoulating Previously Checked Tree Nodes...
+				if (Session[CheckedCategoriesValues] != null && !ModuleId.ToString().Equals(Session[CheckedCategoriesValues + "Module"]))
+				{
+					Session.Remove(CheckedCategoriesValues);
+				}
+				Session[CheckedCategoriesValues + "Module"] = ModuleId.ToString();
 				if (Session[CheckedCategoriesValues] == null)
 				{
 					if (Settings["TICKER_SHOW_CATEGORIES"] != null)
@@ -310,6 +315,7 @@ namespace ZalneLix.ContentBuilder
 					}
 					m.UpdateModuleSetting(ModuleId, "TICKER_SHOW_CATEGORIES", catagories);
 				}
+				Session.Remove(CheckedCategoriesValues);
 
 				
 				
@@ -321,6 +327,7 @@ namespace ZalneLix.ContentBuilder
 
         private void cmdCancel_Click(object sender, System.EventArgs e)
         {
+        	Session.Remove(CheckedCategoriesValues);
         	Response.Redirect(Globals.NavigateURL(), true);
         }					
 
