@@ -31,6 +31,7 @@ namespace ZalneLix.ContentBuilder
 
         protected string mainTemplate;
         protected string articleTemplate;
+        private bool saveFailed;
 
         #region PAGE_LOAD
         private void Page_Load(object sender, EventArgs e)
@@ -148,6 +149,7 @@ namespace ZalneLix.ContentBuilder
             }
             catch
             {
+                saveFailed = true;
                 string ErrorSavingTemplateMessage = DotNetNuke.Services.Localization.Localization.GetString("ErrorOnSaveTemplate", LocalResourceFile);
                 Skin.AddModuleMessage(this, ErrorSavingTemplateMessage, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
                 
@@ -231,7 +233,10 @@ namespace ZalneLix.ContentBuilder
                     ,txtMainTemplate.Text 
                     ,txtTemplate.Text);
             }
-            Response.Redirect(this.EditUrl("ManageTemplates"), true);
+            if (!saveFailed)
+            {
+                Response.Redirect(this.EditUrl("ManageTemplates"), true);
+            }
         }
 
         private void lnkCancel_Click(object sender, EventArgs e)
