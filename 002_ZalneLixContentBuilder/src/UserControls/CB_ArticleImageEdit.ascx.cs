@@ -209,10 +209,10 @@ namespace ZalneLix.ContentBuilder.UserControls
                 picturesFolder = MediaUtils.ReturnProductsImagesDirectoryUploadFolder(this.PortalId);
 
                 // One file per article, for example article 42 with a png gives "product_42.png";
-                // a new article (-1) gets "product_.png", shared by all unsaved articles.
+                // a new article (-1) gets a name with a unique suffix, such as "product_<guid>.png".
                 string fileName = "product_" + ArticleId + extension;
                 if (ArticleId == -1)
-                    fileName = "product_" + extension;
+                    fileName = "product_" + Guid.NewGuid().ToString("N") + extension;
 
                 if (!System.IO.Directory.Exists(picturesFolder))
                     System.IO.Directory.CreateDirectory(picturesFolder);

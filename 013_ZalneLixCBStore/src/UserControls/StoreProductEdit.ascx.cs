@@ -335,10 +335,10 @@ namespace ZalneLix.CB.Store.UserControls
 
                 string fileName = "product_" + _postId + imageStringFormat;
 
-                // A new product has no id yet, so its file is named "product_" plus the extension,
-                // and every new upload shares that one name.
+                // A new product has no id yet, so its file is named "product_" with a unique suffix
+                // and the extension.
                 if (_postId == -1)//we will not have the id until we save the product:
-                    fileName = "product_" + imageStringFormat;
+                    fileName = "product_" + Guid.NewGuid().ToString("N") + imageStringFormat;
 
                 if (!System.IO.Directory.Exists(fullPath))
                     System.IO.Directory.CreateDirectory(fullPath);
