@@ -178,9 +178,9 @@ namespace ZalneLix.ContentBuilder
                             selColumns = Session["SelectColumns"].ToString();
                         }
 
-                        if (selColumns.IndexOf(e.Parameter) != -1)
+                        if ((";" + selColumns).IndexOf(";" + e.Parameter + ";") != -1)
                         {
-                            selColumns = selColumns.Replace(e.Parameter + ";", "");
+                            selColumns = (";" + selColumns).Replace(";" + e.Parameter + ";", ";").Substring(1);
                         }
                         else
                         {
