@@ -71,7 +71,7 @@ namespace ZalneLix.ContentBuilder
 		}
 
 		protected void CommandHide(object sender, CommandEventArgs e){
-			if (e.CommandName == "hide")
+			if (e.CommandName == "hide" && IsAdmin)
 			{
 				DataProvider dp = DataProvider.Instance();
 				dp.CommentsHide(Int32.Parse(e.CommandArgument.ToString()));
