@@ -462,7 +462,7 @@ namespace ZalneLix.ContentBuilder
                 dsNew.Tables[0].Rows.Add(row);
             }
 
-            if (intTotalRow > 0)
+            if (dsNew.Tables.Count > 0)
                 dsNew.Tables[0].AcceptChanges();
 
             _ctlPaging.PageSize = PageRow;
@@ -496,7 +496,7 @@ namespace ZalneLix.ContentBuilder
                 dt = dt.DefaultView.Table;
             }
 
-            if (intTotalRow > 0)
+            if (dsNew.Tables.Count > 0)
             {
                 _gdvListings.DataSource = dsNew.Tables[0].DefaultView;
                 _gdvListings.DataBind();
