@@ -164,6 +164,8 @@ namespace ZalneLix.ContentBuilder.UserControls
             {
 
                 var _product = _db.ZalneLix_CB_Products.Where(s => s.PostId == PostId).SingleOrDefault();
+                if (_product == null)
+                    return;
                 _productPrice = _product.SalePrice;
             }
 
