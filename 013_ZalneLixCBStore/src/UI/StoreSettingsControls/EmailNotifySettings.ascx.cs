@@ -147,9 +147,12 @@ namespace ZalneLix.CB.Store.UI.StoreSettingsControls
                 stSettings = (EmailNotifications)StoreUtils.Deserialize(pathFileConfig, stSettings);
 
                 _cbNotifEnabled.Checked = stSettings.Enabled;
-                foreach (NotifyEmail ntEmail in stSettings.Emails)
+                if (stSettings.Emails != null)
                 {
-                    _lbcSubscriptions.Items.Add(new ListItem(ntEmail.Email));
+                    foreach (NotifyEmail ntEmail in stSettings.Emails)
+                    {
+                        _lbcSubscriptions.Items.Add(new ListItem(ntEmail.Email));
+                    }
                 }
 
             }
