@@ -48,6 +48,9 @@ namespace ZalneLix.CB.Video.Tools
                 // Delete the current videos - if any exist
                 foreach (ZalneLix_CB_VideosInfo video in videoController.GetByZalneLix_CB_Listings(_articleID))
                 {
+                    // The videos of a new article (-1) are other users' too: only this user's count.
+                    if (_articleID == -1 && video.UserId != Convert.ToInt32(context.Request.QueryString["userid"]))
+                        continue;
                     foreach (string videoFile in new[] { fullPathToDirectory + video.VideoId + VideoConsts._c_Default_Output_Video_Format, fullPathToDirectory + video.ThumbFilename })
                         if (File.Exists(videoFile))
                             File.Delete(videoFile);
