@@ -163,6 +163,13 @@ namespace ZalneLix.ContentBuilder.UserControls
         private void btnSave_Click(object sender, EventArgs e)
         {
             loadFromResources();
+            decimal amount;
+            if (!decimal.TryParse(_txbPrice.Text, out amount))
+            {
+                _lblInvalidDiscount.Text = "Price has invalid value";
+                _lblInvalidDiscount.Visible = true;
+                return;
+            }
             if (_txtDiscountName.Text.Trim() != "")
             {
                 int tempId = _mItemId;
