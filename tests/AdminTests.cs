@@ -84,6 +84,10 @@ namespace ZalneLix.Tests
                 Assert.Contains("&lt;li&gt;[CommentTitle]&lt;/li&gt;</textarea>", page);
                 Assert.Matches("value=\"5\"[^>]*txtPageSize", page);
                 Assert.Matches("chkPagingEnabled\" checked", page);
+
+                // A template written without the paging flag opens with paging off.
+                File.WriteAllText(file, "<template><maintemplate>[DATA]</maintemplate><commentTemplate>x</commentTemplate><pageSize>5</pageSize></template>");
+                Assert.DoesNotMatch("chkPagingEnabled\" checked", Get(edit + "&CB_TEMPLATE_ID=" + name + ".tpl"));
             }
             finally
             {

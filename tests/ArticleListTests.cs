@@ -4,12 +4,16 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Principal;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml.Linq;
 using DotNetNuke.Entities.Modules;
+using DotNetNuke.Entities.Portals;
 using DotNetNuke.Services.Search;
 using Xunit;
 using ZalneLix.ContentBuilder;
@@ -111,13 +115,15 @@ namespace ZalneLix.Tests
         public void TemplateNamedOutsideTheTemplatesFolderIsNotSaved()
         {
             string edit = Control("LVTemplateEdit");
-            _site.Post(edit, _site.Get(edit), "CB_LVTemplateEdit$lnkUpdate", new NameValueCollection
+            string after = _site.Post(edit, _site.Get(edit), "CB_LVTemplateEdit$lnkUpdate", new NameValueCollection
             {
                 { "CB_LVTemplateEdit$txtTemplateName", "../outside" },
                 { "CB_LVTemplateEdit$txtMainTemplate$txtDesktopHTML", "[DATA]" },
                 { "CB_LVTemplateEdit$txtTemplate$txtDesktopHTML", "[Title]" },
             });
             Assert.False(File.Exists(Path.Combine(_site.Templates, "..", "outside.tpl")));
+            // The form stays, with the error, instead of going back to the template list.
+            Assert.Contains("The template could not be saved.", after);
         }
 
         [Fact]
@@ -268,6 +274,25 @@ namespace ZalneLix.Tests
             options.Clear();
             new ListSettings(options).LoadSettings();
             Assert.Equal("5|Title|D|False|True,False,True|more.gif", options.State);
+        }
+
+        /// <summary>The article editor hides the approved box from an editor who is no administrator.</summary>
+        [Fact]
+        public void EditorWhoIsNoAdministratorGetsNoApprovedBox()
+        {
+            TestHttpContext.Run(() =>
+            {
+                HttpContext context = TestHttpContext.Start();
+                context.User = new GenericPrincipal(new GenericIdentity("editor"), new string[0]);
+                context.Items["PortalSettings"] = new PortalSettings { AdministratorRoleName = "Administrators" };
+                var edit = new CB_ContentEdit();
+                var approved = new CheckBox();
+                typeof(CB_ContentEdit).GetField("chbApproved", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(edit, approved);
+
+                typeof(CB_ContentEdit).GetMethod("SetApprovedCheckboxVisibility", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, null);
+
+                Assert.False(approved.Visible);
+            });
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Specialized;
 using System.Data;
 using System.IO;
@@ -254,6 +255,10 @@ namespace ZalneLix.Tests
                 Assert.DoesNotContain("[", html);
                 string image = Regex.Match(html, "<img border=\"0\" src=\"/([^\"]+)\"").Groups[1].Value;
                 Assert.True(File.Exists(Path.Combine(site, image)), image);
+
+                // An image whose file is gone leaves its token empty.
+                rows.Rows[0]["Image"] = "fileid=3";
+                Assert.Equal("<li></li>", (string)Call(related, "ProcessTemplate", "<li>[Image]</li>", new ArrayList { "[Image]" }, rows.Rows[0]));
             });
         }
 

@@ -36,6 +36,9 @@ namespace ZalneLix.Tests
             Assert.Equal("g-main", tabAgain.Guid);
             Assert.Equal(new[] { 1, 2 }, new[] { ((ArticleTemplateXMLColumn)tabAgain.Columns[0]).ID, ((ArticleTemplateXMLColumn)tabAgain.Columns[1]).ID });
             Assert.Equal("none.png", ((ArticleTemplateXMLColumn)tabAgain.Columns[1]).DefaultValue);
+
+            // A template element with its name alone reads as a template without a description.
+            Assert.Null(new ArticleTemplateXML("<template name=\"News\"><roles /><tabs /></template>").Description);
         }
 
         [Fact]

@@ -26,6 +26,13 @@ namespace ZalneLix.Tests
         }
 
         [Fact]
+        public void TimeAndCurrencyKeepTheirKind()
+        {
+            Assert.Equal(SqlDbType.Time, DbTypeConverter.GetSqlType(DbType.Time));
+            Assert.Equal(OdbcType.Decimal, DbTypeConverter.GetOdbcType(DbType.Currency));
+        }
+
+        [Fact]
         public void UnlistedTypesAreRefused()
         {
             Assert.Throws<Exception>(() => DbTypeConverter.GetSqlType(typeof(int?)));

@@ -119,8 +119,8 @@ namespace ZalneLix.Tests
         }
 
         /// <summary>
-        /// A card number failing the check keeps the buyer on the payment step with the
-        /// validator's message; one passing it goes on to store the payment (the database).
+        /// A card number failing the check for the chosen card type keeps the buyer on the payment
+        /// step with the validator's message; one passing it goes on to store the payment (the database).
         /// </summary>
         [Fact]
         public void CardNumberFailingTheCheckStaysOnThePaymentStep()
@@ -128,19 +128,23 @@ namespace ZalneLix.Tests
             var methods = _site.Send(Control("PaymentMethods"), null);
             _site.PostBack(Control("PaymentMethods"), methods, "PaymentMethods$rbPaymentMethods", "CreditCard", "PaymentMethods$btnNextStep", "Next");
             var payment = _site.Send(Control("PaymentOrder"), null);
-            Func<string, StoreSite.Reply> pay = number => _site.PostBack(Control("PaymentOrder"), payment,
+            Func<string, string, StoreSite.Reply> pay = (card, number) => _site.PostBack(Control("PaymentOrder"), payment,
+                "PaymentOrder$_ctlCreditCardControl$_ddlCreditCards", card,
                 "PaymentOrder$_ctlCreditCardControl$creditCardName", "Ann Buyer",
                 "PaymentOrder$_ctlCreditCardControl$creditCardNumber", number,
                 "PaymentOrder$_ctlCreditCardControl$creditCardCVV2", "123",
                 "PaymentOrder$btnNextStep", "Next");
 
-            var refused = pay("4111111111111112");
+            var refused = pay("Visa", "4111111111111112");
             Assert.Equal(200, refused.Status);
             Assert.Contains(">Invalid Credit Card Number</span>", refused.Body);
 
-            var passed = pay("4111111111111111");
+            var passed = pay("Visa", "4111111111111111");
             Assert.DoesNotContain("Invalid Credit Card Number", passed.Body);
             Assert.Contains("SqlException", passed.Body);
+
+            Assert.Contains(">Invalid Credit Card Number</span>", pay("MasterCard", "4111111111111111").Body);
+            Assert.Contains("SqlException", pay("MasterCard", "5555555555554444").Body);
         }
 
         /// <summary>

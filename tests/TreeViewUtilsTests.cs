@@ -32,6 +32,12 @@ namespace ZalneLix.Tests
             Assert.Contains("Weather", output);
             Assert.True(output.IndexOf("News") < output.IndexOf("Sport"));
             Assert.Equal(2, output.Split(new[] { "checked=\"checked\"" }, System.StringSplitOptions.None).Length - 1);
+
+            // Unchecked, then its child checked on its own: checking the parent again keeps that child.
+            TreeViewUtils.CheckNode(ref checkedValues, nodes, "1", false, true, true, true, ref lastChecked);
+            TreeViewUtils.CheckNode(ref checkedValues, nodes, "2", false, true, true, true, ref lastChecked);
+            TreeViewUtils.CheckNode(ref checkedValues, nodes, "1", false, true, true, true, ref lastChecked);
+            Assert.Equal(new object[] { "2", "1" }, checkedValues.ToArray());
         }
     }
 }
