@@ -168,19 +168,19 @@ namespace ZalneLix.ContentBuilder
 		/// </summary>
 		private void btnDelete_Click(object sender, EventArgs e)
 		{
-			string _parentID = "";
+			string _selectedNode = "";
 			if ((Session[SelectedCategoriesNode] != null))
 			{
-				_parentID = Session[SelectedCategoriesNode].ToString();
+				_selectedNode = Session[SelectedCategoriesNode].ToString();
 			}
-			if (_parentID != "")
+			if (_selectedNode != "")
 			{
 				try
 				{
 					DataProvider dp = DataProvider.Instance();
 					// A non-numeric session value throws here and is reported through the same
 					// error label.
-					dp.ClassificationsDelete(int.Parse(_parentID));
+					dp.ClassificationsDelete(int.Parse(_selectedNode));
 				}
 				catch (Exception ex)
 				{

@@ -270,8 +270,7 @@ namespace ZalneLix.ContentBuilder {
         private void GetTabs() {
             // The grid binds straight to the session object's tab list, so row commands that
             // change that list show up after a rebind.
-            System.Collections.IList list = (System.Collections.IList)(Session["C_SESSION_TEMPLATE_OBJECT"] as ArticleTemplateXML).Tabs;
-            dtgTabsList.DataSource = list;
+            dtgTabsList.DataSource = (Session["C_SESSION_TEMPLATE_OBJECT"] as ArticleTemplateXML).Tabs;
             dtgTabsList.DataBind();
         }
 
@@ -325,7 +324,7 @@ namespace ZalneLix.ContentBuilder {
 
         protected bool IsVisible(string guid) {
             // Tabs with this fixed guid show no edit or delete links.
-            return base.IsEditable && !String.Equals(guid, "bf7ed46b-c3cc-48fe-919a-b8815689bd09");
+            return base.IsEditable && !String.Equals(guid, Consts.C_APPROVE_TAB_CONTENT_GUID);
         }
 
         /// <summary>
@@ -341,7 +340,7 @@ namespace ZalneLix.ContentBuilder {
                 }
                 i++;
             }
-            return base.IsEditable && j > 2 && !String.Equals(guid, "bf7ed46b-c3cc-48fe-919a-b8815689bd09");
+            return base.IsEditable && j > 2 && !String.Equals(guid, Consts.C_APPROVE_TAB_CONTENT_GUID);
         }
 
         /// <summary>
@@ -358,7 +357,7 @@ namespace ZalneLix.ContentBuilder {
                 }
                 i++;
             }
-            return base.IsEditable && j < tabsAmount - 1 && !String.Equals(guid, "bf7ed46b-c3cc-48fe-919a-b8815689bd09");
+            return base.IsEditable && j < tabsAmount - 1 && !String.Equals(guid, Consts.C_APPROVE_TAB_CONTENT_GUID);
         }
 
         /// <summary>

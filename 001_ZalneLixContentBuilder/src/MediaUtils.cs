@@ -279,11 +279,11 @@ namespace ZalneLix.ContentBuilder
 
                     if ((width / imgratio) < height)
                     {
-                        newgheight = (double)newgwidth / imgratio;
+                        newgheight = newgwidth / imgratio;
                     }
                     else
                     {
-                        newgwidth = (double)newgheight / gratio;
+                        newgwidth = newgheight / gratio;
                     }
                 }
 
@@ -353,11 +353,11 @@ namespace ZalneLix.ContentBuilder
 
                     if ((maxWidth / imgratio) < maxHeight)
                     {
-                        newgheight = (double)newgwidth / imgratio;
+                        newgheight = newgwidth / imgratio;
                     }
                     else
                     {
-                        newgwidth = (double)newgheight / gratio;
+                        newgwidth = newgheight / gratio;
                     }
                 }
 

@@ -299,17 +299,17 @@ namespace ZalneLix.ContentBuilder
                     {
                         child_nodes = Nodes[i].Nodes;
 
-                        bool hasCheckedDescendants = false;
+                        bool hasCheckedChild = false;
                         for (int j = 0; j < child_nodes.Count; j++)
                         {
                             // Only direct children are checked; a checked grandchild under
                             // unchecked children is not seen here.
-                            hasCheckedDescendants = child_nodes[j].Checked;
-                            if (hasCheckedDescendants)
+                            hasCheckedChild = child_nodes[j].Checked;
+                            if (hasCheckedChild)
                                 break;
                         }
 
-                        if (!hasCheckedDescendants && Nodes[i].Checked)
+                        if (!hasCheckedChild && Nodes[i].Checked)
                         {
                             SetArrayValues(ArrCheckedNodes, Nodes[i].Value);
                         }

@@ -34,8 +34,7 @@ namespace ZalneLix.ContentBuilder
         /// </summary>
         public static string GetWordOfNumber(int number)
         {
-            int iNumber = number;
-            switch (iNumber)
+            switch (number)
             {
                 case 1: return "One";
                 case 2: return "Two";
@@ -367,8 +366,8 @@ namespace ZalneLix.ContentBuilder
             if (oldTable.Columns[_stringWoSpaces] == null)
                 return;
 
-            DataColumn _dctSize = new DataColumn(oldTable.Columns[_stringWoSpaces].ColumnName, typeof(string));
-            newTable.Columns.Add(_dctSize);
+            DataColumn _newColumn = new DataColumn(oldTable.Columns[_stringWoSpaces].ColumnName, typeof(string));
+            newTable.Columns.Add(_newColumn);
             for (int _intCounter = 0; _intCounter < oldTable.Rows.Count; _intCounter++)
             {
                 // Rows are added only while newTable has fewer rows than oldTable; after that
@@ -376,9 +375,9 @@ namespace ZalneLix.ContentBuilder
                 // build one table column by column.
                 if (newTable.Rows.Count < oldTable.Rows.Count)
                 {
-                    DataRow _drSize = newTable.NewRow();
-                    _drSize[_stringWoSpaces] = oldTable.Rows[_intCounter][_stringWoSpaces];
-                    newTable.Rows.Add(_drSize);
+                    DataRow _newRow = newTable.NewRow();
+                    _newRow[_stringWoSpaces] = oldTable.Rows[_intCounter][_stringWoSpaces];
+                    newTable.Rows.Add(_newRow);
                 }
                 else
                 {
@@ -442,10 +441,10 @@ namespace ZalneLix.ContentBuilder
             string _title = Localization.GetString("ForAllItem", pLocalResourceFile);
             // The "all roles" entry uses the value "-1", the same id that IsUserInRoles treats as
             // everyone.
-            ListItem _semicolonItem = new ListItem(_title, "-1");
+            ListItem _forAllItem = new ListItem(_title, "-1");
             // It is inserted at index 0 after DataBind, so it stays first and survives the
             // binding.
-            plstBox.Items.Insert(0, _semicolonItem);
+            plstBox.Items.Insert(0, _forAllItem);
         }
 
         /// <summary>

@@ -105,7 +105,7 @@ namespace ZalneLix.ContentBuilder
                         // The tab with this fixed Guid is never renamed or changed here, even when
                         // it is asked for.
                         if (string.Equals(xTab.Guid, this.mGuid)
-                            && !string.Equals("bf7ed46b-c3cc-48fe-919a-b8815689bd09", this.mGuid))
+                            && !string.Equals(Consts.C_APPROVE_TAB_CONTENT_GUID, this.mGuid))
                         {
                             xTab.Name = txtTemplateName.Text.Trim();
 
@@ -287,7 +287,7 @@ namespace ZalneLix.ContentBuilder
                 lbxSelectedColumns.SelectedIndex + newIndex > lbxSelectedColumns.Items.Count - 1)
                 return;
 
-            string guid = lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex].Value;
+            string columnName = lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex].Value;
             string text = lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex].Text;
 
             // The value and text are swapped between the two items, not the ListItem objects
@@ -295,7 +295,7 @@ namespace ZalneLix.ContentBuilder
             lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex].Value = lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex + newIndex].Value;
             lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex].Text = lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex + newIndex].Text;
 
-            lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex + newIndex].Value = guid;
+            lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex + newIndex].Value = columnName;
             lbxSelectedColumns.Items[lbxSelectedColumns.SelectedIndex + newIndex].Text = text;
             // Restore selection
             lbxSelectedColumns.SelectedIndex = lbxSelectedColumns.SelectedIndex + newIndex;

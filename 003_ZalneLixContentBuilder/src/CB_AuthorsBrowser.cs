@@ -219,9 +219,7 @@ namespace ZalneLix.ContentBuilder
                                                     search3Val,
                                                     search3Operator,
                                                     mainOperator);
-            DataSet ds = DotNetNuke.Common.Globals.ConvertDataReaderToDataSet((System.Data.IDataReader)objData);
-
-            return ds;
+            return DotNetNuke.Common.Globals.ConvertDataReaderToDataSet(objData);
         }
 
         private void LoadFromResource()

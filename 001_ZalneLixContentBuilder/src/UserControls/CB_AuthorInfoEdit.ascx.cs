@@ -316,8 +316,8 @@ namespace ZalneLix.ContentBuilder.UserControls
 
         private void btnDelete_Click(object sender, EventArgs e)
         {
-            ZalneLix_CB_AuthorInfoController cmdAuthors = new ZalneLix_CB_AuthorInfoController();
-            cmdAuthors.Delete(_ItemId);
+            ZalneLix_CB_AuthorInfoController authorsController = new ZalneLix_CB_AuthorInfoController();
+            authorsController.Delete(_ItemId);
 
             Session["SelectedTab"] = "tabAuthors";
             Response.Redirect(Globals.NavigateURL());
@@ -331,26 +331,26 @@ namespace ZalneLix.ContentBuilder.UserControls
             {
                 DataProvider provider = DataProvider.Instance();
                 SqlDataReader readerAuthorInfo = provider.ClassificationsSelectOne(_ItemId);
-                DataSet dsAuditors = Globals.ConvertDataReaderToDataSet(readerAuthorInfo);
+                DataSet dsClassification = Globals.ConvertDataReaderToDataSet(readerAuthorInfo);
 
-                ZalneLix_CB_AuthorInfoController author = new ZalneLix_CB_AuthorInfoController();
+                ZalneLix_CB_AuthorInfoController authorController = new ZalneLix_CB_AuthorInfoController();
 
-                ZalneLix_CB_AuthorInfoInfo obj = author.GetItem(_ItemId);
+                ZalneLix_CB_AuthorInfoInfo author = authorController.GetItem(_ItemId);
 
-                if (obj != null)
+                if (author != null)
                 {
                     _AddMode = false;
 
-                    txtFirstName.Text = obj.FirstName;
-                    txtLastName.Text = obj.LastName;
-                    textDescription.Text = obj.Description;
-                    txtHomePage.Text = obj.HomePage;
-                    txtEmail.Text = obj.Email;
-                    textShortBiography.Text = obj.ShortBiography;
+                    txtFirstName.Text = author.FirstName;
+                    txtLastName.Text = author.LastName;
+                    textDescription.Text = author.Description;
+                    txtHomePage.Text = author.HomePage;
+                    txtEmail.Text = author.Email;
+                    textShortBiography.Text = author.ShortBiography;
                 }
-                else if (dsAuditors.Tables.Count > 0 && dsAuditors.Tables[0].Rows.Count > 0)
+                else if (dsClassification.Tables.Count > 0 && dsClassification.Tables[0].Rows.Count > 0)
                 {
-                    txtFirstName.Text = dsAuditors.Tables[0].Rows[0]["Name"].ToString();
+                    txtFirstName.Text = dsClassification.Tables[0].Rows[0]["Name"].ToString();
                 }
             }
         }

@@ -80,8 +80,8 @@ namespace ZalneLix.ContentBuilder.UserControls
         /// </summary>
         private void GatAuthorsData(int pageindex)
         {
-            ZalneLix_CB_AuthorInfoController cmdAuthors = new ZalneLix_CB_AuthorInfoController();
-            ArrayList authors = cmdAuthors.GetAll();
+            ZalneLix_CB_AuthorInfoController authorsController = new ZalneLix_CB_AuthorInfoController();
+            ArrayList authors = authorsController.GetAll();
 
             dtgAuthorsList.DataSource = authors;
             

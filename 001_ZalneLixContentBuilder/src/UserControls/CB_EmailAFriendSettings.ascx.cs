@@ -58,11 +58,11 @@ namespace ZalneLix.ContentBuilder.UserControls
             // Defaults to enabled when no setting is stored or the stored value does not parse as
             // a boolean.
             _chkEmailEnabled.Checked = true;
-            ZalneLix_CB_GlobalSettingsInfo chkSendEmail = GController.GetItem(Consts.C_GS_EMAIL_A_FRIEND_ENABLED);
-            if (chkSendEmail != null)
+            ZalneLix_CB_GlobalSettingsInfo enabledSetting = GController.GetItem(Consts.C_GS_EMAIL_A_FRIEND_ENABLED);
+            if (enabledSetting != null)
             {
                 Boolean SendEmail = false;
-                if (Boolean.TryParse(chkSendEmail.SettingValue, out SendEmail))
+                if (Boolean.TryParse(enabledSetting.SettingValue, out SendEmail))
                     _chkEmailEnabled.Checked = SendEmail;
             }
         }
@@ -77,7 +77,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             ZalneLix_CB_GlobalSettingsInfo GSetting = GController.GetItem(Consts.C_GS_EMAIL_A_FRIEND_ADDRESS);
             if (GSetting != null)
             {
-                GSetting.SettingValue = txtEmailFromAdress.Text.ToString();
+                GSetting.SettingValue = txtEmailFromAdress.Text;
                 GController.Update(GSetting);
             }
             else
@@ -88,20 +88,20 @@ namespace ZalneLix.ContentBuilder.UserControls
                 GController.Add(GSetting);
             }
 
-            ZalneLix_CB_GlobalSettingsInfo chkSendEmail = GController.GetItem(Consts.C_GS_EMAIL_A_FRIEND_ENABLED);
-            if (chkSendEmail != null)
+            ZalneLix_CB_GlobalSettingsInfo enabledSetting = GController.GetItem(Consts.C_GS_EMAIL_A_FRIEND_ENABLED);
+            if (enabledSetting != null)
             {
                 // Stored as "True" or "False" through Boolean.ToString, which Boolean.TryParse
                 // reads back on load.
-                chkSendEmail.SettingValue = _chkEmailEnabled.Checked.ToString();
-                GController.Update(chkSendEmail);
+                enabledSetting.SettingValue = _chkEmailEnabled.Checked.ToString();
+                GController.Update(enabledSetting);
             }
             else
             {
-                chkSendEmail = new ZalneLix_CB_GlobalSettingsInfo();
-                chkSendEmail.SettingName = Consts.C_GS_EMAIL_A_FRIEND_ENABLED;
-                chkSendEmail.SettingValue = _chkEmailEnabled.Checked.ToString();
-                GController.Add(chkSendEmail);
+                enabledSetting = new ZalneLix_CB_GlobalSettingsInfo();
+                enabledSetting.SettingName = Consts.C_GS_EMAIL_A_FRIEND_ENABLED;
+                enabledSetting.SettingValue = _chkEmailEnabled.Checked.ToString();
+                GController.Add(enabledSetting);
             }
 
         }

@@ -186,11 +186,10 @@ namespace ZalneLix.ContentBuilder.UserControls
         private void GetRolesForListBox(ref ListBox plstBox)
         {
             DotNetNuke.Security.Roles.RoleController rc = new DotNetNuke.Security.Roles.RoleController();
-            int pid = mSelectedPortalID;
 
             // If no roles come back, the list is not rebound. The "for all" item is still
             // inserted, so the list can hold stale items as well.
-            System.Collections.ArrayList roles = rc.GetPortalRoles(pid);
+            System.Collections.ArrayList roles = rc.GetPortalRoles(mSelectedPortalID);
             if (roles != null)
             {
                 plstBox.DataTextField = "RoleName";
@@ -292,7 +291,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             ZalneLix_CB_PermissionsInfo PermInfo = new ZalneLix_CB_PermissionsInfo();
             PermInfo.PermDefId = PermDefId;
             PermInfo.PortalID = pPortalID;
-            PermInfo.RoleId = -5;
+            PermInfo.RoleId = ConstsPermissions.C_PERMISSIONS_BOOLEAN_ROLEID;
             PermInfo.ClassificationID = ClassificationID;
             PermInfo.IsAllowed = pValue;
             PController.Add(PermInfo);

@@ -101,7 +101,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             // template is selected.
             if (lbxTemplates.SelectedValue == string.Empty)
                 return;
-            BAL.ZalneLix_CB_TemplatesController cBFVCssController = new BAL.ZalneLix_CB_TemplatesController();
+            BAL.ZalneLix_CB_TemplatesController templatesController = new BAL.ZalneLix_CB_TemplatesController();
             //Check Is Template is used in some content
             int intTotalArticlesWithTheTemplate = DataProvider.Instance().ZalneLix_CB_TemplatesGet_ByPosts(Convert.ToInt32(lbxTemplates.SelectedValue));
             // Any article still pointing at the template blocks the delete; the list is left
@@ -113,7 +113,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             }
             else
             {
-                cBFVCssController.Delete(Convert.ToInt32(lbxTemplates.SelectedValue));
+                templatesController.Delete(Convert.ToInt32(lbxTemplates.SelectedValue));
                 // Rebinds so the deleted template leaves the list; the selection is lost as a
                 // result.
                 GetTemplates();
@@ -126,10 +126,10 @@ namespace ZalneLix.ContentBuilder.UserControls
         /// </summary>
         protected void GetTemplates()
         {
-            BAL.ZalneLix_CB_TemplatesController cBFVCssController = new BAL.ZalneLix_CB_TemplatesController();
+            BAL.ZalneLix_CB_TemplatesController templatesController = new BAL.ZalneLix_CB_TemplatesController();
             lbxTemplates.DataValueField = "TemplateID";
             lbxTemplates.DataTextField = "TemplateName";
-            lbxTemplates.DataSource = cBFVCssController.GetAll();
+            lbxTemplates.DataSource = templatesController.GetAll();
             lbxTemplates.DataBind();
         }
     }
