@@ -133,8 +133,8 @@ namespace ZalneLix.ContentBuilder
         {
             tv.Nodes.Clear();
             DataProvider objDataLayer = DataProvider.Instance();
-            SqlDataReader ds = objDataLayer.ClassificationsSelectAll();
-            System.Data.DataSet dataSet = DotNetNuke.Common.Globals.ConvertDataReaderToDataSet(ds);
+            SqlDataReader reader = objDataLayer.ClassificationsSelectAll();
+            System.Data.DataSet dataSet = DotNetNuke.Common.Globals.ConvertDataReaderToDataSet(reader);
 
             if (dataSet.Tables[0].Rows.Count > 0)
             {
@@ -157,24 +157,24 @@ namespace ZalneLix.ContentBuilder
                 dataSet.Relations.Add("NodeRelation", dataSet.Tables[0].Columns["ClassificationID"], dataSet.Tables[0].Columns["ParentID"]);
                 tv.AutoScroll = false;
                 ComponentArt.Web.UI.TreeViewNode BaseNode;
-                foreach (DataRow paretNode in dataSet.Tables[0].Rows)
+                foreach (DataRow rootRow in dataSet.Tables[0].Rows)
                 {
                     // Only root rows start a branch here; every other row is reached through
                     // populateSubTree. A row whose parent chain never reaches a root is never
                     // shown.
-                    if (paretNode.IsNull("ParentID"))
+                    if (rootRow.IsNull("ParentID"))
                     {
                         // Root nodes never get a checkbox, whatever showCheckBox says; only
                         // descendants honour it.
                         BaseNode = createNode(
-                            TreeViewUtils.BuildNodeName(paretNode, isAuthorsTree),
-                            paretNode["ClassificationID"].ToString(),
+                            TreeViewUtils.BuildNodeName(rootRow, isAuthorsTree),
+                            rootRow["ClassificationID"].ToString(),
                             "",
                             false,
                             false);
 
                         tv.Nodes.Add(BaseNode);
-                        populateSubTree(paretNode, BaseNode, isAuthorsTree, showCheckBox);
+                        populateSubTree(rootRow, BaseNode, isAuthorsTree, showCheckBox);
                     }
                 }
                 // The prefix is added only once, so rebuilding the tree on each callback or rebind
@@ -182,15 +182,15 @@ namespace ZalneLix.ContentBuilder
                 if (tv.LineImagesFolderUrl.IndexOf(ControlPath) == -1)
                     tv.LineImagesFolderUrl = ControlPath + tv.LineImagesFolderUrl;
 
-                string retVal = "";
+                string selectedNodeId = "";
                 // The selected node id is read back from session so the user's last selection
                 // survives a rebuild; if that id is no longer in the tree, nothing is selected.
                 if (Session[SelectedCategoriesNode] != null)
-                    retVal = Session[SelectedCategoriesNode].ToString();
-                if (retVal != "")
+                    selectedNodeId = Session[SelectedCategoriesNode].ToString();
+                if (selectedNodeId != "")
                 {
                     ComponentArt.Web.UI.TreeViewNode selectedNode = null;
-                    selectedNode = tv.FindNodeById(retVal);
+                    selectedNode = tv.FindNodeById(selectedNodeId);
                     if (selectedNode != null)
                     {
                         tv.SelectedNode = selectedNode;
@@ -417,16 +417,16 @@ namespace ZalneLix.ContentBuilder
                 classificationId = "-1";
 
             DataProvider objDataLayer = DataProvider.Instance();
-            SqlDataReader classificationDS = objDataLayer.ZalneLix_CB_ArticlesListByCategory(
+            SqlDataReader articlesReader = objDataLayer.ZalneLix_CB_ArticlesListByCategory(
                 classificationId,
                 true,
                 PortalId,
                 UserId);
-            DataTable dsView = DotNetNuke.Common.Globals.ConvertDataReaderToDataTable(classificationDS);
+            DataTable articlesTable = DotNetNuke.Common.Globals.ConvertDataReaderToDataTable(articlesReader);
 
-            grdArticleList.DataSource = dsView;
+            grdArticleList.DataSource = articlesTable;
 
-            return dsView;
+            return articlesTable;
         }
         #endregion
 

@@ -140,13 +140,13 @@ namespace ZalneLix.ContentBuilder
                 // renaming a column orphans its stored values.
                 _chkName.ID = "chk" + dr[0].ToString();
 
-                TextBox _csstext = new TextBox();
-                _csstext.Width = new Unit(50, UnitType.Pixel);
-                _txt.Add(_csstext);
-                _csstext.Text = "";
-                _csstext.ID = "txt" + dr[0].ToString();
+                TextBox widthBox = new TextBox();
+                widthBox.Width = new Unit(50, UnitType.Pixel);
+                _txt.Add(widthBox);
+                widthBox.Text = "";
+                widthBox.ID = "txt" + dr[0].ToString();
 
-                _content.Controls.Add(_csstext);
+                _content.Controls.Add(widthBox);
 
                 _content.Attributes["class"] = "dnnFormItem";
                 _phColumns.Controls.Add(_content);

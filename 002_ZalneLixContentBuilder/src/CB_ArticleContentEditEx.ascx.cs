@@ -377,12 +377,12 @@ namespace ZalneLix.ContentBuilder
 
             Session["_templateID"] = _templateID;
 
-            ZalneLix_CB_TemplatesController dncug = new ZalneLix_CB_TemplatesController();
-            ZalneLix_CB_TemplatesInfo gginfo = dncug.GetItem(_templateID);
+            ZalneLix_CB_TemplatesController templatesController = new ZalneLix_CB_TemplatesController();
+            ZalneLix_CB_TemplatesInfo templateInfo = templatesController.GetItem(_templateID);
 
-            if (gginfo != null)
+            if (templateInfo != null)
             {
-                ArticleTemplateXML xmlT = new ArticleTemplateXML(gginfo.TemplateBody);
+                ArticleTemplateXML xmlT = new ArticleTemplateXML(templateInfo.TemplateBody);
 
                 ArticleContentEditProvider.instantiateMultiPage(xmlT.Tabs,
                     ref _plhMultipageContent, ref _mpContent, ref _tbstrMain, this, ref _mDynamicControls, _itemID, _itemVersionId, _ddlArticleLanguage.SelectedValue);
@@ -390,12 +390,12 @@ namespace ZalneLix.ContentBuilder
             else
             {
                 //try loading a template
-                ArrayList arrTemplates = dncug.GetAll();
+                ArrayList arrTemplates = templatesController.GetAll();
 
                 if (arrTemplates.Count > 0)
                 {
-                    gginfo = (ZalneLix_CB_TemplatesInfo)arrTemplates[0];
-                    ArticleTemplateXML xmlT = new ArticleTemplateXML(gginfo.TemplateBody);
+                    templateInfo = (ZalneLix_CB_TemplatesInfo)arrTemplates[0];
+                    ArticleTemplateXML xmlT = new ArticleTemplateXML(templateInfo.TemplateBody);
 
                     ArticleContentEditProvider.instantiateMultiPage(xmlT.Tabs,
                         ref _plhMultipageContent, ref _mpContent, ref _tbstrMain, this, ref _mDynamicControls, _itemID, _itemVersionId, _ddlArticleLanguage.SelectedValue);
@@ -932,9 +932,9 @@ namespace ZalneLix.ContentBuilder
                                 {
                                     // All of the article's author links are deleted and then
                                     // rebuilt from the checked list.
-                                    foreach (ZalneLix_CB_ArticlesAuthorsInfo ltLI in arAuthorItems)
+                                    foreach (ZalneLix_CB_ArticlesAuthorsInfo authorLink in arAuthorItems)
                                     {
-                                        authorItemController.Delete(ltLI.ArticleID, ltLI.AuthorID);
+                                        authorItemController.Delete(authorLink.ArticleID, authorLink.AuthorID);
                                     }
                                 }
 
@@ -949,10 +949,10 @@ namespace ZalneLix.ContentBuilder
 
                                 foreach (string AuthorItemID in authorItems)
                                 {
-                                    ZalneLix_CB_ArticlesAuthorsInfo LIDInfo = new ZalneLix_CB_ArticlesAuthorsInfo();
-                                    LIDInfo.ArticleID = _itemID;
-                                    LIDInfo.AuthorID = Int32.Parse(AuthorItemID);
-                                    authorItemController.Add(LIDInfo);
+                                    ZalneLix_CB_ArticlesAuthorsInfo articleAuthor = new ZalneLix_CB_ArticlesAuthorsInfo();
+                                    articleAuthor.ArticleID = _itemID;
+                                    articleAuthor.AuthorID = Int32.Parse(AuthorItemID);
+                                    authorItemController.Add(articleAuthor);
                                 }
                             }
                         }
@@ -997,8 +997,7 @@ namespace ZalneLix.ContentBuilder
                             RoleController roleController = new RoleController();
                             PortalSettings portalSettings = (PortalSettings)HttpContext.Current.Items["PortalSettings"];
 
-                            ArrayList  userNotifyRoles = roleController.GetUsersByRoleName(PortalId, portalSettings.AdministratorRoleName),
-                                allAdminUsers = userNotifyRoles;
+                            ArrayList allAdminUsers = roleController.GetUsersByRoleName(PortalId, portalSettings.AdministratorRoleName);
 
                             if (allAdminUsers != null)
                             {
@@ -1027,14 +1026,14 @@ namespace ZalneLix.ContentBuilder
                     bool is_multilanguage_enabled = CBSettings.GetSettingValueBool("MultilanguageEnabled");
                     // A new version row is added on each save only for Post content, and only when
                     // both the article's VersionsEnabled flag and the site setting are true.
-                    if (UrlContentType == ((ContentType)ContentType.Article).ToString() && versionsEnabled == true && is_versions_enabled == true)
+                    if (UrlContentType == ContentType.Article.ToString() && versionsEnabled == true && is_versions_enabled == true)
                     {
                         DataProvider.Instance().ZalneLix_CB_ArticlesVersionsAdd(_itemID, -1, title, description, body, bodyAuth, UserId, DateTime.Now, UserId,_ddlArticleLanguage.SelectedValue);
                     }
                     // When multilanguage is on but versioning is off (either the article flag or
                     // the site setting), only one version row is kept for each language. It is
                     // created on first save and updated on every save after that.
-                    if (UrlContentType == ((ContentType)ContentType.Article).ToString() && is_multilanguage_enabled == true && (versionsEnabled == false || is_versions_enabled == false))
+                    if (UrlContentType == ContentType.Article.ToString() && is_multilanguage_enabled == true && (versionsEnabled == false || is_versions_enabled == false))
                     {
                         //ADD REF: CHECK FOR EXISTING VERSIONS
                         IDataReader ir1 = DataProvider.Instance().ZalneLix_CB_ArticlesVersionsGetAll_ByArticleID(_itemID, _ddlArticleLanguage.SelectedValue);
@@ -1246,8 +1245,7 @@ namespace ZalneLix.ContentBuilder
                                         imgButton.OnClientClick = "return confirm(\"" + message + "\");";
                                         break;
                                     case "remove":
-                                        string messagee = "Are You Sure You Want To Delete This Item ?";
-                                        imgButton.OnClientClick = "return confirm(\"" + messagee + "\");";
+                                        imgButton.OnClientClick = "return confirm(\"" + Consts._c_Delete_Confirmation + "\");";
                                         break;
                                 }
                             }

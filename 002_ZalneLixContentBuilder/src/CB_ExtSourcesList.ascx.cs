@@ -119,8 +119,8 @@ namespace ZalneLix.ContentBuilder
             StringBuilder _sb = new StringBuilder();
 
             ZalneLix_CB_ExternalSourcesController ctrl = new ZalneLix_CB_ExternalSourcesController();
-            ZalneLix_CB_ExternalSourcesInfo _toolbarItem = ctrl.GetItem(externalSourceID);
-            if (_toolbarItem != null)
+            ZalneLix_CB_ExternalSourcesInfo externalSource = ctrl.GetItem(externalSourceID);
+            if (externalSource != null)
             {
 
                 _sb.Append("<");

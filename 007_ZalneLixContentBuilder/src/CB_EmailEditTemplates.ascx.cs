@@ -73,7 +73,7 @@ namespace ZalneLix.ContentBuilder {
 
             // With nothing selected the click does nothing, and no message is shown.
             if (lbxTemplates.SelectedItem != null) {
-                string IdString = lbxTemplates.SelectedValue.ToString();
+                string IdString = lbxTemplates.SelectedValue;
                 Response.Redirect(EditUrl("TemplateID", IdString, "EmailTemplateEdit"));
             }
         }
@@ -82,7 +82,7 @@ namespace ZalneLix.ContentBuilder {
             if (lbxTemplates.SelectedItem != null) {
                 // The value comes from TemplateID as bound in Page_Load, so it parses as an int
                 // unless the list was filled another way.
-                int IdInt = int.Parse(lbxTemplates.SelectedValue.ToString());
+                int IdInt = int.Parse(lbxTemplates.SelectedValue);
                 ZalneLix.ContentBuilder.BAL.CB_EmailSubscriptionsTemplatesController ctl = new ZalneLix.ContentBuilder.BAL.CB_EmailSubscriptionsTemplatesController();
                 ctl.Delete(IdInt);
                 // Redirect back to this same view so the list is rebuilt without the deleted

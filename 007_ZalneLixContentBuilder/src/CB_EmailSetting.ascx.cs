@@ -192,7 +192,7 @@ private void InitializeComponent() {
                 ctlModule.UpdateModuleSetting(ModuleId, "EmailSubscriptions.UseGlobalSettings", cbxUseGlobalSettings.Checked.ToString());
                 // The local values are written even when global settings are chosen, so they
                 // reappear if the box is later unticked.
-                ctlModule.UpdateModuleSetting(ModuleId, "EmailSubscriptions.TemplateID",cmbSelectEmailTemplate.SelectedValue.ToString());
+                ctlModule.UpdateModuleSetting(ModuleId, "EmailSubscriptions.TemplateID",cmbSelectEmailTemplate.SelectedValue);
                 ctlModule.UpdateModuleSetting(ModuleId, "EmailSubscriptions.FromAddress",txtFromAddress.Text);
 
                 Response.Redirect(Globals.NavigateURL(), true);

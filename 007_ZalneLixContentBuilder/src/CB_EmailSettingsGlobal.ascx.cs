@@ -179,12 +179,12 @@ namespace ZalneLix.ContentBuilder
                 {
                     temp = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_GlobalSettingsInfo();
                     temp.SettingName = Consts.C_GS_EMAIL_TEMPLATE;
-                    temp.SettingValue = cmbSelectEmailTemplate.SelectedValue.ToString();
+                    temp.SettingValue = cmbSelectEmailTemplate.SelectedValue;
                     ctlGS.Add(temp);
                 }
                 else
                 {
-                    temp.SettingValue = cmbSelectEmailTemplate.SelectedValue.ToString();
+                    temp.SettingValue = cmbSelectEmailTemplate.SelectedValue;
                     ctlGS.Update(temp);
                 }
 

@@ -17,7 +17,7 @@ namespace ZalneLix.ContentBuilder
         /// </summary>
         internal static void ShowErrorMessage(String message, Control ctl, string resourceFile)
         {
-            message = Localization.GetString((String)message, resourceFile);
+            message = Localization.GetString(message, resourceFile);
             ctl.Controls.Add(Skin.GetModuleMessageControl("", message, ModuleMessage.ModuleMessageType.RedError));
             
         }

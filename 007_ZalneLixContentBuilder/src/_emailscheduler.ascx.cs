@@ -48,8 +48,7 @@ namespace ZalneLix.ContentBuilder {
         /// </summary>
         private Hashtable GetModuleSettings(int moduleID)
         {
-            Hashtable handle = _moduleCtl.GetModuleSettings(moduleID);
-            return handle;
+            return _moduleCtl.GetModuleSettings(moduleID);
         }
 
         /// <summary>
@@ -58,12 +57,12 @@ namespace ZalneLix.ContentBuilder {
         /// </summary>
         private string GetModuleSetting(int moduleID, string settingName)
         {
-            Hashtable handle = GetModuleSettings(moduleID);
-            if (handle != null)
+            Hashtable settings = GetModuleSettings(moduleID);
+            if (settings != null)
             {
-                if (handle[settingName] != null)
+                if (settings[settingName] != null)
                 {
-                    return handle[settingName].ToString();
+                    return settings[settingName].ToString();
                 }
                 else
                 {
@@ -198,7 +197,7 @@ namespace ZalneLix.ContentBuilder {
             CB_EmailSubscriptionsTemplatesInfo templateInfo;
             CB_EmailSubscriptionsArticleInfo objArticle;
             CB_UserSettingsInfo objUserSettings;
-            string emailSubject;
+            string articlesList;
             string tempString, template, templateSubject;
             string newLine;
             string FromAddress = "";
@@ -231,7 +230,7 @@ namespace ZalneLix.ContentBuilder {
                         thePortalName = GetPortalName(objSend.PortalID);
                     }
 
-                    emailSubject = "";
+                    articlesList = "";
                     template = "";
                     thePortalID = objSend.PortalID;
                     theModuleID = objSend.ModuleID;
@@ -278,7 +277,7 @@ namespace ZalneLix.ContentBuilder {
                                 tempString = this.GetClassificationName(objSend.ClassificationID );
                                 if (tempString != string.Empty)
                                 {
-                                    emailSubject = emailSubject + newLine + "[" + tempString + "]" + newLine + newLine;
+                                    articlesList = articlesList + newLine + "[" + tempString + "]" + newLine + newLine;
                                 }
                             }
                             objArticle = GetArticleInfo(objSend.ArticleID, objSend.PortalID);
@@ -287,7 +286,7 @@ namespace ZalneLix.ContentBuilder {
                                 tempString = objArticle.Title + " (" + objArticle.CreatedDate.ToShortDateString() + ")" +
                                                newLine + objArticle.Description + newLine +
                                                objArticle.Link + newLine + newLine;
-                                emailSubject += tempString;
+                                articlesList += tempString;
                             }
 
                         }
@@ -306,8 +305,7 @@ namespace ZalneLix.ContentBuilder {
                     while (thePortalID == objSend.PortalID && theModuleID == objSend.ModuleID  && previousUserID == objSend.UserID);
                     //Substitute template variables
                     templateSubject = ApplyVariables(templateSubject, thePortalName, theUser == null ? "" : theUser.Username, null);
-                    // Holds the assembled article list, despite its name.
-                    template = ApplyVariables(template, thePortalName, theUser == null ? "" : theUser.Username, emailSubject);
+                    template = ApplyVariables(template, thePortalName, theUser == null ? "" : theUser.Username, articlesList);
                     //Reverse encoded characters
                     template = template.Replace("&amp;", "&");
                     // Running the replacement twice turns double-encoded "&amp;amp;" into "&"; it

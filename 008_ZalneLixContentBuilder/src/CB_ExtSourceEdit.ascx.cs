@@ -61,15 +61,15 @@ namespace ZalneLix.ContentBuilder
                   (mExternalSourceID != -1))
             {
 
-                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController _cb = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController();
+                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController externalSourcesController = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController();
                 
-                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesInfo _cbList = _cb.GetItem(mExternalSourceID);
-                if (_cbList != null)
+                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesInfo externalSource = externalSourcesController.GetItem(mExternalSourceID);
+                if (externalSource != null)
                 {
-                    ctlConnDatabase.SourceName = _cbList.SourceName;
-                    ctlConnDatabase.ConnectionID = _cbList.ConnectionID;
-                    txtQuery.Text = _cbList.SourceDefinition;
-                    txtDescription.Text = _cbList.SourceDescription;
+                    ctlConnDatabase.SourceName = externalSource.SourceName;
+                    ctlConnDatabase.ConnectionID = externalSource.ConnectionID;
+                    txtQuery.Text = externalSource.SourceDefinition;
+                    txtDescription.Text = externalSource.SourceDescription;
                 }
             }
         }
@@ -88,15 +88,15 @@ namespace ZalneLix.ContentBuilder
             if (Page.IsValid == true)
             {
 
-                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController _cb = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController();
-                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesInfo _cbList = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesInfo();
-                _cbList.ExternalSourceID = mExternalSourceID;
-                _cbList.SourceName = ctlConnDatabase.SourceName.Trim();
-                _cbList.SourceDefinition = txtQuery.Text.Trim();
-                _cbList.SourceDescription = txtDescription.Text.Trim();
+                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController externalSourcesController = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesController();
+                ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesInfo externalSource = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ExternalSourcesInfo();
+                externalSource.ExternalSourceID = mExternalSourceID;
+                externalSource.SourceName = ctlConnDatabase.SourceName.Trim();
+                externalSource.SourceDefinition = txtQuery.Text.Trim();
+                externalSource.SourceDescription = txtDescription.Text.Trim();
                 if (Session["ConnectionID"] != null)
                 {
-                    _cbList.ConnectionID = Convert.ToInt32(Session["ConnectionID"].ToString());
+                    externalSource.ConnectionID = Convert.ToInt32(Session["ConnectionID"].ToString());
                 }
                 
                   
@@ -104,11 +104,11 @@ namespace ZalneLix.ContentBuilder
 
                 if (mExternalSourceID == -1)
                 {
-                    _cb.Add(_cbList);
+                    externalSourcesController.Add(externalSource);
                 }
                 else
                 {
-                    _cb.Update(_cbList);
+                    externalSourcesController.Update(externalSource);
                 }
                 Response.Redirect(DotNetNuke.Common.Globals.NavigateURL(), true);
             }

@@ -907,7 +907,7 @@ namespace ZalneLix.ContentBuilder
             {
                 ModuleInfo mInfo;
                 ModuleController mc = new ModuleController();
-                mInfo =(ModuleInfo) mc.GetModule(ModuleId, TabId);
+                mInfo = mc.GetModule(ModuleId, TabId);
                 mInfo.ModuleTitle = Utils.StripTagsRegex(dt.Rows[0]["Title"].ToString());
                 mInfo.ModuleControl.ControlTitle = dt.Rows[0]["Title"].ToString();
                 mc.UpdateModule(mInfo);

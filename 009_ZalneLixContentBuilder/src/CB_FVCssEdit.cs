@@ -80,9 +80,9 @@ namespace ZalneLix.ContentBuilder
                     string tempFolder = folder + @"\temp\" + templateName + @"\";
                     if (IsInsideFolder(folder + @"\temp", tempFolder))
                     {
-                        foreach (string str2 in Directory.GetFiles(tempFolder, "*.*"))
+                        foreach (string cachedFile in Directory.GetFiles(tempFolder, "*.*"))
                         {
-                            File.Delete(str2);
+                            File.Delete(cachedFile);
                         }
                     }
                 }
@@ -125,24 +125,24 @@ namespace ZalneLix.ContentBuilder
             {
                 try
                 {
-                    string str = Server.MapPath(base.ResolveUrl("module.css"));
+                    string templatePath = Server.MapPath(base.ResolveUrl("module.css"));
                     // Only named templates are checked against the folder; "<new>" always reads
                     // the fixed module.css.
                     if (pTemplateName != "<new>")
                     {
-                        str = Server.MapPath(base.ResolveUrl(@"CommentsTemplates\" + pTemplateName));
-                        if (!IsInsideFolder(Server.MapPath(base.ResolveUrl("CommentsTemplates")), str))
+                        templatePath = Server.MapPath(base.ResolveUrl(@"CommentsTemplates\" + pTemplateName));
+                        if (!IsInsideFolder(Server.MapPath(base.ResolveUrl("CommentsTemplates")), templatePath))
                         {
                             throw new ArgumentException("pTemplateName");
                         }
                     }
-                    using (StreamReader reader = new StreamReader(str))
+                    using (StreamReader reader = new StreamReader(templatePath))
                     {
-                        string str2;
-                        while ((str2 = reader.ReadLine()) != null)
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
                         {
                             // Lines are appended to any existing text and rejoined with CRLF.
-                            this.txtCss.Text = this.txtCss.Text + str2 + "\r\n";
+                            this.txtCss.Text = this.txtCss.Text + line + "\r\n";
                         }
                     }
                 }

@@ -68,7 +68,7 @@ namespace ZalneLix.ContentBuilder
         {
             if (this.lbxTemplates.SelectedItem != null)
             {
-                string str = this.lbxTemplates.SelectedValue.ToString();
+                string str = this.lbxTemplates.SelectedValue;
                 base.Response.Redirect(base.EditUrl("CB_TEMPLATE_ID", str, Consts._c_CB_FVCssEdit));
             }
         }

@@ -110,7 +110,7 @@ namespace ZalneLix.ContentBuilder.UserControls
             {
                 using (var scope = new TransactionScope())
                 {
-                    var items = new ZalneLix_CB_ProductOptionRole
+                    var optionRole = new ZalneLix_CB_ProductOptionRole
                     {
                         MonthYear = Convert.ToChar(_rlbExpiryMonthYear.SelectedValue),
                         NumberOfMonthYear = Convert.ToInt32(_txtSubscriptionTime.Text),
@@ -121,7 +121,7 @@ namespace ZalneLix.ContentBuilder.UserControls
                     };
 
 
-                    dc.ZalneLix_CB_ProductOptionRoles.InsertOnSubmit(items);
+                    dc.ZalneLix_CB_ProductOptionRoles.InsertOnSubmit(optionRole);
                     dc.SubmitChanges();
                     scope.Complete();
                 }
@@ -161,22 +161,22 @@ namespace ZalneLix.ContentBuilder.UserControls
             int currentUserId = UserController.GetUserByName(PortalId, Context.User.Identity.Name).UserID;
             PortalController pc = new PortalController();
             ArrayList portals = pc.GetPortals();
-            ArrayList thisPortal = new ArrayList();
+            ArrayList userPortals = new ArrayList();
             foreach (PortalInfo p in portals)
             {
                 if (currentUserId == p.AdministratorId || isSuper)
                 {
-                    thisPortal.Add(p);
+                    userPortals.Add(p);
                 }
             }
-            if (thisPortal.Count == 0)
+            if (userPortals.Count == 0)
             {
-                thisPortal.Add(pc.GetPortal(PortalId));
+                userPortals.Add(pc.GetPortal(PortalId));
             }
 
             _ddlPortals.DataValueField = "PortalId";
             _ddlPortals.DataTextField = "PortalName";
-            _ddlPortals.DataSource = thisPortal;
+            _ddlPortals.DataSource = userPortals;
             _ddlPortals.DataBind();
         }
 
@@ -191,10 +191,10 @@ namespace ZalneLix.ContentBuilder.UserControls
         private void bindPortalRoles(int prtId)
         {
             RoleController rc = new RoleController();
-            ArrayList rls = rc.GetPortalRoles(prtId);
+            ArrayList portalRoles = rc.GetPortalRoles(prtId);
             _ddlRoles.DataTextField = "RoleName";
             _ddlRoles.DataValueField = "RoleId";
-            _ddlRoles.DataSource = rls;
+            _ddlRoles.DataSource = portalRoles;
             _ddlRoles.DataBind();
         }
 

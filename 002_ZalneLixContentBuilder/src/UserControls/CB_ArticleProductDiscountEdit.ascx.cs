@@ -180,7 +180,7 @@ namespace ZalneLix.ContentBuilder.UserControls
                     int? nullValue = null;
                     if (discountQuery.Count() < 1)
                     {
-                        var newUser = new ZalneLix_CB_ProductDiscount
+                        var newDiscount = new ZalneLix_CB_ProductDiscount
                         {
                             DiscountName = _txtDiscountName.Text.Trim(),
                             DiscountCode = _txtDiscountCode.Text.Trim(),
@@ -194,13 +194,13 @@ namespace ZalneLix.ContentBuilder.UserControls
                         };
                         if (_txtStart.Text.Trim() != "")
                         {
-                            newUser.DateStart = Convert.ToDateTime(_txtStart.Text);
+                            newDiscount.DateStart = Convert.ToDateTime(_txtStart.Text);
                         }
                         if (_txtStop.Text.Trim() != "")
                         {
-                            newUser.DateStop = Convert.ToDateTime(_txtStop.Text);
+                            newDiscount.DateStop = Convert.ToDateTime(_txtStop.Text);
                         }
-                        LINQDB.ZalneLix_CB_ProductDiscounts.InsertOnSubmit(newUser);
+                        LINQDB.ZalneLix_CB_ProductDiscounts.InsertOnSubmit(newDiscount);
                     }
                     else
                     {

@@ -273,11 +273,11 @@ namespace ZalneLix.ContentBuilder.UserControls
             tv.Nodes.Clear();
 
             DataProvider data = DataProvider.Instance();
-            SqlDataReader dr = (SqlDataReader)data.ClassificationsSelectAll(ItemID, -1);
+            SqlDataReader dr = data.ClassificationsSelectAll(ItemID, -1);
             DataSet allCategories = global::DotNetNuke.Common.Globals.ConvertDataReaderToDataSet(dr);
             if (allCategories.Tables[0].Rows.Count == 0) return;
 
-            SqlDataReader drChecked = (SqlDataReader)data.ArticlesClassificationsGetByArticle(ItemID);
+            SqlDataReader drChecked = data.ArticlesClassificationsGetByArticle(ItemID);
             DataTable dtChecked = global::DotNetNuke.Common.Globals.ConvertDataReaderToDataTable(drChecked);
             dtChecked.PrimaryKey = new DataColumn[] { dtChecked.Columns["ClassificationID"] };
 

@@ -119,16 +119,16 @@ namespace ZalneLix.ContentBuilder.UserControls
                     Session[ZalneLix.ContentBuilder.Consts._c_ExternalRelatedId] = tempId;
                     using (ExternalRelatedArticlesController _controller = new ExternalRelatedArticlesController())
                     {
-                        ExternalRelatedArticlesInfo e5Data = _controller.GetItem(tempId);
+                        ExternalRelatedArticlesInfo relatedLink = _controller.GetItem(tempId);
 
-                        if (null != e5Data)
+                        if (null != relatedLink)
                         {
                             // The description is stored HTML-encoded and is decoded before it goes
                             // back into the editor.
-                            rdDescription.Text = Server.HtmlDecode(e5Data.Description);
-                            txtTitle.Text = e5Data.Title;
-                            urlImageURL.Url = e5Data.Image;
-                            urlExternal.Url = e5Data.Url;
+                            rdDescription.Text = Server.HtmlDecode(relatedLink.Description);
+                            txtTitle.Text = relatedLink.Title;
+                            urlImageURL.Url = relatedLink.Image;
+                            urlExternal.Url = relatedLink.Url;
                         }
                     }
 
@@ -198,12 +198,12 @@ namespace ZalneLix.ContentBuilder.UserControls
                 // which leads to an add.
                 if (Session[ZalneLix.ContentBuilder.Consts._c_ExternalRelatedId] != null)
                     tempId = Convert.ToInt32(Session[ZalneLix.ContentBuilder.Consts._c_ExternalRelatedId]);
-                var MASData = _controller.GetItem(tempId);
-                if (null == MASData)
+                var existingLink = _controller.GetItem(tempId);
+                if (null == existingLink)
                 {
                     // A new link is tied to ItemID, the article taken from the query string;
                     // updates leave MainArticleId as it is.
-                    var rData = new ExternalRelatedArticlesInfo
+                    var newLink = new ExternalRelatedArticlesInfo
                     {
                         Description = rdDescription.Text,
                         Title = txtTitle.Text,
@@ -211,15 +211,15 @@ namespace ZalneLix.ContentBuilder.UserControls
                         Url = urlExternal.Url,
                         MainArticleId = ItemID,
                     };
-                    _controller.Add(rData);
+                    _controller.Add(newLink);
                 }
                 else
                 {
-                    MASData.Description = rdDescription.Text;
-                    MASData.Title = txtTitle.Text;
-                    MASData.Image = urlImageURL.Url;
-                    MASData.Url = urlExternal.Url;
-                    _controller.Update(MASData);
+                    existingLink.Description = rdDescription.Text;
+                    existingLink.Title = txtTitle.Text;
+                    existingLink.Image = urlImageURL.Url;
+                    existingLink.Url = urlExternal.Url;
+                    _controller.Update(existingLink);
                 }
             }
 

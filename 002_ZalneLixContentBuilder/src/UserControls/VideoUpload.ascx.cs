@@ -447,7 +447,7 @@ namespace ZalneLix.ContentBuilder.UserControls
 
                 catch (Exception ex)
                 {
-                    lblError.Text = "File could not be uploaded." + ex.Message.ToString();
+                    lblError.Text = "File could not be uploaded." + ex.Message;
                     lblError.Visible = true;
                     conversionStarted = false;
                 }

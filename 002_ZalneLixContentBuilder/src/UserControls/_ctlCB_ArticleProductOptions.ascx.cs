@@ -275,12 +275,12 @@ namespace ZalneLix.ContentBuilder.UserControls
         #region Load
         private void loadFromResources()
         {
-            var rClassName = "~/DesktopModules/ZalneLix.CB.ArticleBrowser/UserControls/App_LocalResources/_ctlCB_ArticleProductOptions";
+            var resourceFile = "~/DesktopModules/ZalneLix.CB.ArticleBrowser/UserControls/App_LocalResources/_ctlCB_ArticleProductOptions";
 
-            this._btnCreateOption.Text = Localization.GetString("_btnCreateOption.Text", rClassName);
-            this._btnCancel.Text = Localization.GetString("_btnCancel.Text", rClassName);
-            this._btnSave.Text = Localization.GetString("_btnSave.Text", rClassName);
-            this._lblInvalidOption.Text = Localization.GetString("_lblInvalidOption.Text", rClassName);
+            this._btnCreateOption.Text = Localization.GetString("_btnCreateOption.Text", resourceFile);
+            this._btnCancel.Text = Localization.GetString("_btnCancel.Text", resourceFile);
+            this._btnSave.Text = Localization.GetString("_btnSave.Text", resourceFile);
+            this._lblInvalidOption.Text = Localization.GetString("_lblInvalidOption.Text", resourceFile);
             _lblInvalidOption.Visible = false;
         }
         #endregion

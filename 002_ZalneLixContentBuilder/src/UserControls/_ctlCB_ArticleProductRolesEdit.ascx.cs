@@ -210,26 +210,26 @@ namespace ZalneLix.ContentBuilder.UserControls
             int userId = userInfo.UserID;
             var pc = new PortalController();
             var portals = pc.GetPortals();
-            ArrayList bnc = new ArrayList();
+            ArrayList userPortals = new ArrayList();
 
             foreach (PortalInfo pi in portals)
             {
                 if (userId == pi.AdministratorId || isSuperUser)
                 {
-                    bnc.Add(pi);
+                    userPortals.Add(pi);
                 }
             }
 
-            if (bnc.Count == 0)
+            if (userPortals.Count == 0)
             {
-                bnc.Add(pc.GetPortal(PortalId));
+                userPortals.Add(pc.GetPortal(PortalId));
             }
 
            
             _ddlPortals.DataValueField = "PortalId";
             _ddlPortals.DataTextField = "PortalName";
 
-            _ddlPortals.DataSource = bnc;
+            _ddlPortals.DataSource = userPortals;
             _ddlPortals.DataBind();
 
 
@@ -247,10 +247,10 @@ namespace ZalneLix.ContentBuilder.UserControls
         private void bindPortalRoles(int prtId)
         {
             
-            ArrayList ht3 = new RoleController().GetPortalRoles(prtId);
+            ArrayList portalRoles = new RoleController().GetPortalRoles(prtId);
             _ddlRoles.DataTextField = "RoleName";
             _ddlRoles.DataValueField = "RoleId";
-            _ddlRoles.DataSource = ht3;
+            _ddlRoles.DataSource = portalRoles;
             _ddlRoles.DataBind();
 
         }

@@ -14,11 +14,11 @@ namespace ZalneLix.ContentBuilder.BAL {
     public class CB_EmailSubscriptionsTemplatesController 
 	{
 		/// <summary>
-		/// Returns the new template ID that the data layer hands back, converted to int.
+		/// Returns the new template ID that the data layer hands back.
 		/// </summary>
 		public int Add(CB_EmailSubscriptionsTemplatesInfo templatesInfo)
 		{
-            return Convert.ToInt32(DataProvider.Instance().ZalneLix_CB_EmailSubscriptionsTemplatesAdd(templatesInfo.TemplateName, templatesInfo.Subject, templatesInfo.BodyText, templatesInfo.BodyHtml));
+            return DataProvider.Instance().ZalneLix_CB_EmailSubscriptionsTemplatesAdd(templatesInfo.TemplateName, templatesInfo.Subject, templatesInfo.BodyText, templatesInfo.BodyHtml);
             
 		}
 

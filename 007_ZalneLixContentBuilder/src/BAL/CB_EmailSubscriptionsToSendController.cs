@@ -33,7 +33,7 @@ namespace ZalneLix.ContentBuilder.BAL
             try
             {
                 dr = DataProvider.Instance().ZalneLix_CB_EmailSubscriptionsToSendGetAll();
-                articles = (ArrayList)CBO.FillCollection(dr, typeof(CB_EmailSubscriptionsToSendInfo));
+                articles = CBO.FillCollection(dr, typeof(CB_EmailSubscriptionsToSendInfo));
             }
 
             finally

@@ -146,8 +146,8 @@ namespace ZalneLix.ContentBuilder.UserControls
 
         private void GetDefinedConnections()
         {
-            ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ConnectionsController _cbList = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ConnectionsController();
-            lbxDefinedConnections.DataSource = _cbList.GetAll();
+            ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ConnectionsController connectionsController = new ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ConnectionsController();
+            lbxDefinedConnections.DataSource = connectionsController.GetAll();
             lbxDefinedConnections.DataTextField = "ConnectionName";
             lbxDefinedConnections.DataValueField = "ConnectionID";
             lbxDefinedConnections.DataBind();
@@ -158,7 +158,7 @@ namespace ZalneLix.ContentBuilder.UserControls
                 if (li != null)
                 {
                     li.Selected = true;
-                    ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ConnectionsInfo _cbConn = _cbList.GetItem(mConnectionID);
+                    ZalneLix.ContentBuilder.BAL.ZalneLix_CB_ConnectionsInfo _cbConn = connectionsController.GetItem(mConnectionID);
 
                     if (_cbConn != null)
                     {
@@ -210,7 +210,7 @@ namespace ZalneLix.ContentBuilder.UserControls
 
         private void tablesListCallback_Callback(object sender, ZalneLix.CB.ComponentArt.Web.UI.CallBackEventArgs e)
         {
-            string myParameter;
+            string checkedColumns;
 
             if (e.Parameter.IndexOf("TABLE:") != -1)
             {
@@ -229,22 +229,22 @@ namespace ZalneLix.ContentBuilder.UserControls
                 if (e.Parameter.IndexOf("COLUMN:") != -1)
                 {
                     e.Parameter = e.Parameter.Replace("COLUMN:", "");
-                    myParameter = "";
+                    checkedColumns = "";
 
                     if (Session["CheckedColumns"] != null)
                     {
-                        myParameter = Session["CheckedColumns"].ToString();
+                        checkedColumns = Session["CheckedColumns"].ToString();
                     }
 
-                    if ((";" + myParameter).IndexOf(";" + e.Parameter + ";") != -1)
+                    if ((";" + checkedColumns).IndexOf(";" + e.Parameter + ";") != -1)
                     {
-                        myParameter = (";" + myParameter).Replace(";" + e.Parameter + ";", ";").Substring(1);
+                        checkedColumns = (";" + checkedColumns).Replace(";" + e.Parameter + ";", ";").Substring(1);
                     }
                     else
                     {
-                        myParameter = myParameter + e.Parameter + ";";
+                        checkedColumns = checkedColumns + e.Parameter + ";";
                     }
-                    Session["CheckedColumns"] = myParameter;
+                    Session["CheckedColumns"] = checkedColumns;
                 }
             }
 
@@ -459,8 +459,8 @@ namespace ZalneLix.ContentBuilder.UserControls
 
             string connectionString = "";
 
-            ProviderConfiguration conn = ProviderConfiguration.GetProviderConfiguration("data");
-            Provider p = (Provider)conn.Providers[conn.DefaultProvider];
+            ProviderConfiguration providerConfig = ProviderConfiguration.GetProviderConfiguration("data");
+            Provider p = (Provider)providerConfig.Providers[providerConfig.DefaultProvider];
 
             if (!string.IsNullOrEmpty(p.Attributes["connectionStringName"]) &&
                 System.Configuration.ConfigurationManager.ConnectionStrings[p.Attributes["connectionStringName"]].ConnectionString != "")

@@ -124,8 +124,8 @@ namespace ZalneLix.ContentBuilder.UserControls
 				return;
 			}
 
-			ZalneLix_CB_AuthorInfoController authorInfo = new ZalneLix_CB_AuthorInfoController();
-			ZalneLix_CB_AuthorInfoInfo author = authorInfo.GetItem(AuthorId);
+			ZalneLix_CB_AuthorInfoController authorInfoController = new ZalneLix_CB_AuthorInfoController();
+			ZalneLix_CB_AuthorInfoInfo author = authorInfoController.GetItem(AuthorId);
 
 			if (author != null)
 			{

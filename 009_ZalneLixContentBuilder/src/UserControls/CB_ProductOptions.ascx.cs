@@ -189,8 +189,8 @@ namespace ZalneLix.ContentBuilder.UserControls
                 using (CBClassesDataContext _db = new CBClassesDataContext(CBLINQUtils.ReturnCurrentConnectionString()))
                 {
 
-                    var _product = _db.ZalneLix_CB_ProductOptions.Where(s => s.OptionId == optId).SingleOrDefault();
-                    _productPrice += _product.AdditionalPrice;
+                    var _option = _db.ZalneLix_CB_ProductOptions.Where(s => s.OptionId == optId).SingleOrDefault();
+                    _productPrice += _option.AdditionalPrice;
 
                     if (discId != Null.NullInteger)
                     {

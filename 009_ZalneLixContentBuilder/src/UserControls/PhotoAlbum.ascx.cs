@@ -56,21 +56,20 @@ namespace ZalneLix.ContentBuilder.UserControls
             int ThumbImageGalleryMaxWidth = Convert.ToInt32(ZalneLix.ContentBuilder.Utilities.CBSettings.GetSettingValue("ThumbImageGalleryMaxWidth"));
             int ThumbImageGalleryMaxHeight = Convert.ToInt32(ZalneLix.ContentBuilder.Utilities.CBSettings.GetSettingValue("ThumbImageGalleryMaxHeight"));
 
-            string ArticleOutput = "<ul class=\"gallery clearfix\">";
-            string ArticleOutput2 = "</ul>";
-            string output = "<li><a href=\"{0}\" rel=\"prettyPhoto[gallery2]\" title=\"{1}\"><img src=\"{2}\" alt=\"{3}\" /></a></li>";
+            string listStart = "<ul class=\"gallery clearfix\">";
+            string listEnd = "</ul>";
+            string itemFormat = "<li><a href=\"{0}\" rel=\"prettyPhoto[gallery2]\" title=\"{1}\"><img src=\"{2}\" alt=\"{3}\" /></a></li>";
             ZalneLix_CB_FilesController objAF = new ZalneLix_CB_FilesController();
             System.Collections.ArrayList albumList = objAF.GetAll_ByArticle(ItemId);
             StringBuilder strb = new StringBuilder();
-            strb.AppendLine(ArticleOutput);
+            strb.AppendLine(listStart);
             foreach (ZalneLix_CB_FilesInfo _img in albumList)
             {
-                string _tmpStr = string.Format(output,
+                strb.AppendLine(string.Format(itemFormat,
                     returnPhotoPath(_img.FileId, _img.Filename, true), HttpUtility.HtmlEncode(_img.Description)
-                    , returnPhotoPath(_img.FileId, _img.Filename, false), HttpUtility.HtmlEncode(_img.Title));
-                strb.AppendLine(_tmpStr); 
+                    , returnPhotoPath(_img.FileId, _img.Filename, false), HttpUtility.HtmlEncode(_img.Title)));
             }
-            strb.AppendLine(ArticleOutput2);
+            strb.AppendLine(listEnd);
 
             _litPhotos.Text = strb.ToString();
 
