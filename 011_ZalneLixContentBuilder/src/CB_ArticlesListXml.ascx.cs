@@ -260,7 +260,7 @@ namespace ZalneLix.ContentBuilder
 		protected internal void callBackData_Callback(object sender, CallBackEventArgs e)
 			{
 			buildSearchRequest(e.Parameter);
-			litList.RenderControl((System.Web.UI.HtmlTextWriter)e.Output);
+			litList.RenderControl(e.Output);
 
 			}
 
@@ -776,9 +776,9 @@ namespace ZalneLix.ContentBuilder
 							_text = _text.Replace(fields[i].ToString(), "");
 							break;
 							}
-						var _has = "javascript:" + "__doPostBack('CB_AddToCart','" + pRow["ArticleID"] + "')";
+						var _addToCartHref = "javascript:" + "__doPostBack('CB_AddToCart','" + pRow["ArticleID"] + "')";
 						_text = _text.Replace(fields[i].ToString(),
-											"<a class=\"CBLVItem__MODULE_ID\" href=\"" + _has + "\">Add To Cart</a>");
+											"<a class=\"CBLVItem__MODULE_ID\" href=\"" + _addToCartHref + "\">Add To Cart</a>");
 						break;
 
 					default:
@@ -879,7 +879,7 @@ namespace ZalneLix.ContentBuilder
 						{
 						return;
 						}
-					_price = (decimal)_pro.SalePrice;
+					_price = _pro.SalePrice;
 
 					}
 				}

@@ -375,7 +375,7 @@ namespace ZalneLix.ContentBuilder
 		
         private void cmdUpdate_Click(object sender, System.EventArgs e)
         {
-            bool bAdmin = false;
+            bool defaultAuthorAdded = false;
             Int32 AuthorId = -1;
 
             if (Page.IsValid)
@@ -490,7 +490,7 @@ namespace ZalneLix.ContentBuilder
                             ar.LastName = AuthorUser.LastName;
                             ar.AuthorID = adc.Add(ar);
 
-                            bAdmin = true;
+                            defaultAuthorAdded = true;
                             AuthorId = ar.AuthorID;
                         }
 
@@ -511,7 +511,7 @@ namespace ZalneLix.ContentBuilder
                             }
                         }
 
-                        if (!bAdmin)
+                        if (!defaultAuthorAdded)
                         {
                             if (Session[CheckedAuthorsValues] != null)
                             {
@@ -531,12 +531,12 @@ namespace ZalneLix.ContentBuilder
                                     ar.LastName = AuthorUser.LastName;
                                     ar.AuthorID = adc.Add(ar);
 
-                                    bAdmin = true;
+                                    defaultAuthorAdded = true;
                                     AuthorId = ar.AuthorID;
                                 }
 
 
-                                if (!bAdmin)
+                                if (!defaultAuthorAdded)
                                 {
 
                                     //Save Authors agsisnts article
@@ -567,7 +567,7 @@ namespace ZalneLix.ContentBuilder
 
 
 
-                        if (bAdmin)
+                        if (defaultAuthorAdded)
                         {
                             ZalneLix_CB_ArticlesAuthorsController da = new ZalneLix_CB_ArticlesAuthorsController();
                             ZalneLix_CB_ArticlesAuthorsInfo       ar = new ZalneLix_CB_ArticlesAuthorsInfo();
@@ -707,7 +707,7 @@ namespace ZalneLix.ContentBuilder
             {
                 foreach (DataRow row in dtCategoriesChecked.Rows)
                 {
-                    TreeViewNode nd = TreeViewUtils.FindTreeViewNode(tv.Nodes, (string)row["ClassificationID"].ToString());
+                    TreeViewNode nd = TreeViewUtils.FindTreeViewNode(tv.Nodes, row["ClassificationID"].ToString());
                     if (nd != null)
                     {
 
@@ -791,7 +791,7 @@ namespace ZalneLix.ContentBuilder
         }
         private void SetCheckedNodes(DataTable dtChecked, TreeViewNode node)
         {
-            DataRow dr = dtChecked.Rows.Find((string)node.Value);
+            DataRow dr = dtChecked.Rows.Find(node.Value);
             if (dr != null && node.ShowCheckBox)
             {
                 node.Checked = true;
@@ -856,26 +856,26 @@ namespace ZalneLix.ContentBuilder
         }
         private void AuthorsCallback_Callback(object sender, CallBackEventArgs e)
         {
-            ArrayList arrCheckedCategories = null;
+            ArrayList arrCheckedAuthors = null;
             if (Session[CheckedAuthorsValues] != null)
             {
-                arrCheckedCategories = (ArrayList)Session[CheckedAuthorsValues];
+                arrCheckedAuthors = (ArrayList)Session[CheckedAuthorsValues];
             }
             else
             {
-                arrCheckedCategories = new ArrayList();
+                arrCheckedAuthors = new ArrayList();
             }
 
-            if (arrCheckedCategories.IndexOf(e.Parameter) != -1)
+            if (arrCheckedAuthors.IndexOf(e.Parameter) != -1)
             {
-                arrCheckedCategories.Remove(e.Parameter);
+                arrCheckedAuthors.Remove(e.Parameter);
             }
             else
             {
-                arrCheckedCategories.Add(e.Parameter);
+                arrCheckedAuthors.Add(e.Parameter);
             }
 
-            Session[CheckedAuthorsValues] = arrCheckedCategories;
+            Session[CheckedAuthorsValues] = arrCheckedAuthors;
         }
 
 
@@ -1052,7 +1052,7 @@ namespace ZalneLix.ContentBuilder
             {
                 foreach (DataRow row in dtAuthorsChecked.Rows)
                 {
-                    TreeViewNode nd = TreeViewUtils.FindTreeViewNode(tv.Nodes, (string)row["AuthorID"].ToString());
+                    TreeViewNode nd = TreeViewUtils.FindTreeViewNode(tv.Nodes, row["AuthorID"].ToString());
                     if (nd != null)
                     {
                         //Add nodes

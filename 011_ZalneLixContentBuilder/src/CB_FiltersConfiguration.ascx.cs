@@ -175,7 +175,7 @@ namespace ZalneLix.ContentBuilder
                 }
                 // Wraps the new id in colons to keep the ":id:" form; adding a root already listed
                 // is not checked, so it can appear twice.
-                this.UserFilters += ":" + lstUserCategories.SelectedValue.ToString() + ":";
+                this.UserFilters += ":" + lstUserCategories.SelectedValue + ":";
                 ViewState["UserFilters"] = this.UserFilters;
                 // Kept in Session as well so the addition survives leaving the page before saving.
                 Session["UserFilters"] = this.UserFilters;

@@ -134,8 +134,8 @@ namespace ZalneLix.ContentBuilder
 
         protected void LoadMyTemplate(string pTemplateName)
         {
-            string ErrorLoadingNewsletterInfoMessage;
-            ErrorLoadingNewsletterInfoMessage = "";
+            string ErrorLoadingTemplateMessage;
+            ErrorLoadingTemplateMessage = "";
             if (pTemplateName == null)
                 return;
             try
@@ -165,8 +165,8 @@ namespace ZalneLix.ContentBuilder
             }
             catch
             {
-                ErrorLoadingNewsletterInfoMessage = DotNetNuke.Services.Localization.Localization.GetString("ErrorOnLoadTemplate", LocalResourceFile);
-                Skin.AddModuleMessage(this, ErrorLoadingNewsletterInfoMessage, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
+                ErrorLoadingTemplateMessage = DotNetNuke.Services.Localization.Localization.GetString("ErrorOnLoadTemplate", LocalResourceFile);
+                Skin.AddModuleMessage(this, ErrorLoadingTemplateMessage, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
 
                 return;
             }            

@@ -61,7 +61,7 @@ namespace ZalneLix.ContentBuilder
         {
             if (lbxTemplates.SelectedItem != null)
             {
-                string templateName = lbxTemplates.SelectedValue.ToString();
+                string templateName = lbxTemplates.SelectedValue;
                 Response.Redirect(this.EditUrl("CB_TEMPLATE_ID", templateName, "LVCssEdit"));
             }
         }

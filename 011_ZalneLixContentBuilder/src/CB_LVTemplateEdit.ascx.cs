@@ -210,8 +210,8 @@ namespace ZalneLix.ContentBuilder
             }
             catch
             {
-                string ErrorLoadingNewsletterInfoMessage = DotNetNuke.Services.Localization.Localization.GetString("ErrorOnLoadTemplate", LocalResourceFile);
-                Skin.AddModuleMessage(this, ErrorLoadingNewsletterInfoMessage, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
+                string ErrorLoadingTemplateMessage = DotNetNuke.Services.Localization.Localization.GetString("ErrorOnLoadTemplate", LocalResourceFile);
+                Skin.AddModuleMessage(this, ErrorLoadingTemplateMessage, DotNetNuke.UI.Skins.Controls.ModuleMessage.ModuleMessageType.RedError);
 
                 return;
             }            

@@ -302,10 +302,8 @@ namespace ZalneLix.ContentBuilder
                 addMetaTag("og:image", (string.IsNullOrEmpty(strImageUrl) ? "" : GetVirtualPath(strImageUrl)));  //strImageUrl file 
                 // The og:url points to this tab with ArticleID and the module id, so a shared link
                 // reopens this article in this module.
-                int tabid = TabId;
-                string sEmpty = "";
                 string[] strParamsList = { "ArticleID=" + ItemID, Consts.C_CB_MODULE_ID + "=" + ModuleId };
-                string strURL = Globals.NavigateURL(tabid, sEmpty, strParamsList);
+                string strURL = Globals.NavigateURL(TabId, "", strParamsList);
                 addMetaTag("og:url", strURL);  //url to content
             }
             catch (Exception ex)
@@ -452,7 +450,6 @@ namespace ZalneLix.ContentBuilder
                     int iNumberOfRows = 1;
 
                     string strPageOutput = string.Empty;
-                    string pageInfo = string.Empty;
                     int iNumberOfPages = aPages.Length / iNumberOfRows;
                     if ((aPages.Length % iNumberOfRows) > 0)
                     {
@@ -500,8 +497,7 @@ namespace ZalneLix.ContentBuilder
                         strPageOutput = strPageOutput + "<td class=\"DMDVFooterLinkPage\">&nbsp;<a href=\"javascript:GoTo(" + (pageID + 1) + ")\";>Next</a>&nbsp;</td>";
                     }
                     strPageOutput = "<br/><br/><table class=\"DMDVFooter\"><tr><td class=\"DMDVFooterTitle\"> Page " + pageID + " of " + iNumberOfPages + "</td>" + strPageOutput + "</tr></table>";
-                    pageInfo = strPageOutput;
-                    strPager += pageInfo;
+                    strPager += strPageOutput;
 
 
                     lPager.Text = strPager;

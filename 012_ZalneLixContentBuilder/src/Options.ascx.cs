@@ -331,8 +331,8 @@ namespace ZalneLix.ContentBuilder
                 // lists are kept in the session for later requests.
                 foreach (DataRow dr2 in dsCategories.Tables[0].Rows)
                 {
-                    var colName = dsCategories.Tables[0].Columns.IndexOf("ClassificationID");
-                    var catID = dr2.ItemArray[colName].ToString();
+                    var colIndex = dsCategories.Tables[0].Columns.IndexOf("ClassificationID");
+                    var catID = dr2.ItemArray[colIndex].ToString();
                     TreeViewUtils.
                         CheckNode(ref alCheckedValues, tvCategories.Nodes, catID, true, true, true, false, ref alReturnCheckedValues);
                 }
@@ -435,7 +435,7 @@ namespace ZalneLix.ContentBuilder
             int PageRow = 10;
             // _PageIndex is zero-based and is not kept between requests, so it is 0 unless
             // PagingClick has set it. With 10 rows per page, index 1 copies rows 10 to 19.
-            int k = Convert.ToInt32(Convert.ToInt32(_PageIndex)) * PageRow;
+            int k = _PageIndex * PageRow;
             int kRow = k + PageRow;
             for (int i = k; i < kRow && i < dt.Rows.Count; i++)
             {

@@ -258,13 +258,10 @@ namespace ZalneLix.ContentBuilder
 			return base.Server.HtmlDecode(strHtml);
 		}
 
-		protected string ReturnDescription (string dt)
+		protected string ReturnDescription (string description)
 		{
-			string ret;
-        	ret = dt;			
-			
 			// The text is formatted first and HTML-decoded after.
-			ret = Decode(Utils.FormatText(ret));
+			string ret = Decode(Utils.FormatText(description));
 			
 
         	if (Settings["TICKER_SHOW_DESCRIPTION"] != null)

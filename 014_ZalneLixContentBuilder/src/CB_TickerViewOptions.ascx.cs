@@ -96,15 +96,15 @@ namespace ZalneLix.ContentBuilder
 						// The stored list is ids joined with ';' and ending in one; the trailing
 						// empty piece is dropped. Example: "3;7;" gives 3 and 7.
 						string [] strIds = Settings["TICKER_SHOW_CATEGORIES"].ToString().Split (";".ToCharArray());
-						ArrayList atemp = new ArrayList ();
+						ArrayList checkedCategories = new ArrayList ();
 						foreach (string strId in strIds)
 						{
 							if (strId != string.Empty)
 							{
-								atemp.Add(strId);
+								checkedCategories.Add(strId);
 							}
 						}
-            			Session[CheckedCategoriesValues] = atemp;
+            			Session[CheckedCategoriesValues] = checkedCategories;
 					}
 				}
 				
@@ -277,37 +277,37 @@ namespace ZalneLix.ContentBuilder
 				m.UpdateModuleSetting(ModuleId, "TICKER_SHOW_DATE", chbShowDate.Checked.ToString ());
 				m.UpdateModuleSetting(ModuleId, "TICKER_SHOW_DESCRIPTION", chbShowDescription.Checked.ToString ());
 
-				string ellement="";
+				string rotationType="";
 				// Checks run in order and a later checked button overwrites an earlier one; with
 				// none checked an empty string is stored, which the view then treats as no
 				// rotator.
 				if (rbRotatorWithTickers.Checked == true) 
 				{
-					ellement = "TICKER_RT_ROTATOR_WIT_TICKERS";    
+					rotationType = "TICKER_RT_ROTATOR_WIT_TICKERS";    
 				}
 				if (rbVerticalHeadlinesRotator.Checked == true) 
 				{
-					ellement = "TICKER_RT_VERTICALHEADLINESROTATOR";
+					rotationType = "TICKER_RT_VERTICALHEADLINESROTATOR";
 				}
 				if (rbHorizontalHeadlinesRotator.Checked == true) 
 				{
-					ellement = "TICKER_RT_HORIZONTALHEADLINESROTATOR";    
+					rotationType = "TICKER_RT_HORIZONTALHEADLINESROTATOR";    
 				}
 				if (rbSimpleRotator.Checked == true) 
 				{
-					ellement = "TICKER_RT_SIMPLEROTATOR"; 
+					rotationType = "TICKER_RT_SIMPLEROTATOR"; 
 				}
 
-				m.UpdateModuleSetting(ModuleId, "ROTATION_TYPE", ellement);
+				m.UpdateModuleSetting(ModuleId, "ROTATION_TYPE", rotationType);
 				
-				ArrayList CAAutors = null;
+				ArrayList checkedCategories = null;
 				// Categories are saved only when the session holds a list; otherwise the stored
 				// value is left untouched.
 				if (Session[CheckedCategoriesValues] != null)
 				{
 					string catagories = "";
-					CAAutors = (ArrayList)(Session[CheckedCategoriesValues]);
-					foreach (string catagoryId in CAAutors)
+					checkedCategories = (ArrayList)(Session[CheckedCategoriesValues]);
+					foreach (string catagoryId in checkedCategories)
 					{
 						// Each id gets a trailing ';', the form the load code splits on; an empty
 						// list stores "".
@@ -388,14 +388,14 @@ namespace ZalneLix.ContentBuilder
 				tv.LineImagesFolderUrl = ControlPath + tv.LineImagesFolderUrl;
 			}
 									
-			string RootId="";
+			string selectedNodeId="";
 			if (Session[SelectedCategoriesNode] != null)
 			{
-				RootId=Session[SelectedCategoriesNode].ToString();
+				selectedNodeId=Session[SelectedCategoriesNode].ToString();
 			}
-			if (RootId != "")
+			if (selectedNodeId != "")
 			{
-				TreeViewNode tn=tv.FindNodeById (RootId);
+				TreeViewNode tn=tv.FindNodeById (selectedNodeId);
 				if (tn != null)
 				{
 					tv.SelectedNode=tn;
@@ -439,21 +439,21 @@ namespace ZalneLix.ContentBuilder
 		/// </summary>
 		private void tvCategoriesCallback_Callback(object sender, ZalneLix.CB.ComponentArt.Web.UI.CallBackEventArgs e)
 		{
-			System.Collections.ArrayList atemp=null;
+			System.Collections.ArrayList checkedCategories=null;
 			System.Collections.ArrayList CheckedChangedNodes=new ArrayList();
 			if (Session[CheckedCategoriesValues] != null)
 			{
-				atemp =(ArrayList) (Session[CheckedCategoriesValues]);
+				checkedCategories =(ArrayList) (Session[CheckedCategoriesValues]);
 			}
 			else
 			{
-				atemp =new ArrayList();
+				checkedCategories =new ArrayList();
 			}
 			
 			// The tree is rebuilt on this request, so checks are applied against the session list,
 			// not client state.
-			TreeViewUtils.CheckNode (ref atemp, tvCategories.Nodes, e.Parameter, true, true, true, false,ref CheckedChangedNodes);
-			Session[CheckedCategoriesValues] = atemp;
+			TreeViewUtils.CheckNode (ref checkedCategories, tvCategories.Nodes, e.Parameter, true, true, true, false,ref CheckedChangedNodes);
+			Session[CheckedCategoriesValues] = checkedCategories;
         	Session[LastCheckedCategoriesValues] = CheckedChangedNodes;
 			
 			tvCategories.ExpandAll();

@@ -296,14 +296,14 @@ namespace ZalneLix.CB.Store.UI
         protected string GetProductURL(object postId)
         {
             ModuleController controller = new ModuleController();
-            ModuleInfo oModuleCat = controller.GetModuleByDefinition(this.PortalId, "ZalneLix.CB.FullView");
+            ModuleInfo fullViewModule = controller.GetModuleByDefinition(this.PortalId, "ZalneLix.CB.FullView");
 
-            if (oModuleCat != null)
+            if (fullViewModule != null)
             {
                 if (DotNetNuke.Entities.Host.Host.UseFriendlyUrls)
-                    return Globals.NavigateURL(oModuleCat.TabID, "", new string[] { "ArticleID", postId.ToString(), ZalneLix.ContentBuilder.Consts.C_CB_MODULE_ID, this.ModuleId.ToString() });
+                    return Globals.NavigateURL(fullViewModule.TabID, "", new string[] { "ArticleID", postId.ToString(), ZalneLix.ContentBuilder.Consts.C_CB_MODULE_ID, this.ModuleId.ToString() });
 
-                return Globals.NavigateURL(oModuleCat.TabID, "", new string[] { "ArticleID=" + postId.ToString(), ZalneLix.ContentBuilder.Consts.C_CB_MODULE_ID + "=" + this.ModuleId.ToString() });
+                return Globals.NavigateURL(fullViewModule.TabID, "", new string[] { "ArticleID=" + postId.ToString(), ZalneLix.ContentBuilder.Consts.C_CB_MODULE_ID + "=" + this.ModuleId.ToString() });
             }
 
             return "";
@@ -331,9 +331,9 @@ namespace ZalneLix.CB.Store.UI
         {
             using (CBClassesDataContext dc = new CBClassesDataContext(CBLINQUtils.ReturnCurrentConnectionString()))
             {
-                var orderStatus = from order in dc.ZalneLix_CB_OrderStatus
-                                  orderby order.Sequence
-                                  select order;
+                var orderStatus = from status in dc.ZalneLix_CB_OrderStatus
+                                  orderby status.Sequence
+                                  select status;
 
                 _ddlCurrentStatus.DataSource = orderStatus;
                 _ddlCurrentStatus.DataTextField = "StatusName";

@@ -214,16 +214,16 @@ namespace ZalneLix.CB.Store.UI
         {
             int orderId = Convert.ToInt32(Session[StoreConsts._c_StoreOrderId]);
 
-            decimal totalBeforeTax;
-            decimal totalships;
-            decimal subtotalsales;
+            decimal subTotal;
+            decimal shipping;
+            decimal total;
             decimal totaltax;
             decimal taxPercent;
-            StoreUtils.GetOrderSummary(orderId, out totalBeforeTax, out totalships, out subtotalsales, out totaltax, out taxPercent);
+            StoreUtils.GetOrderSummary(orderId, out subTotal, out shipping, out total, out totaltax, out taxPercent);
 
             if (!CBSettings.GetSettingValueBool(StoreConsts._c_StoreSettTaxEnabled))
             {
-                subtotalsales = subtotalsales - totaltax;
+                total = total - totaltax;
                 totaltax = 0;
                 _lblTaxPercentValue.Text = "0";
 
@@ -235,10 +235,10 @@ namespace ZalneLix.CB.Store.UI
                 _lblTaxPercentValue.Text = String.Format("{0:0}", taxPercent);
             }
 
-            _lblSubTotalAmount.Text = StoreUtils.ReturnAmountWithCurrency(totalBeforeTax);
-            _lblShippingAmount.Text = StoreUtils.ReturnAmountWithCurrency(totalships);
+            _lblSubTotalAmount.Text = StoreUtils.ReturnAmountWithCurrency(subTotal);
+            _lblShippingAmount.Text = StoreUtils.ReturnAmountWithCurrency(shipping);
             _lblTotalTaxAmount.Text = StoreUtils.ReturnAmountWithCurrency(totaltax);
-            _lblTotalAmount.Text = StoreUtils.ReturnAmountWithCurrency(subtotalsales);
+            _lblTotalAmount.Text = StoreUtils.ReturnAmountWithCurrency(total);
         }
 
         /// ======================================================================
@@ -328,7 +328,7 @@ namespace ZalneLix.CB.Store.UI
                                 StringBuilder warningString = new StringBuilder();
                                 for (int i = 0; i < warnings.Count; i++)
                                 {
-                                    warningString.Append(Server.HtmlEncode((string)warnings[i]));
+                                    warningString.Append(Server.HtmlEncode(warnings[i]));
                                     if (i != warnings.Count - 1)
                                         warningString.Append("<br />");
                                 }

@@ -202,7 +202,7 @@ namespace ZalneLix.CB.Store.UI
             int startRec = 0;
             int finishRec = 0;
 
-            startRec = Convert.ToInt32(Convert.ToInt32(PageIndex)) * pageSize;
+            startRec = PageIndex * pageSize;
             finishRec = startRec + pageSize;
 
             //Copy data page by page
@@ -253,11 +253,11 @@ namespace ZalneLix.CB.Store.UI
 
         public void Paging_Click(object sender, System.Web.UI.WebControls.CommandEventArgs e)
         {
-            string cmdName = e.CommandArgument.ToString();
+            string pageNumber = e.CommandArgument.ToString();
 
 
             // The command argument is the 1-based page number shown to the user.
-            PageIndex = Convert.ToInt32(cmdName) - 1;
+            PageIndex = Convert.ToInt32(pageNumber) - 1;
             bindData();
         }
         protected string ReturnEditUrl(object postId)

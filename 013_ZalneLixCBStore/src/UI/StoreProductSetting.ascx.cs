@@ -195,15 +195,15 @@ namespace ZalneLix.CB.Store.UI
         {
             level++;
 
-            StringBuilder barrel = new StringBuilder();
+            StringBuilder spaces = new StringBuilder();
             for (int i = 0; i < level; i++)
             {
-                barrel.Append("&nbsp;&nbsp;&nbsp;&nbsp;");
+                spaces.Append("&nbsp;&nbsp;&nbsp;&nbsp;");
             }
 
             if (level > 0)
             {
-                barrel.Append("|__");
+                spaces.Append("|__");
             }
 
 
@@ -214,7 +214,7 @@ namespace ZalneLix.CB.Store.UI
             {
                 for (int i = 0; i < dv.Count; i++)
                 {
-                    _ddlDefaultCategory.Items.Add(new ListItem(Server.HtmlDecode(barrel.ToString() + dv[i]["Name"].ToString()), dv[i]["ClassId"].ToString()));
+                    _ddlDefaultCategory.Items.Add(new ListItem(Server.HtmlDecode(spaces.ToString() + dv[i]["Name"].ToString()), dv[i]["ClassId"].ToString()));
 
                     recursiveFillTree(dtParent, int.Parse(dv[i]["ClassId"].ToString()));
                 }

@@ -79,12 +79,12 @@ namespace ZalneLix.CB.Store.UI.StoreSettingsControls
                      
                         // Single throws if the status no longer exists, for example when it was
                         // deleted in another session after this grid was rendered.
-                        ZalneLix_CB_OrderStatus _currList = db.ZalneLix_CB_OrderStatus.Single(c => c.StatusId == _id);
-                        _txtStatusName.Text = _currList.StatusName;
-                        _txtStatusSequence.Text = _currList.Sequence.ToString();
+                        ZalneLix_CB_OrderStatus _status = db.ZalneLix_CB_OrderStatus.Single(c => c.StatusId == _id);
+                        _txtStatusName.Text = _status.StatusName;
+                        _txtStatusSequence.Text = _status.Sequence.ToString();
                         // A status with no colour is shown as an empty box, so saving it unchanged
                         // stores an empty string rather than null.
-                        _txtStatusColor.Text = _currList.StatusColor ?? "";
+                        _txtStatusColor.Text = _status.StatusColor ?? "";
                      
                     }
                     _pnlCreateEditStatus.Visible = true;
@@ -206,23 +206,23 @@ namespace ZalneLix.CB.Store.UI.StoreSettingsControls
                     // saved by SubmitChanges.
                     if (_query.Count() < 1)
                     {
-                        ZalneLix_CB_OrderStatus _range = new ZalneLix_CB_OrderStatus
+                        ZalneLix_CB_OrderStatus _status = new ZalneLix_CB_OrderStatus
                         {
                          
                             StatusName = _txtStatusName.Text.Trim(),
                             Sequence = Convert.ToInt32(_txtStatusSequence.Text.Trim()),
                             StatusColor = _txtStatusColor.Text
                         };
-                        db.ZalneLix_CB_OrderStatus.InsertOnSubmit(_range);
+                        db.ZalneLix_CB_OrderStatus.InsertOnSubmit(_status);
 
                     }
                     else
                     {
-                        ZalneLix_CB_OrderStatus _range = _query.Single();
+                        ZalneLix_CB_OrderStatus _status = _query.Single();
                         
-                        _range.StatusName = _txtStatusName.Text.Trim();
-                        _range.Sequence = Convert.ToInt32(_txtStatusSequence.Text.Trim());
-                        _range.StatusColor = _txtStatusColor.Text;
+                        _status.StatusName = _txtStatusName.Text.Trim();
+                        _status.Sequence = Convert.ToInt32(_txtStatusSequence.Text.Trim());
+                        _status.StatusColor = _txtStatusColor.Text;
                     }
                     db.SubmitChanges();
                 }
