@@ -6,6 +6,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using ZalneLix.CB.ComponentArt.Web.UI;
+using ZalneLix.ContentBuilder;
 using ZalneLix.CB.Store.Utilities;
 using ZalneLix.Host;
 
@@ -179,6 +181,21 @@ namespace ZalneLix.Tests
 
             var added = _site.PostBack(path, editor, "__EVENTTARGET", "ShippingMethodsView$_btnCreateShippingMethod");
             Assert.Contains("value=\"0.00\" size=\"8\" name=\"ShippingMethodsView$_txtShippingMethodPrice\"", added.Body);
+        }
+
+        /// <summary>
+        /// The purchases grid's web method lists the logged-in user's own orders only: a request that
+        /// names another user, or the anonymous one, gets no rows and reaches no database.
+        /// </summary>
+        [Fact]
+        public void PurchasesOfAnotherUserAreNotListed()
+        {
+            TestHttpContext.Run(() =>
+            {
+                TestHttpContext.Start();
+                Assert.Null(new Store_Service().GetUserOrders(new GridWebServiceSelectRequest { CustomParameter = "[9|9|2]", PageSize = 10 }).Items);
+                Assert.Null(new Store_Service().GetUserOrders(new GridWebServiceSelectRequest { CustomParameter = "[9|9|-1]", PageSize = 10 }).Items);
+            });
         }
 
         /// <summary>Tax is on the goods only, rounded to cents; the total adds goods, shipping and tax.</summary>

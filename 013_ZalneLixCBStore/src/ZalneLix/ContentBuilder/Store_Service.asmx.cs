@@ -199,6 +199,9 @@ namespace ZalneLix.ContentBuilder
                     if (addedParameters.Length > 2)
                         customerId = Convert.ToInt32(addedParameters[2]);
                 }
+                // Only the logged-in user's own orders are listed.
+                if (customerId == -1 || customerId != DotNetNuke.Entities.Users.UserController.GetCurrentUserInfo().UserID)
+                    return new GridWebServiceSelectResponse();
                 IDataReader dr;
                 dr = DataProvider.Instance().ZalneLix_CB_Store_Order_SearchByUserId(moduleId, request.CurrentPageIndex + 1, request.PageSize, customerId, ref recordCount);
                 DataTable dt = DotNetNuke.Common.Globals.ConvertDataReaderToDataTable(dr);
