@@ -86,21 +86,20 @@ namespace ZalneLix.Tests
         }
 
         /// <summary>
-        /// The cart opened for a customer's order: the skin object on every page turns from the
-        /// empty-cart text into a link to the store's cart, and the cart shows its buttons with its
-        /// own message for the order lines it cannot read without the database.
+        /// The cart opens with its buttons. A cart named in the query is taken only when the database
+        /// shows it to be the visitor's own, so here the session keeps no cart: the cart shows its own
+        /// message for the order it cannot read, and the skin object on every page keeps its empty text.
         /// </summary>
         [Fact]
-        public void CartOpensForTheCustomerAndTheCartSkinLinksToIt()
+        public void CartNamedInTheQueryIsTakenOnlyWhenItIsTheVisitorsOwn()
         {
-            Assert.Contains("<div class=\"cbCart\">Your Shopping Cart Is Empty</div>", _site.Send("Default.aspx", null).Body);
-
             var cart = _site.Send(Control("ShoppingCart") + "&custId=3&orderId=9", null);
 
             Assert.Equal(200, cart.Status);
-            Assert.Contains("<div class=\"cbCart\"><a href=\"/tabid/" + _site.StoreMid + "/ctl/ShoppingCart/mid/" + _site.StoreMid + "/Default.aspx\">View Cart</a></div>", cart.Body);
             Assert.Contains("name=\"ShoppingCart$_btnCheckout\"", cart.Body);
             Assert.Contains("Error: ShoppingCart is currently unavailable.", cart.Body);
+            Assert.Contains("<div class=\"cbCart\">Your Shopping Cart Is Empty</div>", cart.Body);
+            Assert.Contains("<div class=\"cbCart\">Your Shopping Cart Is Empty</div>", _site.Send("Default.aspx", null).Body);
         }
 
         /// <summary>

@@ -45,11 +45,14 @@ namespace ZalneLix.CB.Store.UI
         {
             try
             {
-                if (Request["custId"] != null)
+                // A cart named in the query, as the store's web service hands it out, is taken only
+                // when it is the visitor's own.
+                if (Request["custId"] != null && Request["orderId"] != null
+                    && StoreUtils.IsVisitorsOrder(Convert.ToInt32(Request["custId"]), Convert.ToInt32(Request["orderId"]), UserId))
+                {
                     Session[StoreConsts._c_StoreCustomerId] = Convert.ToInt32(Request["custId"]);
-
-                if (Request["orderId"] != null)
                     Session[StoreConsts._c_StoreOrderId] = Convert.ToInt32(Request["orderId"]);
+                }
 
                 if (!Page.IsPostBack)
                 {

@@ -77,6 +77,17 @@ namespace ZalneLix.CB.Store.Utilities
             }
         }
 
+        /// <summary>
+        /// Whether the order is the visitor's own: it is the customer's, and the customer is the
+        /// logged-in user's or, as a cart the store's web service put together, nobody's yet.
+        /// </summary>
+        public static bool IsVisitorsOrder(int customerId, int orderId, int userId)
+        {
+            using (var db = store())
+                return db.ZalneLix_CB_Orders.Any(o => o.OrderID == orderId && o.CustomerId == customerId)
+                    && db.ZalneLix_CB_CustomersUsers.Where(c => c.CustomerId == customerId).All(c => c.UserId == userId && userId != -1);
+        }
+
         /// <summary>The cart's value: quantity times price over the order's lines.</summary>
         public static decimal GetSummaryOfShoppingCart(int orderId)
         {
