@@ -150,7 +150,10 @@ namespace ZalneLix.CB.Store.Utilities
             updateOrder(orderId, o => { o.ShippingMethodId = shippingMethodId; o.ShippingMethodPrice = price; });
         }
 
-        /// <summary>The order's payment method, with the card's data for a card payment.</summary>
+        /// <summary>
+        /// The order's payment method, with the card's data for a card payment: of the number only the
+        /// last four digits are kept, and the security code not at all.
+        /// </summary>
         public static void SetOrderPayment(int orderId, PaymentMethodInfo info)
         {
             using (var db = store())
@@ -162,10 +165,11 @@ namespace ZalneLix.CB.Store.Utilities
                 payment.IsPayPalPayment = info.IsPayPalPayment;
                 payment.IsCashOnDeliveryPayment = info.IsCashOnDeliveryPayment;
                 payment.CreditCardName = info.CreditCardName;
-                payment.CreditCardNumber = info.CreditCardNumber;
+                payment.CreditCardNumber = info.CreditCardNumber == null || info.CreditCardNumber.Length <= 4 ? info.CreditCardNumber
+                    : new string('*', info.CreditCardNumber.Length - 4) + info.CreditCardNumber.Substring(info.CreditCardNumber.Length - 4);
                 payment.CreditCardExpireYear = info.CreditCardExpireYear;
                 payment.CreditCardExpireMonth = info.CreditCardExpireMonth;
-                payment.CreditCardCVV2 = info.CreditCardCVV2;
+                payment.CreditCardCVV2 = null;
                 db.SubmitChanges();
             }
         }
