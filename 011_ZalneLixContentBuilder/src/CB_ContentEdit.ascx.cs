@@ -336,6 +336,20 @@ namespace ZalneLix.ContentBuilder
                 { txtIsNewExpiryDate.Text = ((DateTime)dr["IsNewExpiryDate"]).ToShortDateString(); }
                 catch
                 { txtIsNewExpiryDate.Text = string.Empty; }
+                try
+                { txtStartPublishing.Text = ((DateTime)dr["StartPublishing"]).ToShortDateString(); }
+                catch
+                { txtStartPublishing.Text = string.Empty; }
+                try
+                { txtArchiveOnDate.Text = ((DateTime)dr["ArchiveOnDate"]).ToShortDateString(); }
+                catch
+                { txtArchiveOnDate.Text = string.Empty; }
+
+                urlImageURL.Url = dr["Image"].ToString();
+                chbIsVideo.Checked = (Boolean)dr["IsVideo"];
+                urlExternal.Url = dr["ExternalUrl"].ToString();
+                urlExternal.NewWindow = (Boolean)dr["ExternalUrlNewWindow"];
+                txtExternalLink.Text = dr["ExternalUrlText"].ToString();
             }
             else
             {
