@@ -9,6 +9,7 @@ using System.Security.Principal;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml.Linq;
@@ -292,6 +293,26 @@ namespace ZalneLix.Tests
                 typeof(CB_ContentEdit).GetMethod("SetApprovedCheckboxVisibility", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, null);
 
                 Assert.False(approved.Visible);
+            });
+        }
+
+        /// <summary>
+        /// A filter's category tree saves what it was last set to show checked: a second tree of the
+        /// same root in the session (another module's preset) does not get the first one's categories.
+        /// </summary>
+        [Fact]
+        public void CategoryTreeSavesTheCategoriesItWasSetToShow()
+        {
+            TestHttpContext.Run(() =>
+            {
+                HttpContext context = TestHttpContext.Start();
+                SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("s", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+
+                new CB_CategoriesTree { Page = new Page(), RootId = 7, CategoriesString = ":5::12:" };
+                var second = new CB_CategoriesTree { Page = new Page(), RootId = 7, CategoriesString = ":40:" };
+
+                Assert.Equal(":40:", second.CategoriesString);
             });
         }
 

@@ -158,8 +158,7 @@ namespace ZalneLix.ContentBuilder
 			set
 			{
                 _categoriesString = value;
-                // The session list is filled only when it is empty, so a second set during the
-                // same session leaves the existing selection unchanged.
+                // The session list starts again from the set value, which the tree shows checked.
                 SetSelectedCategories();
 			  
 			}
@@ -288,7 +287,7 @@ namespace ZalneLix.ContentBuilder
 
 		private void SetSelectedCategories() 
 		{
-			if (_categoriesString != null && Session[CheckedCategoriesValues + _rootId] == null)
+			if (_categoriesString != null)
 			{
                 ArrayList alCheckedNodesValues= new ArrayList();
 
