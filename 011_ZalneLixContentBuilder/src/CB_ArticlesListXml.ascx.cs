@@ -55,15 +55,15 @@ namespace ZalneLix.ContentBuilder
 			{
 
 			//Hack if cusotm content is big and add item to thge cart do a rederict 
-			if ((Request.Form["__EVENTTARGET"] == "CB_AddToCart" & Session["productadde"] == null))
+			if ((Request.Form["__EVENTTARGET"] == "CB_AddToCart" & Context.Items["productadde"] == null))
 				{
 				addToCart_Click(Request.Form["__EVENTARGUMENT"]);
-				Session["productadde"] = "Y";
+				Context.Items["productadde"] = "Y";
 				}
 
 			if (!IsPostBack)
 				{
-				Session["productadde"] = null;
+				Context.Items["productadde"] = null;
 				}
 			LoadTemplateFromDisk();
 
