@@ -235,8 +235,6 @@ namespace ZalneLix.ContentBuilder.UserControls
 
             try
             {
-                fileUpload.SaveAs(file);
-
                 string folderFullImages = Utils.ReturnPhotoFullscreenImagePath();
                 string folderThumbs = Utils.ReturnPhotoThumbnailsImagePath();
                 if (!Directory.Exists(folderFullImages))
@@ -249,6 +247,8 @@ namespace ZalneLix.ContentBuilder.UserControls
                 {
                     Directory.CreateDirectory(folderThumbs);
                 }
+
+                fileUpload.SaveAs(file);
 
                 folderFullImages = folderFullImages + fileNameEnh;
                 folderThumbs = folderThumbs + fileNameEnh;
