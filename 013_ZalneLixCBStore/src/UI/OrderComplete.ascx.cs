@@ -41,7 +41,7 @@ namespace ZalneLix.CB.Store.UI {
                 {
                    
                     _litConfirm.Text = string.Format("Your order has been successfully processed!<br />Order number: {0} <br/> Click here for order details.<br/>",
-                        Convert.ToInt32(Session[StoreConsts._c_StoreOrderId]));
+                        Convert.ToInt32(Session[StoreConsts._c_StoreCompletedOrderId]));
 
                     _litThanks.Text = "THANK YOU";
                 }

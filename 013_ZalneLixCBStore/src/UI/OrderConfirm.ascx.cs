@@ -129,6 +129,7 @@ namespace ZalneLix.CB.Store.UI
 
                     //Page 80 of PayPal Website Standard pdf documentation
                     int order_id = Convert.ToInt32(Session[StoreConsts._c_StoreOrderId]);
+                    Session[StoreConsts._c_StoreCompletedOrderId] = order_id;
 
                     //update the order payment to completed
                     StoreUtils.SetOrderPaymentCompleted(order_id, sbverbose.ToString());
@@ -212,6 +213,7 @@ namespace ZalneLix.CB.Store.UI
                 }
                 if (isCashOnDeliveryPayment)
                 {
+                    Session[StoreConsts._c_StoreCompletedOrderId] = orderId;
                     if (Session[StoreConsts._c_StoreCustomerId] != null)
                         Session.Remove(StoreConsts._c_StoreCustomerId);
 

@@ -56,6 +56,10 @@ namespace ZalneLix.CB.Store.Utilities
         /// Session key for the current order id that the cart summary reads its totals from.
         /// </summary>
         public static string _c_StoreOrderId = "StoreOrderId";
+        /// <summary>
+        /// Session key for the id of the order just checked out, which the order complete step shows.
+        /// </summary>
+        public static string _c_StoreCompletedOrderId = "StoreCompletedOrderId";
         public static string _c_StoreOrderAddress = "OrderAddress";
 
         public static string _c_StoreUserId = "_c_StoreUserId";
