@@ -207,8 +207,8 @@ namespace ZalneLix.ContentBuilder
       }
 
 		ArticleControl articleController = new ArticleControl();
-      // GetAll is not filtered by module, so every article is indexed under the calling module's
-      // ID.
+      // GetAll is not filtered by module: every article is indexed under the full view module,
+      // which shows it, whichever list module asks.
       ArrayList Data = articleController.GetAll();
 
 		// enumerate the returned articles and put them in the collection
@@ -221,7 +221,7 @@ namespace ZalneLix.ContentBuilder
 
 			// The article ID serves as the search key, and "ArticleId=" plus the ID is the query
 			// string a search hit links back with.
-			SearchItemInfo si = new SearchItemInfo(Article.Title, Article.Description, userId, Article.CreatedDate, modInfo.ModuleID, Article.ArticleID.ToString(), Article.Body, "ArticleId=" + Article.ArticleID, Null.NullInteger);
+			SearchItemInfo si = new SearchItemInfo(Article.Title, Article.Description, userId, Article.CreatedDate, objModuleDef.ModuleID, Article.ArticleID.ToString(), Article.Body, "ArticleId=" + Article.ArticleID, Null.NullInteger);
 			SearchItemCollection.Add(si);
 		}
 
