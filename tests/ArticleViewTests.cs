@@ -222,6 +222,17 @@ namespace ZalneLix.Tests
             });
         }
 
+        /// <summary>A comment's date reads as the time since, in the comments' own words: weeks under a month, then months.</summary>
+        [Fact]
+        public void CommentDatesReadAsWeeksThenMonthsAgo()
+        {
+            // A file path, as the host's resource lookup takes one: relative, since a rooted one reads as virtual.
+            string resources = Uri.UnescapeDataString(new Uri(Environment.CurrentDirectory + "/").MakeRelativeUri(new Uri(Path.GetFullPath(Path.Combine(
+                AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "009_ZalneLixContentBuilder", "src", "App_LocalResources", "CB_CommentsEx.ascx")))).ToString());
+            Assert.Equal("2 weeks ago", Utils.ToTimeSinceString(DateTime.Now.AddDays(-20), resources));
+            Assert.Equal("3 months ago", Utils.ToTimeSinceString(DateTime.Now.AddDays(-95), resources));
+        }
+
         /// <summary>Each row fills the row template, each filled row takes the next [DATA] of a copy of the main
         /// template, unknown tokens go, and "read more" leads to the article or to the outside link, the
         /// article's with the image its resources name, shipped beside the control.</summary>

@@ -586,12 +586,11 @@ namespace ZalneLix.ContentBuilder
             if (((_seconds > 604800) 
                         && (_seconds < 2592000)))
             {
-                // Whole weeks are floored, e.g. 20 days gives 2 and 10 days gives 1. Counts above
-                // 1 use the MonthsAgo resource text.
+                // Whole weeks are floored, e.g. 20 days gives 2 and 10 days gives 1.
                 System.Int32 _numberOfWeeks = System.Convert.ToInt32(System.Math.Floor((_tspan.Days / 7d)));
                 if ((_numberOfWeeks > 1))
                 {
-                    return (_numberOfWeeks + Localization.GetString("MonthsAgo.Text", pLocalizationResourceFile));
+                    return (_numberOfWeeks + Localization.GetString("WeeksAgo.Text", pLocalizationResourceFile));
                 }
                 return Localization.GetString("OneWeekAgo.Text", pLocalizationResourceFile);
             }
