@@ -71,6 +71,10 @@ namespace ZalneLix.CB.Store.UI
             if (Request[StoreConsts._c_OrderId] != null)
                 _itemId = Convert.ToInt32(Request[StoreConsts._c_OrderId]);     //order id
 
+            // The customer's read-only view (MyPurchases' OrderView) shows only an order of the user's own.
+            if (Request["item"] != null && !StoreUtils.IsVisitorsOrder(StoreUtils.GetCustomerByUser(UserId), _itemId, UserId))
+                _itemId = -1;
+
             _lblOrderId.Text = "OrderID: #" + _itemId;
 
             if (!Page.IsPostBack)
