@@ -54,9 +54,9 @@ namespace ZalneLix.ContentBuilder
         {
             // A list kept in Session wins over the saved module setting, so unsaved additions
             // survive a reload until UpdateSetting clears the trees' session state.
-            if (Session["UserFilters"] != null)
+            if (Session["UserFilters" + ModuleId] != null)
             {
-                this.UserFilters = Session["UserFilters"].ToString();
+                this.UserFilters = Session["UserFilters" + ModuleId].ToString();
             }
             else 
             {
@@ -178,7 +178,7 @@ namespace ZalneLix.ContentBuilder
                 this.UserFilters += ":" + lstUserCategories.SelectedValue + ":";
                 ViewState["UserFilters"] = this.UserFilters;
                 // Kept in Session as well so the addition survives leaving the page before saving.
-                Session["UserFilters"] = this.UserFilters;
+                Session["UserFilters" + ModuleId] = this.UserFilters;
                 // Rebinding recreates the repeater items, so each tree must then reload its data.
                 LoadCategories();
                 for (int i = 0; i < rptPreConf.Controls.Count; i++)
@@ -197,7 +197,7 @@ namespace ZalneLix.ContentBuilder
             // inside ":11:".
             this.UserFilters = this.UserFilters.Replace(":" + e.CommandArgument + ":", "");
             ViewState["UserFilters"] = this.UserFilters;
-            Session["UserFilters"] = this.UserFilters;
+            Session["UserFilters" + ModuleId] = this.UserFilters;
             LoadCategories();
             for (int i = 0; i < rptPreConf.Controls.Count; i++)
             {
