@@ -17,8 +17,8 @@ namespace ZalneLix.ContentBuilder
 	
 	/// <summary>
 	/// Category tree with checkboxes. Checked category ids are held in session under
-	/// CheckedCategoriesValues + RootId, which gives each root its own list for the length of the
-	/// session.
+	/// CheckedCategoriesValues + RootId, which gives each root its own list; setting
+	/// CategoriesString starts that list again.
 	/// </summary>
 	public class CB_CategoriesTree : PortalModuleBase
 	{
